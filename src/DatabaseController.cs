@@ -165,6 +165,7 @@ public class DatabaseController : MonoBehaviour {
 		
         // Custom save variable
 		GetSaveSystem.MaxWorker		  = GetSaveSystem.EncryptInt ((int)PlayerData.GetInt("MaxWorker"));
+		GetSaveSystem.DyMaxWorker	  = GetSaveSystem.DecryptInt (GetSaveSystem.MaxWorker);
 		GetSaveSystem.MaxEnergy		  = GetSaveSystem.EncryptInt ((int)PlayerData.GetInt("MaxEnergy"));
 		GetSaveSystem.MaxHealth		  = GetSaveSystem.EncryptInt ((int)PlayerData.GetInt("MaxHealth"));
 
@@ -178,8 +179,8 @@ public class DatabaseController : MonoBehaviour {
 	
 		GetSaveSystem.CurrentWave     = GetSaveSystem.EncryptInt ((int)PlayerData.GetInt("CurrentWave"));
 				
-		GetSaveSystem.SkillPoints     = GetSaveSystem.EncryptInt ((int)PlayerData.GetInt ("SKPoints"));
-		GetSaveSystem.TotalSkillPoints= GetSaveSystem.EncryptInt ((int)PlayerData.GetInt ("TSKPoints"));
+		GetSaveSystem.SkillPoints     = GetSaveSystem.EncryptInt ((int)PlayerData.GetInt ("SkillPoints"));
+		GetSaveSystem.TotalSkillPoints= GetSaveSystem.EncryptInt ((int)PlayerData.GetInt ("TotalSkillPoints"));
 		GetSaveSystem.GiftAmount	  = GetSaveSystem.EncryptInt ((int)PlayerData.GetInt ("GiftAmount"));
 		 
 		GetSaveSystem.FireAttribute   = GetSaveSystem.EncryptInt ((int)PlayerData.GetInt ("Fire"));

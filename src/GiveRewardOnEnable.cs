@@ -20,16 +20,15 @@ public class GiveRewardOnEnable : MonoBehaviour
 
     void OnEnable()
     {
-        // Only Gold and Diamond are paid out. Other reward types add nothing, yet the popup still
-        // shows the amount with the label left from an earlier enable, or null on the first one.
+        // Only Gold and Diamond are paid out, by the "+" popup, which pays what it shows. Other
+        // reward types show the amount with the label left from an earlier enable, or null on the
+        // first one.
         switch (RewardType)
         {
             case _RewardType.Gold:
-                DatabaseController.Instance.GetSaveSystem.GoldAmount += RewardAmount;
                 RewardString = "Gold";
                 break;
             case _RewardType.Diamond:
-                DatabaseController.Instance.GetSaveSystem.DiamondAmount += RewardAmount;
                 RewardString = "Diamond";
                 break;
         }

@@ -178,19 +178,19 @@ public class ShopText : MonoBehaviour {
 		// Hammer[1] loses its collider and Max shows. Other levels change nothing.
 		switch(DatabaseController.Instance.GetSaveSystem.HammerLevel){
 		case 0:
-			for (int i = 0; i < Inventory.Instance.HammerGUI.Count; i++) {
+			for (int i = 0; i < Inventory.Instance.HammerGUI.Length; i++) {
 				NGUITools.SetActive (Inventory.Instance.HammerGUI [i], false);
 			}
 			NGUITools.SetActive (Inventory.Instance.HammerGUI [DatabaseController.Instance.GetSaveSystem.HammerLevel], true);
 			break;
 		case 1:
-			for (int i = 0; i < Inventory.Instance.HammerGUI.Count; i++) {
+			for (int i = 0; i < Inventory.Instance.HammerGUI.Length; i++) {
 				NGUITools.SetActive (Inventory.Instance.HammerGUI [i], false);
 			}
 			NGUITools.SetActive (Inventory.Instance.HammerGUI [DatabaseController.Instance.GetSaveSystem.HammerLevel], true);
 			break;
 		case 2:
-			for (int i = 0; i < Inventory.Instance.HammerGUI.Count; i++) {
+			for (int i = 0; i < Inventory.Instance.HammerGUI.Length; i++) {
 				NGUITools.SetActive (Inventory.Instance.HammerGUI [i], false);
 			}
 			NGUITools.SetActive (Inventory.Instance.HammerGUI [DatabaseController.Instance.GetSaveSystem.HammerLevel], true);

@@ -81,6 +81,7 @@ public class UITransitions : MonoBehaviour {
 	
 		Debug.Log("In EditMode True");
 		inEditMode = true; //Change InEditMode
+		GUILogics.Instance.GameMode = GUILogics._GameMode.InEditMode;
 		HeartArea.SetActive(true);
 	
 		GetWaveSet.DisableOnScreenButtons();
@@ -97,6 +98,7 @@ public class UITransitions : MonoBehaviour {
 	
 		Debug.Log("In EditMode False");
 		inEditMode = false; //Change InEditMode
+		GUILogics.Instance.GameMode = GetWaveSet.WaveStarted ? GUILogics._GameMode.InBattleMode : GUILogics._GameMode.InIdleMode;
 		HeartArea.SetActive(false);
 
 		// The last selected turret slot is cleared when leaving edit mode, so no slot stays
@@ -124,7 +126,7 @@ public class UITransitions : MonoBehaviour {
 	/// </summary>
 	public void ShopInfo(ShopText SetShopText){
 		
-		GuiLabels.Instance.ProductSprite = SetShopText.ItemArt;
+		GuiLabels.Instance.ProductSprite.spriteName = SetShopText.ItemArt.spriteName;
 		GuiLabels.Instance.ProductName.text = SetShopText.TitleName;
 		GuiLabels.Instance.ProductDescription.text = SetShopText.Description;
 		ProductID = SetShopText.ProductID;

@@ -1,0 +1,62 @@
+using UnityEngine;
+
+/// <summary>
+/// The game scene's labels, buttons and bars that other scripts fill in, set in the inspector.
+/// </summary>
+public class GuiLabels : MonoBehaviour {
+
+	public static GuiLabels Instance;
+
+	// Shop: the chosen product and the button that buys it
+	public UISprite ProductSprite;
+	public UILabel ProductName;
+	public UILabel ProductDescription;
+	public GameObject BuyButton;
+	public GameObject SilverHammer;
+	public GameObject GoldHammer;
+
+	// Crafting stations in order, and the tab buttons' lock icons
+	public CraftSlot[] CraftSlotList;
+	public GameObject CraftOneLock;
+	public GameObject CraftTwoLock;
+	public GameObject CraftThreeLock;
+	public GameObject CraftFourLock;
+
+	// Battle: the mounted turret's panel, master shot ammo and charge bar, the life refill timer
+	public GameObject TopLeftMount;
+	public GameObject[] AmmoClip;
+	public UIProgressBar ProgressBar;
+	public StatsTimer LifeTimer;
+
+	// Social
+	public GameObject SendAllGiftButton;
+	public GameObject SendAllInviteButton;
+	public UILabel GiftAmount;
+	public UILabel DiamondEarn;
+	public GameObject SocialButtonExit;
+	public GameObject SocialAccountPopup;
+	public UILabel AccountExistLevel;
+	public UILabel AccountExistWave;
+	public UITexture AccountTexture;
+	public GameObject TopAchievementButton;
+	public GameObject TopLeaderBoardButton;
+	public UITexture ProfilePic;
+	public UILabel PlayerName;
+
+	// Mail: the mail button with its count label, and where opened rows go before despawning
+	public GameObject MailGO;
+	public GameObject MailSpawner;
+
+	// Buttons that the tutorial greys out
+	public Transform TutObjecGroup;
+
+	void Awake(){
+		Instance = this;
+	}
+
+	void OnDestroy(){
+		if(Instance == this){
+			Instance = null;
+		}
+	}
+}

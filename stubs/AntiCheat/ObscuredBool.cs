@@ -1,0 +1,22 @@
+// Stand-in for Anti-Cheat Toolkit's ObscuredBool: a bool kept as is (no masking), converting to and from bool.
+using System;
+using UnityEngine;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+	[Serializable]
+	public struct ObscuredBool : IEquatable<ObscuredBool>
+	{
+		[SerializeField] bool hiddenValue;
+
+		ObscuredBool(bool value) { hiddenValue = value; }
+
+		public static implicit operator ObscuredBool(bool value) { return new ObscuredBool(value); }
+		public static implicit operator bool(ObscuredBool value) { return value.hiddenValue; }
+
+		public bool Equals(ObscuredBool other) { return hiddenValue == other.hiddenValue; }
+		public override bool Equals(object obj) { return obj is ObscuredBool && Equals((ObscuredBool)obj); }
+		public override int GetHashCode() { return hiddenValue.GetHashCode(); }
+		public override string ToString() { return hiddenValue.ToString(); }
+	}
+}
