@@ -18,8 +18,6 @@ namespace GameSparks.Core
 	/// </summary>
 	public static class GSServer
 	{
-		/// <summary>The file; null means GameSparksServer.json under Application.persistentDataPath.</summary>
-		public static string FilePath;
 		/// <summary>The host takes the server down with false: GS.Available turns false and requests wait or time out.</summary>
 		public static bool Reachable = true;
 		/// <summary>Answered as "Online" with the account: false is the game's maintenance switch.</summary>
@@ -30,7 +28,7 @@ namespace GameSparks.Core
 		static string s_DbPath;
 		static Dictionary<string, object> s_Settings;
 
-		static string Path { get { return FilePath ?? System.IO.Path.Combine(Application.persistentDataPath, "GameSparksServer.json"); } }
+		static string Path { get { return System.IO.Path.Combine(Application.persistentDataPath, "GameSparksServer.json"); } }
 
 		static GSServer()
 		{

@@ -106,6 +106,7 @@ namespace UnityEngine
 		static readonly System.Collections.Generic.Dictionary<string, Object> s_Assets = new System.Collections.Generic.Dictionary<string, Object>();
 		/// <summary>The host's side: registers an asset under its path in a Resources folder.</summary>
 		public static void Register(string path, Object asset) { s_Assets[path] = asset; }
+		internal static void Clear() { s_Assets.Clear(); }
 		public static Object Load(string path) { Object a; return s_Assets.TryGetValue(path, out a) ? a : null; }
 		public static Object Load(string path, Type type) { Object a = Load(path); return a != null && type.IsInstanceOfType(a) ? a : null; }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }

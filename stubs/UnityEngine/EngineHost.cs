@@ -102,6 +102,7 @@ namespace UnityEngine
 			Input.Reset();
 			Application.loadedLevel = 0;
 			PlayerPrefs.Reload();
+			Resources.Clear();
 			if (Resetting != null) Resetting();
 		}
 
