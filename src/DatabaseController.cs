@@ -103,14 +103,15 @@ public class DatabaseController : MonoBehaviour {
 
     public IEnumerator LoadNewScene(int LevelNum, UILabel AssignLoadingText)
     {
-      
+        FullyLoaded = false;
         AsyncOp = Application.LoadLevelAsync(LevelNum);
         while ((AsyncOp.progress * 10) < 8.9)
         {
           AssignLoadingText.text = "Loading..." + (AsyncOp.progress * 100).ToString("00") + "%";
           yield return new WaitForEndOfFrame();
         }
-
+        yield return AsyncOp;
+        FullyLoaded = true;
     }
 
 	public void appendLog(string s){

@@ -92,6 +92,13 @@ namespace UnityEngine
 			for (float t = 0; t < seconds - 1e-4f; t += deltaTime) Frame(deltaTime);
 		}
 
+		/// <summary>The application quits: OnApplicationQuit to every live behaviour, then every object is destroyed, as Unity does on exit.</summary>
+		public static void Quit()
+		{
+			foreach (MonoBehaviour mb in Live().ToList()) if (!mb.m_Destroyed) Call(mb, "OnApplicationQuit");
+			foreach (GameObject go in s_Objects.ToList()) if (!go.m_Destroyed && go.transform.parent == null) DestroyNow(go);
+		}
+
 		public static void Reset()
 		{
 			s_Objects.ForEach(go => go.m_Destroyed = true);

@@ -17,6 +17,13 @@ public abstract class EngineTest : IDisposable
 		Program.RegisterScenes();
 	}
 
+	/// <summary>Starts the engine again on the same data folder, as the program's next run.</summary>
+	protected void Relaunch()
+	{
+		EngineHost.Reset();
+		Program.RegisterScenes();
+	}
+
 	public void Dispose()
 	{
 		EngineHost.Reset();

@@ -1,0 +1,30 @@
+using System.Text.Json;
+using GameSparks.Core;
+using UnityEngine;
+using Xunit;
+
+// The start: scene 0 signs in and loads the record, Launch opens the island.
+public class LaunchTests : EngineTest
+{
+	[Fact]
+	public void NewPlayerLaunchesIntoIslandWithRecord_AndNextRunKeepsAccount()
+	{
+		Program.Launch();
+		SaveSystem save = DatabaseController.Instance.GetSaveSystem;
+		JsonElement start = JsonDocument.Parse(GSServerData.Json).RootElement.GetProperty("NewPlayer");
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.True(save.NewPlayer);
+		Assert.Equal(start.GetProperty("GoldAmount").GetInt32(), save.DecryptInt(save.GoldAmount));
+		Assert.Equal(start.GetProperty("DiamondAmount").GetInt32(), save.DecryptInt(save.DiamondAmount));
+		Assert.Equal(start.GetProperty("CurrentWave").GetInt32(), save.DecryptInt(save.CurrentWave));
+		string player = save.PlayerID;
+		Assert.False(string.IsNullOrEmpty(player));
+
+		// The next run signs in with the kept PlayerPrefs: a new registration would bring a new PlayerID.
+		Relaunch();
+		Program.Launch();
+		save = DatabaseController.Instance.GetSaveSystem;
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(player, save.PlayerID);
+	}
+}
