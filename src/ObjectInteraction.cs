@@ -76,7 +76,7 @@ public class ObjectInteraction : MonoBehaviour
 	/// Reduces a block's object name to its raw-resource key, so a name like "Raw Stone (Clone)"
 	/// becomes "Raw Stone". Names matching none of the checks are returned unchanged.
 	/// </summary>
-	private string RawBlockName(string objectName)
+	public string RawBlockName(string objectName)
 	{
 		string rawName = objectName;
 		if (rawName.Contains("Raw Wood")) rawName = "Raw Wood";
@@ -94,7 +94,7 @@ public class ObjectInteraction : MonoBehaviour
 	/// Gold", for example, takes 1200 s (20 min) for 5000 gold, no experience, and needs hammer
 	/// level 2.
 	/// </summary>
-	private bool RawBlockValues(string rawName, out ObscuredInt totalTime, out ObscuredInt expAmount, out ObscuredInt goldAmount, out ObscuredInt hammerLevel)
+	public bool RawBlockValues(string rawName, out ObscuredInt totalTime, out ObscuredInt expAmount, out ObscuredInt goldAmount, out ObscuredInt hammerLevel)
 	{
 		totalTime = 0;
 		expAmount = 0;

@@ -85,10 +85,22 @@ namespace UnityEngine
 				{
 					float d;
 					if (!c.enabled || !c.bounds.IntersectRay(ray, out d) || d > maxDistance) continue;
-					hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction });
+					hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = FaceNormal(c.bounds, ray.GetPoint(d), ray.direction) });
 				}
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
+		}
+		// The normal of the box face the ray came in through: the face, among those facing the ray, nearest the hit point.
+		static Vector3 FaceNormal(Bounds b, Vector3 p, Vector3 dir)
+		{
+			Vector3 n = -dir;
+			float best = float.MaxValue;
+			for (int i = 0; i < 3; i++)
+			{
+				if (dir[i] > 0 && Math.Abs(p[i] - b.min[i]) < best) { best = Math.Abs(p[i] - b.min[i]); n = Vector3.zero; n[i] = -1; }
+				if (dir[i] < 0 && Math.Abs(p[i] - b.max[i]) < best) { best = Math.Abs(p[i] - b.max[i]); n = Vector3.zero; n[i] = 1; }
+			}
+			return n;
 		}
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
