@@ -33,8 +33,8 @@ public static class IslandPrefabs
 		EventTrigger shot = Shot(Pool("EventTriggers", null));
 		Shot(Pool("TurretsProjectile", null));
 		SpawnPool turrets = Pool("Turrets", null);
-		// name, population, range, seconds between shots, damage at level 0, build minutes
-		Turret(turrets, shot, "TurretGun", 1, 8, 1f, 5, 1);
+		// name, population, range, seconds between shots, damage at level 0, build minutes; two gun turrets by the castle win the first wave
+		Turret(turrets, shot, "TurretGun", 1, 10, 1f, 5, 1);
 		Turret(turrets, shot, "TurretFlame", 2, 6, 0.5f, 4, 2);
 		Turret(turrets, shot, "TurretTesla", 3, 7, 1.5f, 12, 5);
 		Turret(turrets, shot, "TurretMissile", 3, 12, 2f, 20, 5);
@@ -223,7 +223,8 @@ public static class IslandPrefabs
 		ai.GoldAmount = 5;
 		ai.Exp = 3;
 		ai.speed = flying ? 4 : 3;
-		ai.AttackDamage = 1;
+		// A hit takes AttackDamage + Level: 1 in the first wave.
+		ai.AttackDamage = 0;
 		ai.AttackDistance = 3;
 		ai.FireDefence = ai.WaterDefence = ai.EarthDefence = ai.WindDefence = ai.LightDefence = ai.DarkDefence = 0.5f;
 		ai.SeekerType = EnemiesAI._SeekerType.Townhall;

@@ -52,17 +52,18 @@ public static class IslandScene
 		transitions.HeartArea.SetActive(false);
 
 		IslandPrefabs.Node<CameraEffectsAI>("CameraEffectsAI", null);
-		IslandPrefabs.Node<AudioSource>("myAudioMaster", null).gameObject.AddComponent<myAudioMaster>();
+		myAudioMaster master = IslandPrefabs.Node<AudioSource>("myAudioMaster", null).gameObject.AddComponent<myAudioMaster>();
 
 		if (visit)
 		{
 			waves.OnScreenButtons = new BoxCollider[0];
 			play.TurretGUI = IslandPrefabs.Node("TurretGUI", ui);
-			SceneKit.Button("Button_Home", play.GameGUI.transform, null, null);
+			SceneKit.Button("Button_Home", play.GameGUI.transform, logics, "ReturnHome");
 			Behind(ui);
 			return;
 		}
 
+		Sounds(master.gameObject);
 		IslandPrefabs.Node<ObjectInteraction>("ObjectInteraction", null);
 		IslandPrefabs.Node<CraftDatabase>("CraftDatabase", null);
 		waves.Waves = Waves();
@@ -76,16 +77,16 @@ public static class IslandScene
 		CraftPanel(ui, labels);
 		ShopPanel(ui, labels, transitions);
 		SocialPanels(ui, labels, logics);
-		play.TurretGUI = MountPanel(ui, labels);
+		play.TurretGUI = MountPanel(ui, labels, logics);
 		AchievementPanel(ui, labels);
-		Tutorial(ui);
+		Tutorial(ui, labels);
 		Behind(ui);
 		// The mail rows stack down from their grid, in front of the panels like the pop-ups.
 		Vector3 grid = logics.MailParent.transform.position;
 		logics.MailParent.transform.position = new Vector3(grid.x, grid.y, 1);
 	}
 
-	// The UI camera's rays start at z 0: the panels go back to z 2, behind the pooled pop-ups (z 1).
+	// The panels go back to z 2, behind the pooled pop-ups (z 1), so a click finds a pop-up first.
 	static void Behind(Transform ui)
 	{
 		foreach (Transform child in ui)
@@ -190,6 +191,28 @@ public static class IslandScene
 		return cam;
 	}
 
+	// The island's sounds: Tellaren's ResourceEngine (kept across scenes, made before the sounds that ask it) finds each clip by key
+	// in its "Audio" group; the clips are blanks. The music is myAudioMaster's own source (its CurrentMusic), the effects join its SoundFX.
+	static void Sounds(GameObject master)
+	{
+		string[] keys = { "IslandTheme", "Click", "Wind" };
+		var audio = new Tellaren.ResourceGroup { key = "Audio" };
+		foreach (string key in keys)
+		{
+			audio.resources.Add(new Tellaren.Resource { key = key, path = "Sounds/" + key });
+			Resources.Register("Sounds/" + key, new AudioClip { name = key });
+		}
+		var storage = ScriptableObject.CreateInstance<Tellaren.ResourceStorage>();
+		storage.groups.Add(audio);
+		SceneKit.Set(IslandPrefabs.Node<Tellaren.ResourceEngine>("ResourceEngine", null), "_storage", storage);
+
+		AddSFXToAudio music = master.AddComponent<AddSFXToAudio>();
+		music.BundleID = keys[0];
+		music.SoundType = AddSFXToAudio._SoundType.BGM;
+		for (int i = 1; i < keys.Length; i++)
+			IslandPrefabs.Node<AudioSource>("Sound_" + keys[i], master.transform).gameObject.AddComponent<AddSFXToAudio>().BundleID = keys[i];
+	}
+
 	// ---- the interface ----
 
 	static UILabel Label(string name, Transform parent) { return IslandPrefabs.Node<UILabel>(name, parent); }
@@ -219,9 +242,9 @@ public static class IslandScene
 		labels.TutObjecGroup = bar;
 		UIButton[] b = {
 			SceneKit.Button("Button_Battle", bar, waves, "StartWave"),
-			SceneKit.Button("Button_Inventory", bar, null, null),
+			SceneKit.Button("Button_Inventory", bar, transitions, "InventoryWindow"),
 			SceneKit.Button("Button_Craft", bar, null, null),
-			SceneKit.Button("Button_Shop", bar, null, null),
+			SceneKit.Button("Button_Shop", bar, transitions, "ShopWindow"),
 			DatabaseButton("Button_Social", bar, "GetPlayerMail"),
 			SceneKit.Button("Button_PickTurret", bar, null, null),
 			SceneKit.Button("Button_Achievements", bar, null, null),
@@ -263,7 +286,8 @@ public static class IslandScene
 			GameObject group = IslandPrefabs.Node(stat + "TimerGroup", hud);
 			timer.GetTimerLabel = Label("Label_" + stat + "Timer", group.transform);
 			group.SetActive(false);
-			if (stat == "Life") labels.LifeTimer = timer;
+			if (stat == "Life") { labels.LifeTimer = timer; labels.LifeBar = bar; }
+			else labels.EnergyBar = bar;
 		}
 	}
 
@@ -316,7 +340,7 @@ public static class IslandScene
 		open.setToActive = true;
 		open.trigger = SwapingUI.Trigger.OnClick;
 
-		// The sell pop-up shows a loadout item's price in shop mode.
+		// The sell pop-up shows a loadout item's price in shop mode; the tapped slot sets what its sell button sells.
 		TurretPopup sell = IslandPrefabs.Node<TurretPopup>("Panel_Sell", panel);
 		sell.IconSprite = Sprite("Sprite_Icon", sell.transform);
 		sell.TurretName = Label("Label_Name", sell.transform);
@@ -325,6 +349,9 @@ public static class IslandScene
 		sell.RangeBar = IslandPrefabs.Bar("Bar_Range", sell.transform, 0, 0);
 		sell.UpgradeButton = SceneKit.Button("Button_Sell", sell.transform, null, null);
 		sell.PackedButton = SceneKit.Button("Button_Close", sell.transform, null, null);
+		SwapObject close = sell.PackedButton.gameObject.AddComponent<SwapObject>();
+		close.TargetDeactivate = sell.gameObject;
+		sell.PackedButton.onClick.Add(new EventDelegate(close, "TriggerSwap"));
 		sell.MaxSprite = Sprite("Sprite_Max", sell.transform).gameObject;
 		sell.StarLevel = new GameObject[10];
 		for (int i = 0; i < 10; i++) sell.StarLevel[i] = Sprite("Sprite_Star" + (i + 1), sell.transform).gameObject;
@@ -428,6 +455,14 @@ public static class IslandScene
 		labels.ProductName = Label("Label_ProductName", panel);
 		labels.ProductDescription = Label("Label_ProductDescription", panel);
 		labels.BuyButton = SceneKit.Button("Button_Buy", panel, transitions, "SubmitProduct").gameObject;
+		// A purchase moves the buy button off screen; tapping a product brings it back.
+		foreach (ShopText product in panel.GetComponentsInChildren<ShopText>())
+		{
+			SwapingUI show = product.gameObject.AddComponent<SwapingUI>();
+			show.ActiveObject = labels.BuyButton;
+			show.ActivePos = labels.BuyButton.transform.localPosition;
+			show.setToActive = true;
+		}
 	}
 
 	// Social: the exit button (its grandparent shows while mail loads), the friends' gift and invite buttons, the account link pop-up, and the mail list.
@@ -437,12 +472,17 @@ public static class IslandScene
 		labels.SocialButtonExit = SceneKit.Button("Button_SocialExit", IslandPrefabs.Node("Social_Top", social.transform).transform, null, null).gameObject;
 
 		Transform friends = IslandPrefabs.Node<UIPanel>("Panel_Friends", ui).transform;
-		labels.SendAllGiftButton = SceneKit.Button("Button_SendAllGift", friends, null, null).gameObject;
+		// Sends a gift to each selected friend; greyed until a friend is selected.
+		labels.SendAllGiftButton = SceneKit.Button("Button_SendAllGift", friends, FacebookConnection.Instance, "SendAllGift").gameObject;
+		labels.SendAllGiftButton.GetComponent<BoxCollider>().enabled = false;
+		labels.SendAllGiftButton.GetComponent<UISprite>().color = Color.grey;
 		labels.SendAllInviteButton = SceneKit.Button("Button_SendAllInvite", friends, null, null).gameObject;
 		labels.GiftAmount = Label("Label_GiftAmount", friends);
 		labels.DiamondEarn = Label("Label_DiamondEarn", friends);
 		labels.ProfilePic = IslandPrefabs.Node<UITexture>("Texture_Profile", friends);
 		labels.PlayerName = Label("Label_PlayerName", friends);
+		// Facebook sign-in from the island, then linking this account to it.
+		DatabaseButton("Button_Facebook", friends, "SendFacebookConnect");
 		DatabaseButton("Button_LinkFacebook", friends, "LinkGSAccountToFacebook");
 		DatabaseButton("Button_GooglePlay", friends, "SendGoogleConnect").gameObject.AddComponent<PlatformSpecificObject>().Android = true;
 
@@ -466,7 +506,7 @@ public static class IslandScene
 	}
 
 	// The mounted turret's interface, on the hidden layer until TurretAI.TurretIsMounted swaps it in.
-	static GameObject MountPanel(Transform ui, GuiLabels labels)
+	static GameObject MountPanel(Transform ui, GuiLabels labels, GUILogics logics)
 	{
 		GameObject mount = IslandPrefabs.Node("TurretGUI", ui);
 		mount.layer = HiddenUILayer;
@@ -481,7 +521,7 @@ public static class IslandScene
 			labels.AmmoClip[i] = clip.gameObject;
 		}
 		labels.ProgressBar = IslandPrefabs.Bar("Bar_Charge", top.transform, 0, 0);
-		SceneKit.Button("Button_Unmount", top.transform, null, null);
+		SceneKit.Button("Button_Unmount", top.transform, logics, "UnmountTurret");
 		return mount;
 	}
 
@@ -498,10 +538,14 @@ public static class IslandScene
 		SwapObject open = labels.TopAchievementButton.AddComponent<SwapObject>();
 		open.TargetActivate = panel.gameObject;
 		labels.TopAchievementButton.GetComponent<UIButton>().onClick.Add(new EventDelegate(open, "TriggerSwap"));
+		// Showing the panel stops the camera's idle tour.
+		SendMethodMessage stop = panel.gameObject.AddComponent<SendMethodMessage>();
+		stop.SendToMessage = GameObject.Find("CameraRig");
+		stop.MessageString = "StopIdlePath";
 	}
 
 	// The controls tutorial: key and mouse hints lit while used, and a finger that moves about.
-	static void Tutorial(Transform ui)
+	static void Tutorial(Transform ui, GuiLabels labels)
 	{
 		TutControl tutorial = IslandPrefabs.Node<TutControl>("Tutorial", ui);
 		string[] keys = { "Key_Left", "Key_Down", "Key_Right", "Key_Up" }, mouse = { "Mouse_Left", "Mouse_ScrollUp", "Mouse_ScrollDown", "Mouse_Right" };
@@ -525,5 +569,8 @@ public static class IslandScene
 		lights.UIPoint = IslandPrefabs.Node<Light>("Light_Point", lights.transform);
 		LightsAI dimmer = lights.UIPoint.gameObject.AddComponent<LightsAI>();
 		dimmer.StartIntensity = 1;
+		// The achievements button flashes the point light over itself as it is pressed.
+		Transform lit = labels.TopAchievementButton.transform;
+		lit.GetComponent<UIButton>().onClick.Add(new EventDelegate(lights, "MovePoint") { parameters = new[] { new EventDelegate.Parameter(lit, null) } });
 	}
 }

@@ -19,13 +19,13 @@ public static class Program
 	}
 
 	/// <summary>Scene 0 as the player goes through it: signs in (a new device account the first time; later the kept
-	/// PlayerPrefs sign in by themselves), presses Launch and waits for scene 1.</summary>
-	public static void Launch()
+	/// PlayerPrefs sign in by themselves), presses Launch and waits for scene 1. signIn names the sign-in button pressed when asked.</summary>
+	public static void Launch(string signIn = "Button_Device")
 	{
 		EngineHost.LoadScene(0);
 		EngineHost.Frame(); // DatabaseController's Start hides the Launch button
 		SceneKit.RunUntil(() => GameObject.Find("SocialButton") != null || GameObject.Find("LaunchButton") != null, "the sign-in buttons or the Launch button");
-		if (GameObject.Find("SocialButton") != null) SceneKit.Click(GameObject.Find("Button_Device"));
+		if (GameObject.Find("SocialButton") != null) SceneKit.Click(GameObject.Find(signIn));
 		SceneKit.RunUntil(() => GameObject.Find("LaunchButton") != null, "the Launch button");
 		SceneKit.Click(GameObject.Find("LaunchButton"));
 		SceneKit.RunUntil(() => DatabaseController.FullyLoaded && Application.loadedLevel == 1, "scene 1");

@@ -19,8 +19,8 @@ public class AmmoReload : MonoBehaviour
     }
 
     /// <summary>
-    /// Must be started with StartCoroutine. It acts only while BeginReload is false, and this
-    /// method never sets it back.
+    /// Must be started with StartCoroutine. It acts only while BeginReload is false, that is while
+    /// the clip is not already reloading.
     /// </summary>
     public IEnumerator SetReload()
     {
@@ -34,6 +34,7 @@ public class AmmoReload : MonoBehaviour
             yield return new WaitForSeconds(ReloadTimer);
             DatabaseController.Instance.GetSaveSystem.MasterShotAmmo++;
             GetSprite.color = Color.white;
+            BeginReload = false;
         }
     }
 }

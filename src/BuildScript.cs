@@ -163,6 +163,8 @@ public class BuildScript : MonoBehaviour {
 
 		isBeingWorkedOn = true;
 		IconString = _IconString;
+		// A new build takes its population as ReloadBeingWorked does; an upgrade keeps the old turret's.
+		if (!isUpgrade) AddRemoveDyPopAccordingToString (IconString, true);
 		TurretIndex = DatabaseController.Instance.GetSaveSystem.RealTurretIndex;
 
 		string Spliter = "|";

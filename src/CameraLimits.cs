@@ -134,7 +134,7 @@ public class CameraLimits : MonoBehaviour {
 	private bool OverrideHorizontal,OverrideVertical;
 	// Update is called once per frame
 	void Update () {
-	
+		MouseKeyboard();
 	}
 
 	/// <summary>
@@ -151,7 +151,7 @@ public class CameraLimits : MonoBehaviour {
 			RiseFall = Mathf.Clamp(TempRise, MinY,MaxY);
 		}
 		
-		cam.DOLocalMoveY(RiseFall,1);
+		cam.DOMoveY(RiseFall,1);
 	}
 	
 	void OnEnable(){
@@ -215,7 +215,7 @@ public class CameraLimits : MonoBehaviour {
 	void PlayIdlePath(){
 		isIdle = true;
 		// Position and rotation are saved so EnumStop can return the camera here.
-		LastPos = this.transform.position;
+		LastPos = this.transform.localPosition;
 		LastRot = this.transform.eulerAngles;
 		GetIdleCamAnim.Play();
 	}

@@ -85,20 +85,12 @@ public class CastleScript : MonoBehaviour {
 			mesh.material = NormalMat;
 		}
 		
-		float CurHealth = DatabaseController.Instance.GetSaveSystem.DyMaxHealth * 100;
-		// CacheHealth must have been called first; CacheHealthAmount is the divisor.
-		float CurHealthInPer = CurHealth / CacheHealthAmount;
-		float MaxPer = 1.0f;
-		float MinPer = 0.9f;
-		// Only entries 1 to 10 are heart icons, so MeshRend needs at least 11 elements. The band
-		// moves down 0.1 only for each icon that is still active.
+		// Only entries 1 to 10 are heart icons, so MeshRend needs at least 11 elements. Heart i stands
+		// for the i-th tenth, from the top, of the health CacheHealth took: it hides once the health is
+		// below that tenth, so 7 of 10 health leaves 7 hearts.
 		for(int i = 1; i < 11; i++){
-			if(MeshRend[i].gameObject.activeInHierarchy) {
-				if(CurHealthInPer < MaxPer && CurHealthInPer > MinPer) {
-					MeshRend[i].gameObject.SetActive(false);
-				}
-				MaxPer -= 0.1f;
-				MinPer -= 0.1f;
+			if(DatabaseController.Instance.GetSaveSystem.DyMaxHealth * 10 < CacheHealthAmount * (11 - i)) {
+				MeshRend[i].gameObject.SetActive(false);
 			}
 		}
 		BoolRecieveDamge = false;

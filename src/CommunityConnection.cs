@@ -13,6 +13,8 @@ public class CommunityConnection : MonoBehaviour
 	/// </summary>
 	public void GameCenterConnect ()
 	{
+		// A second connect (the launch's, then the Google button's) must not add the handlers twice.
+		OnDestroy ();
 
 		GooglePlayConnection.ActionPlayerConnected += OnPlayerConnected;
 		GooglePlayConnection.ActionPlayerDisconnected += OnPlayerDisconnected;
@@ -78,6 +80,8 @@ public class CommunityConnection : MonoBehaviour
 			Debug.Log ("Connected!");
 		} else {
 			Debug.Log ("Cnnection failed with code: " + result.code.ToString ());
+			// The launch waits for this sign-in; without it the player goes on with the others.
+			DatabaseController.Instance.OkToProceed = true;
 		}
 	}
 	
@@ -166,6 +170,12 @@ public class CommunityConnection : MonoBehaviour
 			}
 		
 			GooglePlayManager.Instance.LoadAchievements();
+			// A sign-in the player asked for (DatabaseController.SendGoogleConnect) goes on to the
+			// game server with the token.
+			if (DatabaseController.Instance.UseGooglePlay)
+			{
+				DatabaseController.Instance.GSSendGoogleConnect();
+			}
 			// Set last so anything waiting on OkToProceed sees the sign-in state, menu and profile
 			// already updated.
 			DatabaseController.Instance.OkToProceed = true;

@@ -512,6 +512,7 @@ public class CraftSlot : MonoBehaviour {
 		if (IsInvoking("TimeOut")) {
 			CancelInvoke("TimeOut");
 		}
+		AndroidNotificationManager.Instance.CancelLocalNotification(PushID, true);
 
 
 		switch (CraftList) {

@@ -290,6 +290,7 @@ public class DatabaseController : MonoBehaviour {
 		GetSaveSystem.ServerTimeStamp = Convert.ToDateTime(ServerTime);
 		Debug.Log ("GameSpark ServerTime: "+ GetSaveSystem.ServerTimeStamp);
 		GetSaveSystem.StartInvokeServerTime ();
+		GetPremiumContent();
         if (PlayerData.GetBoolean("Online") != null)
         {
             if ((bool)PlayerData.GetBoolean("Online") == true){
@@ -989,7 +990,7 @@ public class DatabaseController : MonoBehaviour {
     public void PermissionDenied()
     {
         appendLog("Result: Player denied permission or closed permission window.");
-        FacebookConnection.Instance.StartConnection();
+        NGUITools.SetActive(SocialButton, true);
     }
 
     public void VisitPlayerWorld(string FacebookID)
@@ -1134,8 +1135,10 @@ public class DatabaseController : MonoBehaviour {
 			else
 			{
                 
+                 // One gift timer a day: later gifts of the same day keep its end.
                  if(GetSaveSystem.GiftTimer == string.Empty){
 	                   GetSaveSystem.GiftTimer = GetSaveSystem.ServerTimeStamp.AddHours(24).ToString();
+	                   GUILogics.Instance.CreateTimeManager(this.gameObject, "GiftFriendTimeOut", GetSaveSystem.ServerTimeStamp.AddHours(24));
 	                }
 				foreach(KeyValuePair<string ,GameObject> Friend in FacebookConnection.Instance.GiftSelectedFriends){
 					Friend.Value.GetComponent<FriendProfile>().GiftButton.GetComponent<BoxCollider>().enabled			= false;
@@ -1147,9 +1150,22 @@ public class DatabaseController : MonoBehaviour {
 				}			
 				GuiLabels.Instance.SendAllGiftButton.GetComponent<BoxCollider>().enabled = false;
 				GuiLabels.Instance.SendAllGiftButton.GetComponent<UISprite>().color = Color.grey;
-                GUILogics.Instance.CreateTimeManager(this.gameObject, "GiftFriendTimeOut", GetSaveSystem.ServerTimeStamp.AddHours(24));
+				GetSaveSystem.SaveAll();
 			}
 		});
+	}
+
+	/// <summary>
+	/// The gift timer's end: the friends gifted today can be gifted again.
+	/// </summary>
+	void GiftFriendTimeOut(){
+		foreach(string friend in GetSaveSystem.TodayGift){
+			FacebookConnection.Instance.GiftSelectedFriends.Remove(friend);
+		}
+		GetSaveSystem.GiftTimer = string.Empty;
+		GetSaveSystem.TodayGift.Clear();
+		FacebookConnection.Instance.ResetRows();
+		GetSaveSystem.SaveAll();
 	}
 
 	public void DeleteMail(string MailID , Transform CallTran , Dictionary <string , object> RewardObject)

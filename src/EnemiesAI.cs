@@ -157,6 +157,7 @@ public class EnemiesAI : MonoBehaviour
         GetSeeker = thisGameObject.GetComponent<Seeker>();
         DefaultLayer = thisGameObject.layer;
         AttackInterValCurrent = AttackInterVal;
+        CacheBodyScale = TweenObject.transform.localScale;
 
 
     }
@@ -166,6 +167,7 @@ public class EnemiesAI : MonoBehaviour
     float CacheSpeed;
     float ShowLifeBar;
     float CacheAttackDamage;
+    Vector3 CacheBodyScale;
     
     /// <summary>
     /// Replaces the fire controller's whole event list with one entry, so any earlier entries are
@@ -220,6 +222,12 @@ public class EnemiesAI : MonoBehaviour
         
         // Re-enables the collider that the death paths disable before despawning.
         thisGameObject.GetComponent<CapsuleCollider>().enabled = true;
+        // A reused monster comes back as a plain one: not a boss (SetAsBoss follows for one), and
+        // free of the burn and slow flags that a death in the middle of them leaves set.
+        isBoss = false;
+        TweenObject.transform.localScale = CacheBodyScale;
+        isBurn = false;
+        isFrozen = false;
     }
     /// <summary>
     /// The hit delegate is removed here and re-added in ResetSpawn, so each spawn keeps exactly one
@@ -709,17 +717,15 @@ public class EnemiesAI : MonoBehaviour
                     TotalDamage += (int)info.value;
                 break;
                 
-                // Critical multiplies only the damage summed before it in the list, so entry order
-                // matters. Example: 20 damage, multiplier 2 gives 20 + 40 = 60.
+                // Critical multiplies the hit's whole damage, added up after the list: TurretAI puts
+                // its Damage entry last. Example: 20 damage, multiplier 2 gives 20 + 40 = 60.
                 case "Critical":
                     int CritRate = UnityEngine.Random.Range(0, 100);
                     if (CritRate <= info.value)
                     {
-                        int Damage = TotalDamage;
                         DamageText = "CRITICAL!";
                         PoolManager.Pools["Particles"].Spawn("CriticalHit", new Vector3(thisTran.position.x, thisTran.position.y + 1, thisTran.position.z), Quaternion.identity);
                         MultiplyBy = (int)info.duration;
-                        TotalDamage += (Damage * MultiplyBy);
                     }
                     break;
 
@@ -804,6 +810,7 @@ public class EnemiesAI : MonoBehaviour
             }
         }
  
+        TotalDamage += TotalDamage * MultiplyBy;
         BaseHP -= TotalDamage;
         // Life bar takes a 0–100 percentage: 150 of 300 HP shows 50.
         GetLifeBar.SetValueCurrent((int)(((float)BaseHP / (float)FullHealth) * 100));

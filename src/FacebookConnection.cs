@@ -17,6 +17,9 @@ public class FacebookConnection : MonoBehaviour {
 	public int FriendCount;
 	public int FriendCountTotal;
 	public Dictionary<string,GameObject> GiftSelectedFriends = new Dictionary<string,GameObject>();
+	// What each gift mail carries
+	public string GiftSprite = "Diamond";
+	public int GiftDiamonds = 1;
 
 	void Awake(){
 		Instance = this;
@@ -49,6 +52,8 @@ public class FacebookConnection : MonoBehaviour {
 				return;
 			}
 			DatabaseController.Instance.GetSaveSystem.FriendsList = new Dictionary<string,object>(result.ResultDictionary);
+			// Set before the rows are made: each row's Start reads its name only when signed in.
+			DatabaseController.Instance.FacebookisAuthenthicated = true;
 			StartCoroutine(LoadFriendNameAndPic());
 		});
 	}
@@ -65,6 +70,7 @@ public class FacebookConnection : MonoBehaviour {
 			row.name = fid;
 			row.transform.parent = FriendGrid;
 			row.transform.localScale = Vector3.one;
+			row.SetActive(true);
 			FriendProfile profile = row.GetComponent<FriendProfile>();
 			profile.PlayerID = fid;
 			bool loaded = false;
@@ -79,9 +85,38 @@ public class FacebookConnection : MonoBehaviour {
 		}
 		FriendGrid.GetComponent<UIGrid>().repositionNow = true;
 		isDownloading = false;
-		DatabaseController.Instance.FacebookisAuthenthicated = true;
 		LoggedIn = true;
 		PlayerPrefs.SetInt("SocialConnect", 1);
-		DatabaseController.Instance.SetLaunchButton(true);
+		// The Launch button shows once the game server has loaded the record (VitalData).
+		DatabaseController.Instance.SetLaunchButton(false);
+	}
+
+	/// <summary>
+	/// The send-all button: one gift mail to each selected friend not yet gifted today.
+	/// </summary>
+	public void SendAllGift(){
+		foreach (string fid in new List<string>(GiftSelectedFriends.Keys)) {
+			if (!DatabaseController.Instance.GetSaveSystem.TodayGift.Contains(fid)) {
+				DatabaseController.Instance.SendGiftMail(fid, GiftSprite, GiftDiamonds);
+			}
+		}
+	}
+
+	/// <summary>
+	/// On the island's load and at the gift timer's end: every friend can be visited again, the rows
+	/// of the friends gifted today (TodayGift holds row names) are greyed and the others can be
+	/// selected again; a selection not yet sent keeps its look.
+	/// </summary>
+	public void ResetRows(){
+		foreach (Transform row in FriendGrid) {
+			FriendProfile profile = row.GetComponent<FriendProfile>();
+			profile.VisitButton.GetComponent<BoxCollider>().enabled = true;
+			profile.VisitButton.GetComponent<UISprite>().color = Color.white;
+			if (GiftSelectedFriends.ContainsKey(row.name)) {
+				continue;
+			}
+			profile.ResetGUI();
+			profile.SetToActive(!DatabaseController.Instance.GetSaveSystem.TodayGift.Contains(row.name));
+		}
 	}
 }

@@ -46,9 +46,8 @@ public class FriendProfile : MonoBehaviour {
 	
 	public void isSelected() {
 
-		// Deselecting is also blocked once GiftAmount hits 0, so the last selection can't be
-		// undone by this path.
-		if (DatabaseController.Instance.GetSaveSystem.GiftAmount > 0) {
+		// A selection is refused once GiftAmount hits 0; deselecting gives the gift back.
+		if (selected || DatabaseController.Instance.GetSaveSystem.GiftAmount > 0) {
 			selected = !selected;
 
 			// Each toggle moves one gift between the remaining count and the reward tally, keeping
@@ -133,6 +132,7 @@ public class FriendProfile : MonoBehaviour {
 	}
 	
 	public void ResetGUI() {
+		selected = false;
 		SelectedSprite.color = Color.white;
 	}
 	

@@ -211,6 +211,24 @@ public class GUILogics : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// The mounted turret's unmount button: gives the camera and the controls back.
+	/// </summary>
+	public void UnmountTurret(){
+		TurretAI turret = DatabaseController.Instance.GetSaveSystem.HoldTurretAI;
+		if(turret != null){
+			turret.TurretIsUnmounted();
+		}
+	}
+
+	/// <summary>
+	/// The visit's Home button: the player's own island loads again from the record.
+	/// </summary>
+	public void ReturnHome(){
+		TweenAlpha.Begin(GUIBlocker, 0.3f, 1f);
+		DatabaseController.Instance.StartCoroutine(DatabaseController.Instance.LoadNewScene(1, GUIBlocker.GetComponent<GUIBlockerContainer>().LoadingText));
+	}
+
+	/// <summary>
 	/// Sends message to sender once the server time reaches finish.
 	/// </summary>
 	public void CreateTimeManager(GameObject sender, string message, DateTime finish){

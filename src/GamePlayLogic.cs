@@ -71,6 +71,8 @@ public class GamePlayLogic : MonoBehaviour {
 			save.DyMail = 0;
 			save.DyCurrentInventory = 1;
 			save.HoldTurretAI = null;
+			// A master shot a ready ammo clip: each clip's AmmoReload takes one and gives it back.
+			save.MasterShotAmmo = GuiLabels.Instance.AmmoClip.Length;
 			save.HoldTurret.Clear();
 			save.PendingBlock.Clear();
 		}
@@ -150,6 +152,13 @@ public class GamePlayLogic : MonoBehaviour {
 				timer.RestartTime(Convert.ToDateTime(stamps[0]), Convert.ToDateTime(stamps[1]));
 			}
 		}
+
+		// The gift timer goes on from the record (DatabaseController.SendGiftMail starts it); until
+		// it ends, the friends gifted today stay greyed. A friend just visited can be visited again.
+		if(!string.IsNullOrEmpty(save.GiftTimer)){
+			GUILogics.Instance.CreateTimeManager(DatabaseController.Instance.gameObject, "GiftFriendTimeOut", Convert.ToDateTime(save.GiftTimer));
+		}
+		FacebookConnection.Instance.ResetRows();
 
 		WaveSet.Instance.EnableOnScreenButtons();
 		save.DyUpdate = true;
@@ -236,13 +245,19 @@ public class GamePlayLogic : MonoBehaviour {
 	// EquiptList the loadout, in order.
 	void ReloadSlots(SaveSystem save){
 		Inventory inventory = Inventory.Instance;
+		UnlockInventoryPages(save);
+		FillSlots(inventory.MaterialSlots, save.InventoryItem, true);
+		FillSlots(inventory.TowerSlots, save.EquiptList, false);
+	}
+
+	// Also when a page is bought (UITransitions.SubmitProduct).
+	public void UnlockInventoryPages(SaveSystem save){
+		Inventory inventory = Inventory.Instance;
 		for(int page = 1; page < inventory.InvenotrySlots.Length; page++){
 			foreach(InventoryInfo slot in inventory.InvenotrySlots[page].GetComponentsInChildren<InventoryInfo>(true)){
 				slot.isUnlock = page <= save.DecryptInt(save.InventoryLevel);
 			}
 		}
-		FillSlots(inventory.MaterialSlots, save.InventoryItem, true);
-		FillSlots(inventory.TowerSlots, save.EquiptList, false);
 	}
 
 	void FillSlots(InventoryInfo[] slots, List<string> items, bool unlockedOnly){

@@ -27,6 +27,9 @@ public class GuiLabels : MonoBehaviour {
 	public GameObject[] AmmoClip;
 	public UIProgressBar ProgressBar;
 	public StatsTimer LifeTimer;
+	// Life and energy now, as a share of their maximum
+	public UIProgressBar LifeBar;
+	public UIProgressBar EnergyBar;
 
 	// Social
 	public GameObject SendAllGiftButton;
@@ -52,6 +55,16 @@ public class GuiLabels : MonoBehaviour {
 
 	void Awake(){
 		Instance = this;
+	}
+
+	void Update(){
+		SaveSystem save = DatabaseController.Instance.GetSaveSystem;
+		if(LifeBar != null && save.MaxHealth > 0){
+			LifeBar.value = (float)save.DyMaxHealth / save.MaxHealth;
+		}
+		if(EnergyBar != null && save.MaxEnergy > 0){
+			EnergyBar.value = (float)save.DyMaxEnergy / save.MaxEnergy;
+		}
 	}
 
 	void OnDestroy(){

@@ -281,7 +281,7 @@ public class Inventory : MonoBehaviour
 
                     if (SendBackToInfo != null)
                     {
-                        _Info.InventoryString = SendBackToInfo.InventoryString;
+                        _Info.InventoryString = SlotArt + "|" + SlotAmount + "|" + AddSlotType(SlotType);
                         SendBackToInfo.SetEmpty();
                     }
                     else

@@ -230,6 +230,7 @@ public class InventoryInfo : MonoBehaviour {
         // Gold and sound come first; DecreaseAmount may empty the slot and clear
         // CostAmount-related state afterwards.
         DecreaseAmount();
+        Save.SaveAll();
     }
 
     /// <summary>
@@ -293,6 +294,7 @@ public class InventoryInfo : MonoBehaviour {
                                 GUILogics.Instance.SellUI.KillLabel.text = ReturnValue.ToString();
                                 GUILogics.Instance.SellUI.transform.localPosition = Vector3.zero;
                                 NGUITools.SetActive(GUILogics.Instance.SellUI.gameObject, true);
+                                SetSellButton(ReturnValue);
 
 
                                 break;
@@ -340,6 +342,8 @@ public class InventoryInfo : MonoBehaviour {
                                 GUILogics.Instance.SellUI.TurretName.text = SlotArt;
                                 GUILogics.Instance.SellUI.KillLabel.text = ReturnValue.ToString();
                                 GUILogics.Instance.SellUI.transform.localPosition = Vector3.zero;
+                                NGUITools.SetActive(GUILogics.Instance.SellUI.gameObject, true);
+                                SetSellButton(ReturnValue);
                                 break;
                             default:
                                 break;
@@ -366,6 +370,15 @@ public class InventoryInfo : MonoBehaviour {
         }
         // Runs after every branch, including those that only log or do nothing.
         GUILogics.Instance.PlaceObject(this);
+    }
+
+    /// <summary>
+    /// The sell panel's sell button sells this slot for the shown price: SellObject pays half the
+    /// cost, so the cost is twice the price.
+    /// </summary>
+    void SetSellButton(int price) {
+        CostAmount = price * 2;
+        GUILogics.Instance.SellUI.UpgradeButton.onClick = new List<EventDelegate> { new EventDelegate(SellObject) };
     }
 
     /// <summary>

@@ -431,6 +431,7 @@ public class ObjectInteraction : MonoBehaviour
 				{
 					placed = GUILogics.Instance.SetObject(slotArt + "_FAKE", "Turrets", GamePlayLogic.Instance.GetGrid.NearestBoxW(hit.point), GamePlayLogic.Instance.PlayerOWN);
 					placed.GetComponent<BuildScript>().TempGameObject = placed;
+					placed.GetComponent<BuildScript>().BeingWorked(slotArt + "_FAKE");
 					// The pathfinding graph is rebuilt over the new collider's bounds so that
 					// units route around the placed object.
 					Pathfinding.GraphUpdateObject graphUpdate = new Pathfinding.GraphUpdateObject(placed.GetComponent<BoxCollider>().bounds);

@@ -144,32 +144,28 @@ public class PlayerBlockScript : MonoBehaviour
 		RaycastHit hit;
 		// Does the ray intersect with other bounding box
 		Vector3 fwd = thisTransform.TransformDirection (Vector3.up * 2);
-		if (Physics.Raycast (thisTransform.position, fwd, out hit, 2)) {
-			if (hit.transform.gameObject.layer == 10) {
-				Debug.Log ("Tower On Top");
-				return false;
-			} else {
-				bool GotSpace = Inventory.Instance.SendToEquip (SpriteImageName, 1, InventoryInfo._SlotType.Wall, null, false);
-				if (GotSpace) {
-
-					//Update tile vector
-					Bounds b = gameObject.GetComponent<BoxCollider> ().bounds;
-					GraphUpdateObject guo = new GraphUpdateObject (b);
-					AstarPath.active.UpdateGraphs (guo, 0f);
-
-					GUILogics.Instance.GetGridData.RemoveOccupiedPosition (StoredPosition);
-					PathologicalGames.PoolManager.Pools ["Particles"].Spawn ("BoxEffect", thisTransform.position, Quaternion.identity);
-
-					// After the 0.1 s delay, OnDespawned also drops the save entry and the hit
-					// delegate and rescans the graph.
-					PoolManager.Pools ["BlockMaps"].Despawn (thisTransform, 0.1f);
-					return true;
-				} else {
-					return false;
-				}
-			}
-		} else {	
+		if (Physics.Raycast (thisTransform.position, fwd, out hit, 2) && hit.transform.gameObject.layer == 10) {
+			Debug.Log ("Tower On Top");
 			return false;
+		} else {
+			bool GotSpace = Inventory.Instance.SendToEquip (SpriteImageName, 1, InventoryInfo._SlotType.Wall, null, false);
+			if (GotSpace) {
+
+				//Update tile vector
+				Bounds b = gameObject.GetComponent<BoxCollider> ().bounds;
+				GraphUpdateObject guo = new GraphUpdateObject (b);
+				AstarPath.active.UpdateGraphs (guo, 0f);
+
+				GUILogics.Instance.GetGridData.RemoveOccupiedPosition (StoredPosition);
+				PathologicalGames.PoolManager.Pools ["Particles"].Spawn ("BoxEffect", thisTransform.position, Quaternion.identity);
+
+				// After the 0.1 s delay, OnDespawned also drops the save entry and the hit
+				// delegate and rescans the graph.
+				PoolManager.Pools ["BlockMaps"].Despawn (thisTransform, 0.1f);
+				return true;
+			} else {
+				return false;
+			}
 		}
 	}
 

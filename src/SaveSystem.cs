@@ -15,11 +15,12 @@ public class SaveSystem : MonoBehaviour {
 	public static SaveSystem Instance;
 
 	//Account
-	public string PlayerID;
-	public string PlayerName;
-	public string FacebookID;
-	public string TwitterID;
-	public string GoogleID;
+	// Empty, not null, as Unity serializes a scene object's strings: the gift mail sends them all.
+	public string PlayerID = string.Empty;
+	public string PlayerName = string.Empty;
+	public string FacebookID = string.Empty;
+	public string TwitterID = string.Empty;
+	public string GoogleID = string.Empty;
 	public bool NewPlayer;
 	public string BuildIndex = string.Empty;
 	public Texture2D MyProfilePic;

@@ -37,7 +37,7 @@ public class StatsTimer : MonoBehaviour  {
 			{
 				isAlreadyStarted = true;
 			FinishValue = new TimeSpan(0,0,FinishMinutes,0);
-			InitTimeStamp = DateTime.Now;
+			InitTimeStamp = DatabaseController.Instance.GetSaveSystem.ServerTimeStamp;
 			FinishTimeStamp = InitTimeStamp.Add(FinishValue);
 			if(DatabaseController.Instance.GetSaveSystem.LifeTimer == string.Empty)
 			{
@@ -49,12 +49,8 @@ public class StatsTimer : MonoBehaviour  {
 				string firstTimeStampString = DatabaseController.Instance.GetSaveSystem.LifeTimer;
 				string[] Split = firstTimeStampString.Split(delimiter);
 				
-				// With a saved timer, the finish moves past the saved finish by one period per
-				// missing point. For example, MaxHealth 5, DyMaxHealth 2 and 10 minutes gives the
-				// saved finish plus 30 minutes.
-				int difference = DatabaseController.Instance.GetSaveSystem.MaxHealth - DatabaseController.Instance.GetSaveSystem.DyMaxHealth;
-				int mul = difference * FinishMinutes;
-				FinishTimeStamp = Convert.ToDateTime(Split[1]).AddMinutes(mul);
+				// With a saved timer, the next point comes one period after the saved finish.
+				FinishTimeStamp = Convert.ToDateTime(Split[1]).AddMinutes(FinishMinutes);
 				
 				DatabaseController.Instance.GetSaveSystem.LifeTimer = InitTimeStamp.ToString()+"|"+FinishTimeStamp.ToString();
 				
@@ -74,7 +70,7 @@ public class StatsTimer : MonoBehaviour  {
 				{
 					isAlreadyStarted = true;
 					FinishValue = new TimeSpan(0,0,FinishMinutes,0);
-					InitTimeStamp = DateTime.Now;
+					InitTimeStamp = DatabaseController.Instance.GetSaveSystem.ServerTimeStamp;
 					FinishTimeStamp = InitTimeStamp.Add(FinishValue);
 					if(DatabaseController.Instance.GetSaveSystem.EnergyTimer == string.Empty)
 					{
@@ -84,9 +80,7 @@ public class StatsTimer : MonoBehaviour  {
 						string firstTimeStampString = DatabaseController.Instance.GetSaveSystem.EnergyTimer;
 						string[] Split = firstTimeStampString.Split(delimiter);
 						
-						int difference = DatabaseController.Instance.GetSaveSystem.MaxEnergy - DatabaseController.Instance.GetSaveSystem.DyMaxEnergy;
-						int mul = difference * FinishMinutes;
-						FinishTimeStamp = Convert.ToDateTime(Split[1]).AddMinutes(mul);
+						FinishTimeStamp = Convert.ToDateTime(Split[1]).AddMinutes(FinishMinutes);
 						
 						DatabaseController.Instance.GetSaveSystem.EnergyTimer = InitTimeStamp.ToString()+"|"+FinishTimeStamp.ToString();
 						
@@ -106,11 +100,11 @@ public class StatsTimer : MonoBehaviour  {
 			switch(TimerType)
 			{
 				case _TimerType.LifeTimer:
-					InitTimeStamp = DateTime.Now;
+					InitTimeStamp = DatabaseController.Instance.GetSaveSystem.ServerTimeStamp;
 					DatabaseController.Instance.GetSaveSystem.LifeTimer = InitTimeStamp.ToString()+"|"+FinishTimeStamp.ToString();
 					break;
 				case _TimerType.EnergyTimer:
-					InitTimeStamp = DateTime.Now;
+					InitTimeStamp = DatabaseController.Instance.GetSaveSystem.ServerTimeStamp;
 					DatabaseController.Instance.GetSaveSystem.EnergyTimer = InitTimeStamp.ToString()+"|"+FinishTimeStamp.ToString();
 					break;
 			}

@@ -155,10 +155,9 @@ public class TurretAI : MonoBehaviour
 		
 		if(DatabaseController.Instance.GetSaveSystem.PlayerAbilityInfo.Count > 0){
 			foreach(EventFireController FC in GetFireController){
-				// Every controller is handed the same list instance from the save system, so the
-				// Damage entry added below, and any later clear, also act on PlayerAbilityInfo
-				// itself.
-				FC.eventInfoList = DatabaseController.Instance.GetSaveSystem.PlayerAbilityInfo;
+				// Each turret gets its own copy of the player's abilities, so the Damage entry added
+				// below and a later clear leave PlayerAbilityInfo and the other turrets alone.
+				FC.eventInfoList = AbilityCopy();
 				if(DatabaseController.Instance.GetSaveSystem.RateOfFire != 1){
 					// The interval is shortened by the saved fraction of the cached base interval;
 					// with a base of 2 seconds and RateOfFire 0.25, the interval becomes 2 - 0.5 =
@@ -202,7 +201,7 @@ public class TurretAI : MonoBehaviour
 		
 		if(DatabaseController.Instance.GetSaveSystem.PlayerAbilityInfo.Count > 0){
 			foreach(EventFireController FC in GetFireController){
-				FC.eventInfoList = DatabaseController.Instance.GetSaveSystem.PlayerAbilityInfo;
+				FC.eventInfoList = AbilityCopy();
 				if(DatabaseController.Instance.GetSaveSystem.RateOfFire != 1){
 					FC.interval = CacheROF - (CacheROF * DatabaseController.Instance.GetSaveSystem.RateOfFire);
 				}
@@ -214,11 +213,17 @@ public class TurretAI : MonoBehaviour
 		StartCoroutine(EventInfoView());
 	}
 	
+	EventInfoList AbilityCopy(){
+		EventInfoList copy = new EventInfoList();
+		foreach(EventInfo info in DatabaseController.Instance.GetSaveSystem.PlayerAbilityInfo){
+			copy.Add(info);
+		}
+		return copy;
+	}
+	
 	public void ClearEventInfo(){
 		
 		foreach(EventFireController FC in GetFireController){
-			// This clears the list each controller points at; after CreateEventInfo has run, that
-			// is the shared save-system ability list, not a private copy.
 			FC.eventInfoList.Clear();
 			FC.interval = CacheROF;
 		}
@@ -628,7 +633,9 @@ public class TurretAI : MonoBehaviour
 	
 	IEnumerator FireMasterShot(){
 		
-		for(int i =0; i < DatabaseController.Instance.GetSaveSystem.MasterShotAmmo; i++){
+		// Counted before the loop: each clip's SetReload takes its ammo at once.
+		int Ammo = DatabaseController.Instance.GetSaveSystem.MasterShotAmmo;
+		for(int i =0; i < Ammo; i++){
 			StartCoroutine(GuiLabels.Instance.AmmoClip[i].GetComponent<AmmoReload>().SetReload());
 			FireWeapon();
 			yield return new WaitForSeconds(0.1f);
@@ -977,7 +984,7 @@ public class TurretAI : MonoBehaviour
 		GamePlayLogic.Instance.GameCamera.transform.DOLocalRotate(GamePlayLogic.Instance.GameCamera.GetComponent<CPEMouseLook>().HoldRot , 1f).SetDelay(0.5f);
 
 		AreaScript.gameObject.SetActive(true);
-		TurretLook.enabled = false;
+		TurretLook.enabled = true;
 		CameraLimits.Instance.RegisteredTouchEvent();
 		CameraLimits.Instance.LockCommand = false;
 		CameraLimits.Instance.GetMouseLook.SetLook = false;

@@ -121,6 +121,23 @@ public class UITransitions : MonoBehaviour {
 	#region =====PopWindows=====
 	
 	/// <summary>
+	/// The inventory and shop buttons open and close their window. While the inventory is open a
+	/// loadout tap sends the item back to the inventory; while the shop is open it shows its price.
+	/// </summary>
+	public void InventoryWindow(){
+		ToggleWindow(GUILogics._GameMode.InInventoryMode);
+	}
+	
+	public void ShopWindow(){
+		ToggleWindow(GUILogics._GameMode.InShopMode);
+	}
+	
+	void ToggleWindow(GUILogics._GameMode window){
+		bool open = GUILogics.Instance.GameMode != window;
+		GUILogics.Instance.GameMode = open ? window : GetWaveSet.WaveStarted ? GUILogics._GameMode.InBattleMode : GUILogics._GameMode.InIdleMode;
+	}
+	
+	/// <summary>
 	/// This copies the chosen item's art, title and description into the shared labels and
 	/// remembers its ProductID and ShopText for SubmitProduct.
 	/// </summary>
@@ -396,6 +413,7 @@ public class UITransitions : MonoBehaviour {
 					PoolManager.Pools["ProjectileAudio"].Spawn("SpendDiamond", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
 					
 					NGUITools.SetActive(Inventory.Instance.InvNextButton, true);
+					GamePlayLogic.Instance.UnlockInventoryPages(DatabaseController.Instance.GetSaveSystem);
 					
 					GetShopText.InventoryCheck();
 				}else{
@@ -414,6 +432,7 @@ public class UITransitions : MonoBehaviour {
 					PoolManager.Pools["ProjectileAudio"].Spawn("SpendDiamond", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
 				
 					NGUITools.SetActive(Inventory.Instance.InvNextButton, true);
+					GamePlayLogic.Instance.UnlockInventoryPages(DatabaseController.Instance.GetSaveSystem);
 					
 					GetShopText.InventoryCheck();
 				}else{
@@ -432,6 +451,7 @@ public class UITransitions : MonoBehaviour {
 					PoolManager.Pools["ProjectileAudio"].Spawn("SpendDiamond", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
 				
 					NGUITools.SetActive(Inventory.Instance.InvNextButton, true);
+					GamePlayLogic.Instance.UnlockInventoryPages(DatabaseController.Instance.GetSaveSystem);
 					
 					GetShopText.InventoryCheck();
 				}else{

@@ -37,8 +37,9 @@ public class WaveSet : MonoBehaviour {
 	// Index 5 is PickTurretButton, index 8 the one that leaves edit mode.
 	public BoxCollider[] OnScreenButtons;
 
-	// CurrentWave counts the waves won: it picks Waves[CurrentWave], going round the list again
-	// once every wave has been won, and the monsters' level is CurrentWave + 1.
+	// CurrentWave is the number of the wave to play, from 1 (a new player's record): it picks
+	// Waves[CurrentWave - 1], going round the list again once every wave has been won, and the
+	// monsters' level is CurrentWave.
 	public List<Wave> Waves = new List<Wave>();
 	public Transform[] SpawnPoints;
 	public float SpawnInterval = 1f;
@@ -107,8 +108,8 @@ public class WaveSet : MonoBehaviour {
 			return;
 		}
 
-		int waveNumber = DatabaseController.Instance.GetSaveSystem.DecryptInt(DatabaseController.Instance.GetSaveSystem.CurrentWave);
-		Wave wave = Waves[waveNumber % Waves.Count];
+		int waveNumber = Mathf.Max(1, DatabaseController.Instance.GetSaveSystem.DecryptInt(DatabaseController.Instance.GetSaveSystem.CurrentWave));
+		Wave wave = Waves[(waveNumber - 1) % Waves.Count];
 
 		int count = 0;
 		foreach(WaveMonster monster in wave.Monsters){
@@ -132,7 +133,9 @@ public class WaveSet : MonoBehaviour {
 			}
 		}
 
-		Spawning = StartCoroutine(SpawnWave(wave, waveNumber + 1, count));
+		// The castle's hearts show its health against the health it starts the wave with.
+		CastleScript.Instance.CacheHealth();
+		Spawning = StartCoroutine(SpawnWave(wave, waveNumber, count));
 	}
 
 	IEnumerator SpawnWave(Wave wave, int level, int count){
@@ -143,8 +146,6 @@ public class WaveSet : MonoBehaviour {
 				Transform spawned = PoolManager.Pools["Monsters"].Spawn(monster.MonsterName, point.position, point.rotation);
 				EnemiesAI enemy = spawned.GetComponent<EnemiesAI>();
 				enemy.Level = level;
-				// A pooled monster keeps the boss flag from an earlier wave, so it is set each spawn.
-				enemy.isBoss = false;
 				if(wave.EndsWithBoss && count == 0){
 					enemy.SetAsBoss();
 				}

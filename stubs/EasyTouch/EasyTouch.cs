@@ -21,23 +21,32 @@ public static class EasyTouch
 	public static event DragHandler On_Drag;
 	public static event SwipeHandler On_Swipe;
 
+	// The object under the finger when it came down: a drag keeps it as its picked object, as EasyTouch does.
+	static GameObject s_Touched;
+
 	static EasyTouch()
 	{
 		EngineHost.Resetting += () =>
 		{
 			On_TouchStart = null; On_TouchUp = null; On_SimpleTap = null; On_DoubleTap = null;
-			On_DragStart = null; On_Drag = null; On_Swipe = null;
+			On_DragStart = null; On_Drag = null; On_Swipe = null; s_Touched = null;
 		};
 	}
 
-	public static void RaiseTouchStart(Vector2 screenPos) { Gesture g = Make(screenPos, Vector2.zero); if (On_TouchStart != null) On_TouchStart(g); }
-	public static void RaiseTouchUp(Vector2 screenPos) { Gesture g = Make(screenPos, Vector2.zero); if (On_TouchUp != null) On_TouchUp(g); }
+	public static void RaiseTouchStart(Vector2 screenPos) { Gesture g = Make(screenPos, Vector2.zero); s_Touched = g.pickedObject; if (On_TouchStart != null) On_TouchStart(g); }
+	public static void RaiseTouchUp(Vector2 screenPos) { Gesture g = Make(screenPos, Vector2.zero); s_Touched = null; if (On_TouchUp != null) On_TouchUp(g); }
 	public static void RaiseSimpleTap(Vector2 screenPos) { Gesture g = Make(screenPos, Vector2.zero); if (On_SimpleTap != null) On_SimpleTap(g); }
 	public static void RaiseDoubleTap(Vector2 screenPos) { Gesture g = Make(screenPos, Vector2.zero); if (On_DoubleTap != null) On_DoubleTap(g); }
-	public static void RaiseDragStart(Vector2 screenPos) { Gesture g = Make(screenPos, Vector2.zero); if (On_DragStart != null) On_DragStart(g); }
+	public static void RaiseDragStart(Vector2 screenPos) { Gesture g = Dragged(Make(screenPos, Vector2.zero)); if (On_DragStart != null) On_DragStart(g); }
 	/// <summary>A drag that moved by delta (screen pixels) this frame and is now at screenPos.</summary>
-	public static void RaiseDrag(Vector2 screenPos, Vector2 delta) { Gesture g = Make(screenPos, delta); if (On_Drag != null) On_Drag(g); }
+	public static void RaiseDrag(Vector2 screenPos, Vector2 delta) { Gesture g = Dragged(Make(screenPos, delta)); if (On_Drag != null) On_Drag(g); }
 	public static void RaiseSwipe(Vector2 screenPos, Vector2 delta) { Gesture g = Make(screenPos, delta); if (On_Swipe != null) On_Swipe(g); }
+
+	static Gesture Dragged(Gesture g)
+	{
+		if (s_Touched != null) g.pickedObject = s_Touched;
+		return g;
+	}
 
 	static Gesture Make(Vector2 screenPos, Vector2 delta)
 	{

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text.Json;
 
 namespace GameSparks.Core
 {
@@ -102,43 +101,17 @@ namespace GameSparks.Core
 		public GSRequestData AddObject(string key, GSData value) { return Add(key, value); }
 	}
 
-	/// <summary>Turns JSON text into Dictionary/List/long/double/string/bool and back, through System.Text.Json.</summary>
+	/// <summary>Turns JSON text into Dictionary/List/long/double/string/bool and back, through MiniJSON.</summary>
 	public static class GSJson
 	{
-		public static string To(object value) { return JsonSerializer.Serialize(value); }
+		public static string To(object value) { return Facebook.MiniJSON.Json.Serialize(value); }
 
-		public static object From(string json)
-		{
-			if (string.IsNullOrEmpty(json)) return null;
-			using (JsonDocument doc = JsonDocument.Parse(json)) return Convert(doc.RootElement);
-		}
+		public static object From(string json) { return Facebook.MiniJSON.Json.Deserialize(json); }
 
 		/// <summary>A deep copy through JSON, as data is when it crosses the wire.</summary>
 		public static Dictionary<string, object> Copy(IDictionary<string, object> value)
 		{
 			return value == null ? null : (Dictionary<string, object>)From(To(value));
-		}
-
-		static object Convert(JsonElement e)
-		{
-			switch (e.ValueKind)
-			{
-			case JsonValueKind.Object:
-				var dict = new Dictionary<string, object>();
-				foreach (JsonProperty p in e.EnumerateObject()) dict[p.Name] = Convert(p.Value);
-				return dict;
-			case JsonValueKind.Array:
-				var list = new List<object>();
-				foreach (JsonElement item in e.EnumerateArray()) list.Add(Convert(item));
-				return list;
-			case JsonValueKind.String: return e.GetString();
-			case JsonValueKind.Number:
-				long l;
-				return e.TryGetInt64(out l) ? (object)l : e.GetDouble();
-			case JsonValueKind.True: return true;
-			case JsonValueKind.False: return false;
-			default: return null;
-			}
 		}
 	}
 }

@@ -66,6 +66,7 @@ namespace UnityEngine
 			RunInvokes();
 			if (Tick != null) Tick(scaled);
 			CallAll("LateUpdate");
+			CallAll("OnGUI"); // once a frame, as the repaint event
 			ResumeRoutines(r => r is WaitForEndOfFrame);
 			foreach (var d in s_Destroys.Where(d => d.Value <= Time.time).ToList())
 			{

@@ -84,8 +84,12 @@ namespace UnityEngine
 				foreach (Collider c in go.GetComponents<Collider>())
 				{
 					float d;
-					if (!c.enabled || !c.bounds.IntersectRay(ray, out d) || d > maxDistance) continue;
-					hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = FaceNormal(c.bounds, ray.GetPoint(d), ray.direction) });
+					// As in Unity, a collider that the ray starts inside is not hit.
+					if (!c.enabled || c.bounds.Contains(ray.origin) || !c.bounds.IntersectRay(ray, out d) || d > maxDistance) continue;
+					// The point lies on the face it came in through.
+					Vector3 p = ray.GetPoint(d), n = FaceNormal(c.bounds, p, ray.direction);
+					for (int i = 0; i < 3; i++) if (n[i] != 0) p[i] = n[i] > 0 ? c.bounds.max[i] : c.bounds.min[i];
+					hits.Add(new RaycastHit { collider = c, distance = d, point = p, normal = n });
 				}
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
@@ -163,9 +167,10 @@ namespace UnityEngine
 		public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
 		public Ray ViewportPointToRay(Vector3 v)
 		{
-			if (orthographic) return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, 0)), transform.forward);
+			// The ray starts on the near clip plane, as Unity's does.
+			if (orthographic) return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), transform.forward);
 			Vector3 far = ViewportToWorldPoint(new Vector3(v.x, v.y, 1));
-			return new Ray(transform.position, far - transform.position);
+			return new Ray(transform.position + (far - transform.position) * nearClipPlane, far - transform.position);
 		}
 		public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
 	}
