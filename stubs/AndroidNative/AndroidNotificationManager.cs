@@ -1,12 +1,10 @@
 // Stand-in for the Android Native plugin's local notifications: scheduled ones are recorded until cancelled.
-using System;
 using System.Collections.Generic;
 
 public class AN_LocalNotificationTemplate
 {
 	public int id;
-	public string title, message;
-	public DateTime fireDate;
+	public string title;
 }
 
 public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager>
@@ -17,7 +15,7 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
 
 	public int ScheduleLocalNotification(string title, string message, int seconds)
 	{
-		var n = new AN_LocalNotificationTemplate { id = ++m_LastId, title = title, message = message, fireDate = DateTime.Now.AddSeconds(seconds) };
+		var n = new AN_LocalNotificationTemplate { id = ++m_LastId, title = title };
 		LocalNotifications.Add(n);
 		return n.id;
 	}

@@ -1,15 +1,15 @@
-// Stand-in for the Android Native plugin's Google Play services: sign-in (disconnected unless the host grants it), the OAuth token, achievements recorded.
+// Stand-in for the Android Native plugin's Google Play services: sign-in (disconnected unless the host grants it), the OAuth token, achievements.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
 
-public enum GPConnectionState { STATE_UNCONFIGURED, STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
+public enum GPConnectionState { STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
 
-public enum GP_ConnectionResultCode { SUCCESS = 0, SERVICE_MISSING = 1, SIGN_IN_REQUIRED = 4, NETWORK_ERROR = 7, CANCELED = 13 }
+public enum GP_ConnectionResultCode { SUCCESS = 0, SIGN_IN_REQUIRED = 4 }
 
-public enum GP_GamesStatusCodes { STATUS_OK = 0, STATUS_INTERNAL_ERROR = 1, STATUS_CLIENT_RECONNECT_REQUIRED = 2 }
+public enum GP_GamesStatusCodes { STATUS_OK = 0, STATUS_CLIENT_RECONNECT_REQUIRED = 2 }
 
 public class GooglePlayConnectionResult
 {
@@ -32,7 +32,6 @@ public class GooglePlayResult
 	public GP_GamesStatusCodes Response { get { return m_Response; } }
 	public string Message { get { return m_Message; } }
 	public bool IsSucceeded { get { return m_Response == GP_GamesStatusCodes.STATUS_OK; } }
-	public bool IsFailed { get { return !IsSucceeded; } }
 }
 
 public class GP_AchievementResult : GooglePlayResult
@@ -104,13 +103,6 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 		});
 	}
 
-	public void Disconnect()
-	{
-		if (s_State == GPConnectionState.STATE_DISCONNECTED) return;
-		s_State = GPConnectionState.STATE_DISCONNECTED;
-		if (ActionPlayerDisconnected != null) ActionPlayerDisconnected();
-	}
-
 	static string PlayerId(string account)
 	{
 		return "g" + Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(account))).Substring(0, 20).ToLowerInvariant();
@@ -130,8 +122,6 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	public string currentAccount;
 	public GooglePlayerTemplate player;
 	public List<string> deviceGoogleAccountList = new List<string>();
-	/// <summary>The achievements unlocked on Google Play, by id.</summary>
-	public List<string> UnlockedAchievements = new List<string>();
 
 	static Dictionary<string, GooglePlayerTemplate> s_Tokens = new Dictionary<string, GooglePlayerTemplate>();
 
@@ -146,15 +136,6 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	}
 
 	static bool Connected { get { return GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED; } }
-
-	public void RetrieveDeviceGoogleAccounts()
-	{
-		AN_Frames.Later(() =>
-		{
-			deviceGoogleAccountList = new List<string>(GooglePlayConnection.DeviceAccounts);
-			if (ActionAvailableDeviceAccountsLoaded != null) ActionAvailableDeviceAccountsLoaded(deviceGoogleAccountList);
-		});
-	}
 
 	/// <summary>Loads an OAuth token for the signed-in player; nothing comes while not connected.</summary>
 	public void LoadToken()
@@ -178,13 +159,12 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 		AN_Frames.Later(() => { if (ActionLeaderboardsLoaded != null) ActionLeaderboardsLoaded(Result("Leaderboards loaded")); });
 	}
 
-	/// <summary>Records the achievement as unlocked when signed in, and reports the outcome.</summary>
+	/// <summary>Unlocks the achievement when signed in, and reports the outcome.</summary>
 	public void UnlockAchievementById(string achievementId)
 	{
 		AN_Frames.Later(() =>
 		{
 			GooglePlayResult r = Result("Achievement unlocked");
-			if (r.IsSucceeded && !UnlockedAchievements.Contains(achievementId)) UnlockedAchievements.Add(achievementId);
 			if (ActionAchievementUpdated != null) ActionAchievementUpdated(new GP_AchievementResult(r.Response, r.Message, achievementId));
 		});
 	}

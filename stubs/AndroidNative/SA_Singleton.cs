@@ -33,7 +33,6 @@ public abstract class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour
 		}
 	}
 
-	public static bool HasInstance { get { return s_Instance != null; } }
 	/// <summary>True once the instance has been destroyed (on quit).</summary>
 	public static bool IsDestroyed { get { return s_Destroyed; } }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public struct ObscuredBool : IEquatable<ObscuredBool>
+	public struct ObscuredBool
 	{
 		[SerializeField] bool hiddenValue;
 
@@ -13,10 +13,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredBool(bool value) { return new ObscuredBool(value); }
 		public static implicit operator bool(ObscuredBool value) { return value.hiddenValue; }
-
-		public bool Equals(ObscuredBool other) { return hiddenValue == other.hiddenValue; }
-		public override bool Equals(object obj) { return obj is ObscuredBool && Equals((ObscuredBool)obj); }
-		public override int GetHashCode() { return hiddenValue.GetHashCode(); }
-		public override string ToString() { return hiddenValue.ToString(); }
 	}
 }

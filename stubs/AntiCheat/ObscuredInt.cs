@@ -5,7 +5,7 @@ using UnityEngine;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public struct ObscuredInt : IEquatable<ObscuredInt>, IFormattable
+	public struct ObscuredInt
 	{
 		[SerializeField] int hiddenValue;
 
@@ -17,11 +17,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static ObscuredInt operator ++(ObscuredInt input) { return new ObscuredInt(input.hiddenValue + 1); }
 		public static ObscuredInt operator --(ObscuredInt input) { return new ObscuredInt(input.hiddenValue - 1); }
 
-		public bool Equals(ObscuredInt other) { return hiddenValue == other.hiddenValue; }
-		public override bool Equals(object obj) { return obj is ObscuredInt && Equals((ObscuredInt)obj); }
-		public override int GetHashCode() { return hiddenValue.GetHashCode(); }
 		public override string ToString() { return hiddenValue.ToString(); }
-		public string ToString(string format) { return hiddenValue.ToString(format); }
-		public string ToString(string format, IFormatProvider provider) { return hiddenValue.ToString(format, provider); }
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-	public enum AxisConstraint { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
+	public enum AxisConstraint { None = 0, X = 2, Y = 4, Z = 8 }
 
 	public abstract class Tween
 	{

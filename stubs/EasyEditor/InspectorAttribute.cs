@@ -7,6 +7,5 @@ namespace EasyEditor
 	public class InspectorAttribute : Attribute
 	{
 		public string group;
-		public int order;
 	}
 }

@@ -37,10 +37,8 @@ public static class EasyTouch
 	public static void RaiseTouchUp(Vector2 screenPos) { Gesture g = Make(screenPos, Vector2.zero); s_Touched = null; if (On_TouchUp != null) On_TouchUp(g); }
 	public static void RaiseSimpleTap(Vector2 screenPos) { Gesture g = Make(screenPos, Vector2.zero); if (On_SimpleTap != null) On_SimpleTap(g); }
 	public static void RaiseDoubleTap(Vector2 screenPos) { Gesture g = Make(screenPos, Vector2.zero); if (On_DoubleTap != null) On_DoubleTap(g); }
-	public static void RaiseDragStart(Vector2 screenPos) { Gesture g = Dragged(Make(screenPos, Vector2.zero)); if (On_DragStart != null) On_DragStart(g); }
 	/// <summary>A drag that moved by delta (screen pixels) this frame and is now at screenPos.</summary>
 	public static void RaiseDrag(Vector2 screenPos, Vector2 delta) { Gesture g = Dragged(Make(screenPos, delta)); if (On_Drag != null) On_Drag(g); }
-	public static void RaiseSwipe(Vector2 screenPos, Vector2 delta) { Gesture g = Make(screenPos, delta); if (On_Swipe != null) On_Swipe(g); }
 
 	static Gesture Dragged(Gesture g)
 	{
@@ -51,7 +49,7 @@ public static class EasyTouch
 	static Gesture Make(Vector2 screenPos, Vector2 delta)
 	{
 		Input.mousePosition = new Vector3(screenPos.x, screenPos.y, 0);
-		var g = new Gesture { position = screenPos, deltaPosition = delta, swipeVector = delta, touchCount = 1 };
+		var g = new Gesture { deltaPosition = delta, swipeVector = delta };
 		Camera cam = Camera.main;
 		RaycastHit hit;
 		if (cam != null && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit)) g.pickedObject = hit.collider.gameObject;
@@ -59,14 +57,12 @@ public static class EasyTouch
 	}
 }
 
-/// <summary>One gesture: where it is, how it moved, and the object under it.</summary>
+/// <summary>One gesture: how it moved, and the object under it.</summary>
 public class Gesture
 {
-	public Vector2 position;
 	public Vector2 deltaPosition;
 	/// <summary>The movement of a drag or swipe.</summary>
 	public Vector2 swipeVector;
 	public float deltaPinch;
-	public int touchCount;
 	public GameObject pickedObject;
 }

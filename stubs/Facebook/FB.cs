@@ -7,27 +7,23 @@ using UnityEngine;
 namespace Facebook.Unity
 {
 	public delegate void InitDelegate();
-	public delegate void HideUnityDelegate(bool isUnityShown);
 	public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET }
 
 	public interface IResult
 	{
 		string Error { get; }
 		IDictionary<string, object> ResultDictionary { get; }
-		string RawResult { get; }
 		bool Cancelled { get; }
 	}
 
 	public interface ILoginResult : IResult
 	{
-		AccessToken AccessToken { get; }
 	}
 
 	public interface IGraphResult : IResult
 	{
-		IList<object> ResultList { get; }
 		Texture2D Texture { get; }
 	}
 
@@ -35,19 +31,16 @@ namespace Facebook.Unity
 	{
 		public string Error { get; set; }
 		public IDictionary<string, object> ResultDictionary { get; set; }
-		public string RawResult { get; set; }
 		public bool Cancelled { get; set; }
-		public AccessToken AccessToken { get; set; }
-		public IList<object> ResultList { get; set; }
 		public Texture2D Texture { get; set; }
 
 		public static FBResult Of(Dictionary<string, object> answer)
 		{
-			return new FBResult { ResultDictionary = answer, RawResult = MiniJSON.Json.Serialize(answer) };
+			return new FBResult { ResultDictionary = answer };
 		}
 		public static FBResult Failed(string error)
 		{
-			return new FBResult { Error = error, RawResult = MiniJSON.Json.Serialize(new Dictionary<string, object> { { "error", error } }) };
+			return new FBResult { Error = error };
 		}
 	}
 
@@ -58,11 +51,10 @@ namespace Facebook.Unity
 		public string TokenString { get; private set; }
 		public string UserId { get; private set; }
 		public DateTime ExpirationTime { get; private set; }
-		public IEnumerable<string> Permissions { get; private set; }
 
-		internal AccessToken(string tokenString, string userId, DateTime expirationTime, IEnumerable<string> permissions)
+		internal AccessToken(string tokenString, string userId, DateTime expirationTime)
 		{
-			TokenString = tokenString; UserId = userId; ExpirationTime = expirationTime; Permissions = permissions;
+			TokenString = tokenString; UserId = userId; ExpirationTime = expirationTime;
 		}
 	}
 
@@ -105,7 +97,7 @@ namespace Facebook.Unity
 		public static bool IsInitialized { get; private set; }
 		public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
-		public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+		public static void Init(InitDelegate onInitComplete = null)
 		{
 			Later(() =>
 			{
@@ -116,41 +108,26 @@ namespace Facebook.Unity
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
 		{
-			LogIn(permissions, callback);
-		}
-
-		public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
-		{
-			LogIn(permissions, callback);
-		}
-
-		static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
-		{
-			List<string> asked = permissions == null ? new List<string>() : permissions.ToList();
 			Later(() =>
 			{
 				FBResult result;
 				if (!IsInitialized) result = FBResult.Failed("FB.Init() has not been called.");
-				else if (!GrantLogIn) result = new FBResult { Cancelled = true, RawResult = "{\"cancelled\":true}", ResultDictionary = new Dictionary<string, object> { { "cancelled", true } } };
+				else if (!GrantLogIn) result = new FBResult { Cancelled = true, ResultDictionary = new Dictionary<string, object> { { "cancelled", true } } };
 				else
 				{
-					AccessToken token = AccessToken.CurrentAccessToken;
-					IEnumerable<string> granted = token == null ? asked : token.Permissions.Union(asked).ToList();
-					token = new AccessToken(Guid.NewGuid().ToString("N"), LogInUserId, DateTime.Now.AddDays(60), granted);
+					var token = new AccessToken(Guid.NewGuid().ToString("N"), LogInUserId, DateTime.Now.AddDays(60));
 					s_Granted[token.TokenString] = token;
 					s_GrantedNames[token.TokenString] = LogInName;
 					AccessToken.CurrentAccessToken = token;
 					result = FBResult.Of(new Dictionary<string, object> {
-						{ "access_token", token.TokenString }, { "user_id", token.UserId },
-						{ "permissions", string.Join(",", token.Permissions) }, { "expiration_timestamp", token.ExpirationTime.ToString("s") } });
-					result.AccessToken = token;
+						{ "access_token", token.TokenString }, { "user_id", token.UserId }, { "expiration_timestamp", token.ExpirationTime.ToString("s") } });
 				}
 				if (callback != null) callback(result);
 			});
 		}
 
 		/// <summary>Graph queries on "me" (id, first_name, name, friends, picture), "me/friends" and ".../picture".</summary>
-		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
+		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null)
 		{
 			Later(() =>
 			{
@@ -166,7 +143,7 @@ namespace Facebook.Unity
 			if (token == null) return FBResult.Failed("An active access token must be used to query information about the current user.");
 			string path = query.Split('?')[0].Trim('/');
 			string fields = query.Contains("?") ? query.Substring(query.IndexOf('?') + 1) : "";
-			if (path.EndsWith("picture")) return new FBResult { Texture = new Texture2D(128, 128), RawResult = "", ResultDictionary = new Dictionary<string, object>() };
+			if (path.EndsWith("picture")) return new FBResult { Texture = new Texture2D(128, 128), ResultDictionary = new Dictionary<string, object>() };
 			if (path == "me/friends") return FBResult.Of(FriendList(token.UserId));
 			if (path != "me" && path != token.UserId) return FBResult.Failed("Unsupported get request: " + path);
 			string name = s_GrantedNames.GetValueOrDefault(token.TokenString, "");

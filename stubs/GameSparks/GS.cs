@@ -45,7 +45,7 @@ namespace GameSparks.Core
 		public static bool Available { get { return s_Connected && GSServer.Reachable; } }
 		/// <summary>A player is signed in on this client.</summary>
 		public static bool Authenticated { get { return Available && GSServer.Session != null; } }
-		public static IGSPlatform GSPlatform { get { return s_Platform; } set { s_Platform = value; } }
+		public static IGSPlatform GSPlatform { get { return s_Platform; } }
 
 		public static void Initialise(IGSPlatform platform)
 		{

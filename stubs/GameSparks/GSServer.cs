@@ -146,7 +146,7 @@ namespace GameSparks.Core
 			Dictionary<string, object> player = NewPlayer(r.GetString("displayName") ?? userName, userName, r.GetString("password"));
 			Session = (string)player["UserId"];
 			Save();
-			return SignedIn(player, true);
+			return SignedIn(player);
 		}
 
 		static Dictionary<string, object> Authenticate(GSData r)
@@ -156,7 +156,7 @@ namespace GameSparks.Core
 				.FirstOrDefault(p => !string.IsNullOrEmpty(userName) && (p["UserName"] as string) == userName && (p["Password"] as string) == hash);
 			if (player == null) return Error("DETAILS", "UNRECOGNISED");
 			Session = (string)player["UserId"];
-			return SignedIn(player, false);
+			return SignedIn(player);
 		}
 
 		/// <summary>Signs in with an outside account (FB or GP), making a new player or linking it to the signed-in one.</summary>
@@ -165,11 +165,10 @@ namespace GameSparks.Core
 			bool doNotLink = r.GetBoolean("doNotLinkToCurrentPlayer") ?? false;
 			bool switchIfPossible = r.GetBoolean("switchIfPossible") ?? false;
 			Dictionary<string, object> current = Current, owner = FindByExternal(kind, externalId);
-			bool isNew = false;
 			if (owner == null)
 			{
 				if (!doNotLink && current != null) owner = current;
-				else { owner = NewPlayer(name, null, null); isNew = true; }
+				else owner = NewPlayer(name, null, null);
 				((Dictionary<string, object>)owner["ExternalIDs"])[kind] = externalId;
 			}
 			else if (current != null && owner != current && !doNotLink && !switchIfPossible)
@@ -177,7 +176,7 @@ namespace GameSparks.Core
 			if ((r.GetBoolean("syncDisplayName") ?? false) && !string.IsNullOrEmpty(name)) owner["DisplayName"] = name;
 			Session = (string)owner["UserId"];
 			Save();
-			return SignedIn(owner, isNew);
+			return SignedIn(owner);
 		}
 
 		static Dictionary<string, object> LogEvent(Dictionary<string, object> player, GSData r)
@@ -335,10 +334,10 @@ namespace GameSparks.Core
 			return data;
 		}
 
-		static Dictionary<string, object> SignedIn(Dictionary<string, object> player, bool isNew)
+		static Dictionary<string, object> SignedIn(Dictionary<string, object> player)
 		{
 			return Answer(new Dictionary<string, object> {
-				{ "userId", player["UserId"] }, { "displayName", player["DisplayName"] }, { "newPlayer", isNew } }, AccountData(player));
+				{ "userId", player["UserId"] }, { "displayName", player["DisplayName"] } }, AccountData(player));
 		}
 
 		// ---- helpers ----

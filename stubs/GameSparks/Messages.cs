@@ -1,10 +1,7 @@
 // Stand-in for GameSparks' messages namespace (messages the server pushes); the game imports it and the stand-in server pushes none.
-using GameSparks.Core;
-
 namespace GameSparks.Api.Messages
 {
 	public abstract class GSMessage
 	{
-		public GSData Data;
 	}
 }

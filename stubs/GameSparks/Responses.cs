@@ -8,7 +8,6 @@ namespace GameSparks.Api.Responses
 	{
 		public string UserId { get { return response.GetString("userId"); } }
 		public string DisplayName { get { return response.GetString("displayName"); } }
-		public bool? NewPlayer { get { return response.GetBoolean("newPlayer"); } }
 	}
 
 	public class RegistrationResponse : AuthenticationResponse { }

@@ -17,7 +17,6 @@ public class EventDelegate
 		public UnityEngine.Object obj;
 		public string field;
 
-		public Parameter() { }
 		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
 
 		public object value
@@ -41,16 +40,12 @@ public class EventDelegate
 
 	[NonSerialized] Callback mCallback;
 
-	public EventDelegate() { }
 	public EventDelegate(Callback call) { Set(call); }
 	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
 
-	public MonoBehaviour target { get { return mTarget; } set { mTarget = value; mCallback = null; } }
-	public string methodName { get { return mMethodName; } set { mMethodName = value; mCallback = null; } }
 	public Parameter[] parameters { get { return mParameters; } set { mParameters = value; } }
 
 	public bool isValid { get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); } }
-	public bool isEnabled { get { return mCallback != null || (mTarget != null && mTarget.enabled); } }
 
 	/// <summary>A callback on a MonoBehaviour also keeps its target and method name, so a copy of the object still calls it.</summary>
 	public void Set(Callback call)
@@ -82,12 +77,6 @@ public class EventDelegate
 		catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return false; }
 		if (result is IEnumerator) mTarget.StartCoroutine((IEnumerator)result);
 		return true;
-	}
-
-	public override string ToString()
-	{
-		if (mCallback != null) return mCallback.Method.Name;
-		return mTarget != null ? mTarget.GetType().Name + "/" + mMethodName : null;
 	}
 
 	public static void Execute(List<EventDelegate> list)

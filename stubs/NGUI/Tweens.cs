@@ -7,9 +7,6 @@ public abstract class UITweener : MonoBehaviour
 	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
 	public enum Style { Once, Loop, PingPong }
 
-	/// <summary>The tween whose onFinished delegates are running.</summary>
-	public static UITweener current;
-
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
 	public bool ignoreTimeScale = true;
@@ -23,8 +20,6 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor;
 	bool mStarted;
 	float mStartTime;
-
-	static UITweener() { EngineHost.Resetting += () => current = null; }
 
 	/// <summary>How far the factor moves per second: positive forward, negative in reverse.</summary>
 	public float amountPerDelta
@@ -40,9 +35,6 @@ public abstract class UITweener : MonoBehaviour
 			return mAmountPerDelta;
 		}
 	}
-
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-	public int direction { get { return amountPerDelta < 0f ? -1 : 1; } }
 
 	/// <summary>Advances once a frame from the frame after Begin or Play; the delay counts from the first frame.</summary>
 	protected void Update()
@@ -72,10 +64,7 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
-			UITweener before = current;
-			current = this;
 			EventDelegate.Execute(onFinished);
-			current = before;
 		}
 		else Sample(mFactor, false);
 	}
@@ -90,22 +79,6 @@ public abstract class UITweener : MonoBehaviour
 			case Method.EaseInOut: f = f - Mathf.Sin(f * 2f * Mathf.PI) / (2f * Mathf.PI); break;
 		}
 		OnUpdate(f, isFinished);
-	}
-
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
-	public void Play(bool forward)
-	{
-		mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		if (!forward) mAmountPerDelta = -mAmountPerDelta;
-		enabled = true;
-	}
-
-	public void ResetToBeginning()
-	{
-		mStarted = false;
-		mFactor = amountPerDelta < 0f ? 1f : 0f;
-		Sample(mFactor, false);
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);

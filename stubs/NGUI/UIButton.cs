@@ -20,12 +20,6 @@ public class UIButton : MonoBehaviour
 			Collider col = GetComponent<Collider>();
 			return col == null || col.enabled;
 		}
-		set
-		{
-			Collider col = GetComponent<Collider>();
-			if (col != null) col.enabled = value;
-			else enabled = value;
-		}
 	}
 
 	protected virtual void OnClick()

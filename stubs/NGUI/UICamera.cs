@@ -8,21 +8,12 @@ public class UICamera : MonoBehaviour
 	/// <summary>One pointer: the mouse (id -1) or a finger.</summary>
 	public class MouseOrTouch
 	{
-		public Vector2 pos, lastPos, delta, totalDelta;
-		public GameObject current, pressed, last;
-		public Camera pressedCam;
-		public float pressTime;
-		public bool touchBegan = true;
+		public GameObject pressed;
 	}
 
 	public static readonly List<UICamera> list = new List<UICamera>();
 
 	public static RaycastHit lastHit;
-	public static Vector2 lastTouchPosition = Vector2.zero;
-	public static UICamera current;
-	public static Camera currentCamera;
-	public static MouseOrTouch currentTouch;
-	public static int currentTouchID = -100;
 	public static GameObject hoveredObject;
 
 	public LayerMask eventReceiverMask = -1;
@@ -40,11 +31,9 @@ public class UICamera : MonoBehaviour
 	{
 		list.Clear();
 		lastHit = new RaycastHit();
-		lastTouchPosition = Vector2.zero;
-		current = null; currentCamera = null; currentTouch = null; currentTouchID = -100;
 		hoveredObject = null;
 		s_Touches.Clear();
-		s_Mouse.current = s_Mouse.pressed = s_Mouse.last = null;
+		s_Mouse.pressed = null;
 		s_LastFrame = -1;
 	}
 
@@ -54,16 +43,6 @@ public class UICamera : MonoBehaviour
 	public static UICamera eventHandler
 	{
 		get { return list.Where(c => c != null && c.enabled && c.gameObject.activeInHierarchy).OrderByDescending(c => c.cachedCamera != null ? c.cachedCamera.depth : 0).FirstOrDefault(); }
-	}
-
-	/// <summary>True while the mouse or a finger is over a UI collider.</summary>
-	public static bool isOverUI
-	{
-		get
-		{
-			if (s_Touches.Values.Any(t => t.current != null)) return true;
-			return hoveredObject != null;
-		}
 	}
 
 	void OnEnable() { if (!list.Contains(this)) list.Add(this); }
@@ -91,7 +70,6 @@ public class UICamera : MonoBehaviour
 				UIWidget w = hit.collider.GetComponent<UIWidget>();
 				if (w != null && !w.isVisible) continue;
 				lastHit = hit;
-				currentCamera = cam;
 				return true;
 			}
 		}
@@ -102,12 +80,8 @@ public class UICamera : MonoBehaviour
 	{
 		if (s_LastFrame == Time.frameCount || eventHandler != this) return;
 		s_LastFrame = Time.frameCount;
-		current = this;
 		if (useMouse) ProcessMouse();
 		if (useTouch) ProcessTouches();
-		current = null;
-		currentTouch = null;
-		currentTouchID = -100;
 	}
 
 	static GameObject Pick(Vector2 pos)
@@ -119,15 +93,8 @@ public class UICamera : MonoBehaviour
 	{
 		MouseOrTouch m = s_Mouse;
 		Vector2 pos = Input.mousePosition;
-		m.delta = pos - m.pos;
-		m.lastPos = m.pos;
-		m.pos = pos;
-		lastTouchPosition = pos;
-		currentTouch = m;
-		currentTouchID = -1;
 
 		GameObject over = Pick(pos);
-		m.current = over;
 		if (m.pressed == null && over != hoveredObject)
 		{
 			if (hoveredObject != null) Notify(hoveredObject, "OnHover", false);
@@ -144,16 +111,9 @@ public class UICamera : MonoBehaviour
 		{
 			Touch t = Input.GetTouch(i);
 			MouseOrTouch mt;
-			if (!s_Touches.TryGetValue(t.fingerId, out mt)) { mt = new MouseOrTouch(); s_Touches[t.fingerId] = mt; mt.pos = t.position; }
-			mt.lastPos = mt.pos;
-			mt.pos = t.position;
-			mt.delta = t.deltaPosition;
-			lastTouchPosition = t.position;
-			currentTouch = mt;
-			currentTouchID = t.fingerId;
+			if (!s_Touches.TryGetValue(t.fingerId, out mt)) { mt = new MouseOrTouch(); s_Touches[t.fingerId] = mt; }
 
 			GameObject over = Pick(t.position);
-			mt.current = over;
 			if (t.phase == TouchPhase.Began) Press(mt, over);
 			if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
 			{
@@ -166,10 +126,6 @@ public class UICamera : MonoBehaviour
 	void Press(MouseOrTouch touch, GameObject over)
 	{
 		touch.pressed = over;
-		touch.pressedCam = currentCamera;
-		touch.pressTime = Time.unscaledTime;
-		touch.totalDelta = Vector2.zero;
-		touch.touchBegan = true;
 		if (over != null) Notify(over, "OnPress", true);
 	}
 
@@ -177,13 +133,8 @@ public class UICamera : MonoBehaviour
 	{
 		GameObject pressed = touch.pressed;
 		touch.pressed = null;
-		touch.touchBegan = false;
 		if (pressed == null) return;
 		Notify(pressed, "OnPress", false);
-		if (over == pressed)
-		{
-			touch.last = pressed;
-			Notify(pressed, "OnClick", null);
-		}
+		if (over == pressed) Notify(pressed, "OnClick", null);
 	}
 }

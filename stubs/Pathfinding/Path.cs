@@ -62,7 +62,6 @@ namespace Pathfinding
 	{
 		public Bounds bounds;
 
-		public GraphUpdateObject() { }
 		public GraphUpdateObject(Bounds b) { bounds = b; }
 	}
 }

@@ -20,7 +20,6 @@ namespace PathologicalGames
 		[SerializeField] List<EventInfo> m_Items = new List<EventInfo>();
 
 		public int Count { get { return m_Items.Count; } }
-		public EventInfo this[int index] { get { return m_Items[index]; } set { m_Items[index] = value; } }
 		public void Add(EventInfo info) { m_Items.Add(info); }
 		public bool Remove(EventInfo info) { return m_Items.Remove(info); }
 		public void Clear() { m_Items.Clear(); }
@@ -96,10 +95,8 @@ namespace PathologicalGames
 		void Fire(TargetList current)
 		{
 			if (m_OnFire != null) m_OnFire(current);
-			foreach (Target t in current)
+			foreach (Target target in current)
 			{
-				Target target = t;
-				target.fireController = this;
 				if (eventTriggerPrefab == null)
 				{
 					if (target.targetable.IsValid) target.targetable.OnHit(eventInfoList, target);
@@ -161,7 +158,6 @@ namespace PathologicalGames
 			if (hit.targetable.IsValid)
 			{
 				hit.eventTrigger = this;
-				hit.fireController = fireController;
 				hit.targetable.OnHit(eventInfoList, hit);
 			}
 			Release();
@@ -177,7 +173,7 @@ namespace PathologicalGames
 				if (rh.collider.isTrigger) continue;
 				Targetable targetable = t.GetComponentInParent<Targetable>();
 				if (targetable == null || !targetable.IsValid) return false; // something else is in the way
-				hit = new Target(targetable, null);
+				hit = new Target(targetable);
 				return true;
 			}
 			return false;

@@ -7,22 +7,9 @@ namespace PathologicalGames
 {
 	public static class PoolManager
 	{
-		public static readonly SpawnPoolsDict Pools = new SpawnPoolsDict();
+		public static readonly Dictionary<string, SpawnPool> Pools = new Dictionary<string, SpawnPool>();
 
 		static PoolManager() { EngineHost.Resetting += Pools.Clear; }
-	}
-
-	public class SpawnPoolsDict : Dictionary<string, SpawnPool>
-	{
-		/// <summary>Creates a GameObject "poolNamePool" holding a SpawnPool registered under poolName.</summary>
-		public SpawnPool Create(string poolName)
-		{
-			var go = new GameObject(poolName + "Pool");
-			var pool = go.AddComponent<SpawnPool>();
-			pool.poolName = poolName;
-			pool.Register();
-			return pool;
-		}
 	}
 
 	/// <summary>A pool: a GameObject whose poolName (or name without "Pool") registers it in PoolManager.Pools on Awake.
@@ -113,11 +100,6 @@ namespace PathologicalGames
 			inst.gameObject.SetActive(true);
 			inst.gameObject.SendMessage("OnSpawned", SendMessageOptions.DontRequireReceiver);
 			return inst;
-		}
-
-		public bool IsSpawned(Transform instance)
-		{
-			return instance != null && m_SpawnedFrom.ContainsKey(instance);
 		}
 
 		public void Despawn(Transform instance)

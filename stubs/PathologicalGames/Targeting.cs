@@ -43,31 +43,23 @@ namespace PathologicalGames
 		}
 	}
 
-	/// <summary>One target: the Targetable and who found, fired at and hit it.</summary>
+	/// <summary>One target: the Targetable and the event trigger that hit it.</summary>
 	public struct Target
 	{
-		public GameObject gameObject;
 		public Transform transform;
 		public Targetable targetable;
-		public TargetTracker targetTracker;
-		public EventFireController fireController;
 		public EventTrigger eventTrigger;
 
-		public Target(Targetable targetable, TargetTracker targetTracker)
+		public Target(Targetable targetable)
 		{
 			this.targetable = targetable;
-			this.targetTracker = targetTracker;
-			gameObject = targetable.gameObject;
 			transform = targetable.transform;
-			fireController = null;
 			eventTrigger = null;
 		}
 	}
 
 	public class TargetList : List<Target>
 	{
-		public TargetList() { }
-		public TargetList(IEnumerable<Target> targets) : base(targets) { }
 	}
 
 	/// <summary>Keeps the list of targets, nearest first, refreshed every frame while enabled.</summary>
@@ -99,7 +91,7 @@ namespace PathologicalGames
 			foreach (var pair in found)
 			{
 				if (numberOfTargets >= 0 && m_Targets.Count >= numberOfTargets) break;
-				m_Targets.Add(new Target(pair.Value, this));
+				m_Targets.Add(new Target(pair.Value));
 			}
 		}
 

@@ -12,16 +12,6 @@ namespace PathologicalGames
 		protected abstract void OnConstraintUpdate();
 	}
 
-	/// <summary>Points the forward axis at the target.</summary>
-	public class LookAtConstraint : ConstraintBaseClass
-	{
-		protected override void OnConstraintUpdate()
-		{
-			Vector3 dir = target.position - transform.position;
-			if (dir.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(dir, Vector3.up);
-		}
-	}
-
 	/// <summary>Turns around the world up axis only, toward the target.</summary>
 	public class TurntableLookAtConstraint : ConstraintBaseClass
 	{

@@ -5,21 +5,17 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		A = 97, D = 100, S = 115, W = 119,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		LeftShift = 304, LeftControl = 306, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
+		Mouse0 = 323
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended, Canceled }
 
 	public struct Touch
 	{
 		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public float deltaTime;
-		public int tapCount;
+		public Vector2 position;
 		public TouchPhase phase;
 	}
 
@@ -30,11 +26,8 @@ namespace UnityEngine
 		static Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition;
 		public static Touch[] touches = new Touch[0];
-		public static bool multiTouchEnabled = true;
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
-		public static bool anyKey { get { return s_Held.Count > 0; } }
-		public static bool anyKeyDown { get { return s_Down.Count > 0; } }
 
 		public static void SetKey(KeyCode key, bool pressed)
 		{
@@ -51,8 +44,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 		public static float GetAxis(string axisName) { float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-		public static bool GetButton(string buttonName) { return GetAxis(buttonName) != 0; }
 
 		internal static void EndFrame() { s_Down.Clear(); s_Up.Clear(); }
 		internal static void Reset()

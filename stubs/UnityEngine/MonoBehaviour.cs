@@ -6,8 +6,6 @@ namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
@@ -30,8 +28,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { EngineHost.CancelInvokes(this, methodName); }
 		public bool IsInvoking() { return EngineHost.IsInvoking(this, null); }
 		public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }

@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
@@ -24,16 +23,6 @@ namespace UnityEngine
 		static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		public override Bounds bounds
-		{
-			get { Vector3 s = transform.lossyScale; return new Bounds(transform.TransformPoint(center), Vector3.one * radius * 2 * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)))); }
-		}
-	}
-
 	public class CapsuleCollider : Collider
 	{
 		public Vector3 center;
@@ -46,9 +35,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public bool isKinematic, useGravity = true, freezeRotation;
-		public Vector3 velocity;
-		public float mass = 1;
+		public bool useGravity = true, freezeRotation;
 	}
 
 	public struct RaycastHit
@@ -57,7 +44,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public struct LayerMask
@@ -65,15 +51,11 @@ namespace UnityEngine
 		public int value;
 		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public static int NameToLayer(string name) { return Array.IndexOf(s_Names, name); }
-		public static string LayerToName(int layer) { return layer < s_Names.Length ? s_Names[layer] : ""; }
 	}
 
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = ~0;
 
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
@@ -133,10 +115,7 @@ namespace UnityEngine
 		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, orthographicSize = 5, depth;
 		public bool orthographic;
 		public int cullingMask = -1;
-		public Color backgroundColor;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		public static Camera main
 		{

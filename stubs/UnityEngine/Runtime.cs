@@ -20,20 +20,10 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-
 	public static class Application
 	{
 		public static int loadedLevel { get; internal set; }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return true; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		public static string version { get { return "1.0"; } }
-		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 
 		/// <summary>UNITY_PERSISTENT_DATA_PATH points it elsewhere, so that tests and runs keep apart.</summary>
 		public static string persistentDataPath
@@ -47,37 +37,24 @@ namespace UnityEngine
 				return path;
 			}
 		}
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 
 		public static void LoadLevel(int index) { EngineHost.LoadSceneAtEndOfFrame(index); }
 		public static AsyncOperation LoadLevelAsync(int index) { return EngineHost.LoadSceneAsync(index); }
-		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
-
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public static class Screen
 	{
 		public static int width = 1280, height = 720;
-		public static float dpi = 160;
-		public static int sleepTimeout;
 	}
-
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public static class SystemInfo
 	{
@@ -91,8 +68,6 @@ namespace UnityEngine
 				return Convert.ToHexString(hash).ToLowerInvariant();
 			}
 		}
-		public static string deviceModel { get { return "Stand-in device"; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	/// <summary>Kept in PlayerPrefs.json under Application.persistentDataPath.</summary>
