@@ -185,17 +185,7 @@ public class GamePlayLogic : MonoBehaviour {
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt totalTime, expAmount, goldAmount, hammerLevel;
 		ObjectInteraction.Instance.RawBlockValues(rawName, out totalTime, out expAmount, out goldAmount, out hammerLevel);
 
-		Vector3 hammerPosition = new Vector3(raw.transform.position.x - 1f, raw.transform.position.y + 3.5f, raw.transform.position.z);
-		Transform hammer = PoolManager.Pools["Particles"].Spawn("Hammer", hammerPosition, Quaternion.identity);
-		hammer.localEulerAngles = Vector3.zero;
-		hammer.GetComponent<HammerAI>().BlockTransform = raw.transform;
-		hammer.GetComponent<Animator>().Play("HammerWork");
-
-		CreateTimer timer = raw.AddComponent<CreateTimer>();
-		timer.isBlock = true;
-		timer.RewardSprite = new string[]{ rawName, "Icon_Exp", "Coin_001" };
-		timer.RewardAmount = new int[]{ 1, expAmount, goldAmount };
-		timer.AdditionalVisualArt = hammer.gameObject;
+		CreateTimer timer = ObjectInteraction.Instance.HarvestTimer(raw, rawName, expAmount, goldAmount);
 		timer.ReloadTime(finish, raw);
 		save.PendingBlock.Add(raw);
 	}

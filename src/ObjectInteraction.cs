@@ -183,26 +183,7 @@ public class ObjectInteraction : MonoBehaviour
 		}
 		else if (saveSystem.DyMaxWorker >= 1 && isRawBlock && picked.GetComponent<CreateTimer>() == null)
 		{
-			Vector3 hammerPosition = new Vector3(picked.transform.position.x - 1f, picked.transform.position.y + 3.5f, picked.transform.position.z);
-			Transform hammer = PoolManager.Pools["Particles"].Spawn("Hammer", hammerPosition, Quaternion.identity);
-			hammer.localEulerAngles = Vector3.zero;
-			hammer.GetComponent<HammerAI>().BlockTransform = picked.transform;
-			hammer.GetComponent<Animator>().Play("HammerWork");
-
-			// Reward slots are fixed: index 0 is one unit of the block itself, 1 is experience,
-			// and 2 is gold.
-			CreateTimer timer = picked.AddComponent<CreateTimer>();
-			timer.isBlock = true;
-			timer.RewardSprite = new string[3];
-			timer.RewardAmount = new int[3];
-			timer.RewardSprite[0] = rawName;
-			timer.RewardAmount[0] = 1;
-			timer.RewardSprite[1] = "Icon_Exp";
-			timer.RewardAmount[1] = expAmount;
-			timer.RewardSprite[2] = "Coin_001";
-			timer.RewardAmount[2] = goldAmount;
-			// The timer is handed the pooled hammer so the hammer's lifetime follows the job.
-			timer.AdditionalVisualArt = hammer.gameObject;
+			CreateTimer timer = HarvestTimer(picked, rawName, expAmount, goldAmount);
 			timer.Init(picked, true, true, 0, 0, (int)totalTime);
 
 			PlayAudio("Harvest", GamePlayLogic.Instance.GameCamera.transform.localPosition);
@@ -229,6 +210,35 @@ public class ObjectInteraction : MonoBehaviour
 				GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Build_Mode", "[ff0000]0", -1, guiPosition, 0f));
 			}
 		}
+	}
+
+	/// <summary>
+	/// Puts the hammer over a raw block and gives it the harvest timer with its rewards; the caller
+	/// starts the timer (Init) or resumes a saved one (ReloadTime).
+	/// </summary>
+	public CreateTimer HarvestTimer(GameObject picked, string rawName, int expAmount, int goldAmount)
+	{
+		Vector3 hammerPosition = new Vector3(picked.transform.position.x - 1f, picked.transform.position.y + 3.5f, picked.transform.position.z);
+		Transform hammer = PoolManager.Pools["Particles"].Spawn("Hammer", hammerPosition, Quaternion.identity);
+		hammer.localEulerAngles = Vector3.zero;
+		hammer.GetComponent<HammerAI>().BlockTransform = picked.transform;
+		hammer.GetComponent<Animator>().Play("HammerWork");
+
+		// Reward slots are fixed: index 0 is one unit of the block itself, 1 is experience,
+		// and 2 is gold.
+		CreateTimer timer = picked.AddComponent<CreateTimer>();
+		timer.isBlock = true;
+		timer.RewardSprite = new string[3];
+		timer.RewardAmount = new int[3];
+		timer.RewardSprite[0] = rawName;
+		timer.RewardAmount[0] = 1;
+		timer.RewardSprite[1] = "Icon_Exp";
+		timer.RewardAmount[1] = expAmount;
+		timer.RewardSprite[2] = "Coin_001";
+		timer.RewardAmount[2] = goldAmount;
+		// The timer is handed the pooled hammer so the hammer's lifetime follows the job.
+		timer.AdditionalVisualArt = hammer.gameObject;
+		return timer;
 	}
 
 	private void OnDoubleTap(Gesture gesture)
