@@ -9,15 +9,18 @@ namespace DG.Tweening
 		static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
 		static float Lerp(float a, float b, float t) { return a + (b - a) * t; }
 
-		// ---- position ----
-		public static Tweener DOMoveY(this Transform target, float endValue, float duration)
+		// One axis of a vector the transform holds; the other axes are left to other tweens, so two at once combine.
+		static Tweener Axis(Transform target, int axis, float endValue, float duration, Func<Vector3> get, Action<Vector3> set)
 		{
 			return TweenManager.Add(target, duration, () =>
 			{
-				float from = target.position.y;
-				return t => { Vector3 p = target.position; p.y = Lerp(from, endValue, t); target.position = p; };
+				float from = get()[axis];
+				return t => { Vector3 v = get(); v[axis] = Lerp(from, endValue, t); set(v); };
 			});
 		}
+
+		// ---- position ----
+		public static Tweener DOMoveY(this Transform target, float endValue, float duration) { return Axis(target, 1, endValue, duration, () => target.position, v => target.position = v); }
 
 		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
 		{
@@ -28,32 +31,11 @@ namespace DG.Tweening
 			});
 		}
 
-		public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
-		{
-			return TweenManager.Add(target, duration, () =>
-			{
-				float from = target.localPosition.x;
-				return t => { Vector3 p = target.localPosition; p.x = Lerp(from, endValue, t); target.localPosition = p; };
-			});
-		}
+		public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration) { return Axis(target, 0, endValue, duration, () => target.localPosition, v => target.localPosition = v); }
 
-		public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
-		{
-			return TweenManager.Add(target, duration, () =>
-			{
-				float from = target.localPosition.y;
-				return t => { Vector3 p = target.localPosition; p.y = Lerp(from, endValue, t); target.localPosition = p; };
-			});
-		}
+		public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) { return Axis(target, 1, endValue, duration, () => target.localPosition, v => target.localPosition = v); }
 
-		public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration)
-		{
-			return TweenManager.Add(target, duration, () =>
-			{
-				float from = target.localPosition.z;
-				return t => { Vector3 p = target.localPosition; p.z = Lerp(from, endValue, t); target.localPosition = p; };
-			});
-		}
+		public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration) { return Axis(target, 2, endValue, duration, () => target.localPosition, v => target.localPosition = v); }
 
 		// ---- rotation: the shortest way from the start rotation to the end one ----
 		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
@@ -112,14 +94,7 @@ namespace DG.Tweening
 			return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
 		}
 
-		public static Tweener DOScaleY(this Transform target, float endValue, float duration)
-		{
-			return TweenManager.Add(target, duration, () =>
-			{
-				float from = target.localScale.y;
-				return t => { Vector3 s = target.localScale; s.y = Lerp(from, endValue, t); target.localScale = s; };
-			});
-		}
+		public static Tweener DOScaleY(this Transform target, float endValue, float duration) { return Axis(target, 1, endValue, duration, () => target.localScale, v => target.localScale = v); }
 
 		// ---- shake: jumps between random points around the start, weaker each time (fadeOut), and ends back at the start ----
 		public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1f, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
