@@ -103,15 +103,14 @@ public class DatabaseController : MonoBehaviour {
 
     public IEnumerator LoadNewScene(int LevelNum, UILabel AssignLoadingText)
     {
-        FullyLoaded = false;
+      
         AsyncOp = Application.LoadLevelAsync(LevelNum);
         while ((AsyncOp.progress * 10) < 8.9)
         {
           AssignLoadingText.text = "Loading..." + (AsyncOp.progress * 100).ToString("00") + "%";
           yield return new WaitForEndOfFrame();
         }
-        yield return AsyncOp;
-        FullyLoaded = true;
+
     }
 
 	public void appendLog(string s){
@@ -166,7 +165,6 @@ public class DatabaseController : MonoBehaviour {
 		
         // Custom save variable
 		GetSaveSystem.MaxWorker		  = GetSaveSystem.EncryptInt ((int)PlayerData.GetInt("MaxWorker"));
-		GetSaveSystem.DyMaxWorker	  = GetSaveSystem.DecryptInt (GetSaveSystem.MaxWorker);
 		GetSaveSystem.MaxEnergy		  = GetSaveSystem.EncryptInt ((int)PlayerData.GetInt("MaxEnergy"));
 		GetSaveSystem.MaxHealth		  = GetSaveSystem.EncryptInt ((int)PlayerData.GetInt("MaxHealth"));
 
