@@ -27,11 +27,15 @@ namespace GameSparks.Core
 		static Dictionary<string, object> s_Db;
 		static string s_DbPath;
 		static Dictionary<string, object> s_Settings;
+		// The host's clock, shared with the engine as a real server's is: the machine's time when the engine first ran,
+		// moved on by the engine time run since, across EngineHost.Reset (the program's next run).
+		static DateTime s_Clock = DateTime.Now;
 
 		static string Path { get { return System.IO.Path.Combine(Application.persistentDataPath, "GameSparksServer.json"); } }
 
 		static GSServer()
 		{
+			EngineHost.Tick += seconds => s_Clock = s_Clock.AddSeconds(seconds);
 			EngineHost.Resetting += () =>
 			{
 				s_Db = null;
@@ -356,7 +360,7 @@ namespace GameSparks.Core
 
 		static object Copy(object value) { return GSJson.From(GSJson.To(value)); }
 		static string NewId() { return Guid.NewGuid().ToString("N").Substring(0, 24); }
-		static string Now() { return DateTime.Now.ToString("s", CultureInfo.InvariantCulture); }
+		static string Now() { return s_Clock.ToString("s", CultureInfo.InvariantCulture); }
 		static string Hash(string password)
 		{
 			return password == null ? null : Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(password)));

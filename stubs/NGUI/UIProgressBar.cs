@@ -22,16 +22,22 @@ public class UIProgressBar : MonoBehaviour
 			if (mValue == v) return;
 			mValue = v;
 			ForceUpdate();
-			if (current == null && EventDelegate.IsValid(onChange))
-			{
-				current = this;
-				try { EventDelegate.Execute(onChange); }
-				finally { current = null; }
-			}
+			Notify();
 		}
 	}
 
-	protected virtual void Start() { ForceUpdate(); }
+	/// <summary>As NGUI's: the onChange delegates run once with the starting value.</summary>
+	protected virtual void Start() { Notify(); ForceUpdate(); }
+
+	void Notify()
+	{
+		if (current == null && EventDelegate.IsValid(onChange))
+		{
+			current = this;
+			try { EventDelegate.Execute(onChange); }
+			finally { current = null; }
+		}
+	}
 
 	/// <summary>Shows the value on the foreground: a sprite's fill amount.</summary>
 	public virtual void ForceUpdate()

@@ -53,6 +53,7 @@ public class CameraSoundUITests : EngineTest
 		Relaunch();
 		Program.Launch();
 		CameraLimits rig = CameraLimits.Instance;
+		EngineHost.Run(1f); // the zoom slider's first change raises the camera
 
 		// The keys move the rig, but not while a block's pop-up is open.
 		Vector3 start = rig.transform.position;

@@ -66,6 +66,15 @@ public class HarvestCraftTests : EngineTest
 		Assert.Equal(gold + 10, (int)Save.GoldAmount);
 		Assert.Equal(xp + 15, (int)Save.XP);
 		Assert.Equal(1, Save.DyMaxWorker);
+
+		// A 90 s harvest ends on time though a save's answer sets the clock midway.
+		GameObject wood = Harvest("Raw Wood 1");
+		EngineHost.Run(60f);
+		Save.SaveAll();
+		EngineHost.Run(28f);
+		Assert.True(wood.activeSelf);
+		EngineHost.Run(4f);
+		Assert.False(wood.activeSelf);
 	}
 
 	[Fact]

@@ -21,6 +21,8 @@ public class StatsTimerTests : EngineTest
 	{
 		Program.Launch();
 		Assert.False(TimerShown);
+		Assert.Equal("100", GameObject.Find("Label_Life").GetComponent<UILabel>().text);
+		Assert.Equal("100", GameObject.Find("Label_Energy").GetComponent<UILabel>().text);
 
 		// A monster hits the castle for 3 of its 10 life.
 		EventInfoList hit = new EventInfoList();
