@@ -58,6 +58,7 @@ public class CastleScript : MonoBehaviour {
 		// Health is clamped to zero before the wave ends, so it never stays negative.
 		if(DatabaseController.Instance.GetSaveSystem.DyMaxHealth <= 0) {
 			DatabaseController.Instance.GetSaveSystem.DyMaxHealth = 0;
+			HideHearts();
 			WaveSet.Instance.WaveEnd();
 		}
 		else
@@ -84,7 +85,11 @@ public class CastleScript : MonoBehaviour {
 		foreach(MeshRenderer mesh in MeshRend) {
 			mesh.material = NormalMat;
 		}
-		
+		HideHearts();
+		BoolRecieveDamge = false;
+	}
+
+	void HideHearts() {
 		// Only entries 1 to 10 are heart icons, so MeshRend needs at least 11 elements. Heart i stands
 		// for the i-th tenth, from the top, of the health CacheHealth took: it hides once the health is
 		// below that tenth, so 7 of 10 health leaves 7 hearts.
@@ -93,6 +98,5 @@ public class CastleScript : MonoBehaviour {
 				MeshRend[i].gameObject.SetActive(false);
 			}
 		}
-		BoolRecieveDamge = false;
 	}
 }

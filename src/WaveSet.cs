@@ -177,7 +177,6 @@ public class WaveSet : MonoBehaviour {
 		SaveSystem save = DatabaseController.Instance.GetSaveSystem;
 		if(save.DyMaxHealth > 0){
 			save.CurrentWave = save.EncryptInt(save.DecryptInt(save.CurrentWave) + 1);
-			save.SaveAll();
 		}
 		else{
 			foreach(Transform monster in new List<Transform>(SpawnMonsterList)){
@@ -189,6 +188,7 @@ public class WaveSet : MonoBehaviour {
 				}
 			}
 		}
+		save.SaveAll();
 		SpawnMonsterList.Clear();
 		TotalMonster = 0;
 

@@ -84,11 +84,16 @@ public class BattleTests : EngineTest
 		Battle();
 		WaveEnd();
 		Assert.Equal(0, (int)save.DyMaxHealth);
+		Assert.DoesNotContain(CastleScript.Instance.MeshRend.Skip(1), h => h.gameObject.activeSelf);
 		Assert.Equal(1, save.DecryptInt(save.CurrentWave));
 		Assert.Equal(200, (int)save.GoldAmount);
 		EngineHost.Run(0.5f);
 		Assert.Empty(Object.FindObjectsOfType<EnemiesAI>());
 
+		// The loss is saved: the next run is still at life 0.
+		Relaunch();
+		Program.Launch();
+		Assert.Equal(0, (int)DatabaseController.Instance.GetSaveSystem.DyMaxHealth);
 		Battle();
 		Assert.False(WaveSet.Instance.WaveStarted);
 	}
