@@ -282,6 +282,7 @@ public class BuildScript : MonoBehaviour {
 		DatabaseController.Instance.GetSaveSystem.FakeTurretString.Remove (RemoveFakeString);
 
 		TempTurretAI.TurretString = DatabaseController.Instance.GetSaveSystem.SaveTurrets (TurretIndex,TempTurretAI.IconString,HoldLevel,0,thisTransform.position,TempGameObject);
+		DatabaseController.Instance.GetSaveSystem.SaveAll ();
 
 		switch (GUILogics.Instance.GameMode) {
 		case GUILogics._GameMode.InIdleMode:

@@ -313,6 +313,7 @@ public class DatabaseController : MonoBehaviour {
                     {
                         Debug.LogError("Client Version and Server Version MisMatch!");
                         if (PlayerData.GetBoolean("Online") != null){
+                            PlayerPrefs.SetString("Version", ServerVersion);
                             SaveToDataBase(true, 0);
 							appendLog("Retrieving user's data...Done!");
 							NGUITools.SetActive(LaunchButton, true);

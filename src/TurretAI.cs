@@ -447,6 +447,7 @@ public class TurretAI : MonoBehaviour
 			PathologicalGames.PoolManager.Pools["ProjectileAudio"].Spawn("Build",thisTransform.localPosition,Quaternion.identity).GetComponent<AudioSource>().Play();
 
 			DatabaseController.Instance.GetSaveSystem.RemoveTurret(TurretString, thisGameObject);
+			DatabaseController.Instance.GetSaveSystem.SaveAll();
 		}
 		else if(DatabaseController.Instance.GetSaveSystem.GoldAmount <= TotalCost){
 			Vector3 NewPos = GamePlayLogic.Instance.GameCamera.WorldToViewportPoint(thisTransform.position);

@@ -162,8 +162,22 @@ public class BattleTests : EngineTest
 		Assert.Empty(save.HoldTurret);
 		Assert.Single(save.FakeTurretString);
 
+		// The upgrade is saved when it starts, and the upgraded turret in the placeholder's stead when it ends.
+		EngineHost.Run(1f);
+		Relaunch();
+		Program.Launch();
+		save = DatabaseController.Instance.GetSaveSystem;
+		Assert.Equal(50, (int)save.GoldAmount);
+		Assert.Empty(save.HoldTurret);
+		Assert.Single(save.FakeTurretString);
 		EngineHost.Run(62f);
 		Assert.Empty(save.FakeTurretString);
+		Assert.Equal(1, save.DyMaxWorker);
+		Relaunch();
+		Program.Launch();
+		save = DatabaseController.Instance.GetSaveSystem;
+		Assert.Empty(save.FakeTurretString); // the build does not run again
+		EngineHost.Frame();
 		Assert.Equal(1, save.DyMaxWorker);
 		TurretAI turret = Turret(save, 0);
 		Assert.Equal(1, turret.TurretLevel);

@@ -26,5 +26,15 @@ public class LaunchTests : EngineTest
 		save = DatabaseController.Instance.GetSaveSystem;
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(player, save.PlayerID);
+
+		// A client of another version takes the server's, once, and plays on with its record.
+		PlayerPrefs.SetString("Version", "0.9");
+		PlayerPrefs.Save();
+		Relaunch();
+		Program.Launch();
+		save = DatabaseController.Instance.GetSaveSystem;
+		Assert.Equal(JsonDocument.Parse(GSServerData.Json).RootElement.GetProperty("Version").GetString(), PlayerPrefs.GetString("Version"));
+		Assert.Equal(player, save.PlayerID);
+		Assert.Equal(1, save.DyMaxWorker);
 	}
 }
