@@ -31,6 +31,16 @@ public class GlobalPayment : MonoBehaviour {
 		EachDiamond = eachDiamond;
 	}
 
+	//A diamond pack's Buy: sent while Google Play is connected, else it waits for the Google sign-in, which starts here.
+	public void Purchase(){
+		if(GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED){
+			ResendBuy();
+		}else{
+			CommitToBuy = true;
+			DatabaseController.Instance.GameCommunityCenter.GameCenterConnect();
+		}
+	}
+
 	// No billing hands over a signed receipt here, so the server's check refuses the purchase.
 	public void ResendBuy(){
 		DatabaseController.Instance.SaveRecipe(string.Empty, string.Empty);

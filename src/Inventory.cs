@@ -304,11 +304,10 @@ public class Inventory : MonoBehaviour
         }
         else
         {
-            // Non-material types take the first slot that is free or locked. A locked slot can be
-            // overwritten here, unlike in the material paths.
+            // Non-material types take the first slot that is free and unlocked.
             foreach (InventoryInfo _InfoA in MaterialSlots)
             {
-                if (!_InfoA.isSlotTaken || !_InfoA.isUnlock)
+                if (!_InfoA.isSlotTaken && _InfoA.isUnlock)
                 {
                     _Info = _InfoA;
                     _Info.hasMultiples = false;

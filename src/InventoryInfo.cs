@@ -373,12 +373,13 @@ public class InventoryInfo : MonoBehaviour {
     }
 
     /// <summary>
-    /// The sell panel's sell button sells this slot for the shown price: SellObject pays half the
-    /// cost, so the cost is twice the price.
+    /// The sell panel's sell button sells this slot for the shown price, then closes the panel:
+    /// SellObject pays half the cost, so the cost is twice the price.
     /// </summary>
     void SetSellButton(int price) {
         CostAmount = price * 2;
-        GUILogics.Instance.SellUI.UpgradeButton.onClick = new List<EventDelegate> { new EventDelegate(SellObject) };
+        TurretPopup sellUI = GUILogics.Instance.SellUI;
+        sellUI.UpgradeButton.onClick = new List<EventDelegate> { new EventDelegate(SellObject), new EventDelegate(() => NGUITools.SetActive(sellUI.gameObject, false)) };
     }
 
     /// <summary>

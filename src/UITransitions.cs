@@ -159,21 +159,12 @@ public class UITransitions : MonoBehaviour {
 		switch(ProductID){
 			//Buying Currency buttons
 			case "DI50":
-				break;
-			
 			case "DI100":
-				break;
-			
 			case "DI200":
-				break;
-				
 			case "DI500":
-				break;
-			
 			case "DI1000":
-				break;
-				
 			case "DI2000":
+				DatabaseController.Instance.GetPayment.Purchase();
 				break;
 			
 			#region 9.2 Inside Shop Item

@@ -54,6 +54,7 @@ public class InventoryBuildShopTests : EngineTest
 		Assert.True(GameObject.Find("Panel_Sell") != null);
 		Assert.Equal("332", GameObject.Find("Panel_Sell").GetComponent<TurretPopup>().KillLabel.text);
 		Click("Button_Sell");
+		Assert.Null(GameObject.Find("Panel_Sell")); // closed: the same sale can't be paid twice
 		Assert.Equal(gold + 332, (int)Save.GoldAmount);
 		Assert.False(Slot("Loadout_2").isSlotTaken);
 		Assert.Empty(Save.EquiptList);
@@ -178,10 +179,18 @@ public class InventoryBuildShopTests : EngineTest
 		Assert.Equal(0, (int)Save.CraftLevel);
 		Assert.True(Shown("[ff0000]250"));
 
-		// A diamond pack is real money: the store has its price from the server, and nothing is granted.
-		Assert.Equal("4.99", DatabaseController.Instance.GetPayment.CoinPrice[1]);
+		// A diamond pack is real money: the store has its price from the server; the purchase waits for the
+		// Google sign-in, then goes to the server's receipt check, which refuses it, and nothing is granted.
+		GlobalPayment store = DatabaseController.Instance.GetPayment;
+		Assert.Equal("4.99", store.CoinPrice[1]);
 		Click("Shop_DI500");
 		Click("Button_Buy");
+		EngineHost.Run(0.5f);
+		Assert.True(store.CommitToBuy);
+		GooglePlayConnection.GrantSignIn = true;
+		Click("Button_Buy");
+		EngineHost.Run(1f);
+		Assert.False(store.CommitToBuy);
 		Assert.Equal(0, (int)Save.DiamondAmount);
 
 		Relaunch();
@@ -199,11 +208,15 @@ public class InventoryBuildShopTests : EngineTest
 			s.DiamondAmount = 500;
 			foreach (string raw in new[] { "Dirt", "Bush", "Wood", "Sand", "Water", "Stone" }) s.InventoryItem.Add("Raw " + raw + "|1|Material");
 			s.EquiptList.Add("Wood Light|5|Wall");
+			s.EquiptList.Add("3|TurretGun|Turret|0|0|0|1|0");
 		});
 		Click("Button_Inventory");
 		Click("Loadout_1");
 		Assert.True(Slot("Loadout_1").isSlotTaken);
 		Assert.True(Shown("[ff0000]Full![-]"));
+		Click("Loadout_2"); // a turret doesn't go into the locked page either
+		Assert.True(Slot("Loadout_2").isSlotTaken);
+		Assert.False(Slot("Slot_2_1").isSlotTaken);
 
 		Click("Shop_Inventory");
 		Click("Button_Buy");
