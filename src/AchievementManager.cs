@@ -45,9 +45,12 @@ public class AchievementManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Records the achievement, pays its diamonds, saves and shows it.
+	/// Records the achievement, pays its diamonds, saves and shows it, the first time it is earned.
 	/// </summary>
 	public void AwardAchievement(string achievement, int diamonds){
+		if(DatabaseController.Instance.GetSaveSystem.EarnedAchievement.Contains(achievement)){
+			return;
+		}
 		Record(achievement);
 		DatabaseController.Instance.GetSaveSystem.DiamondAmount += diamonds;
 		DatabaseController.Instance.GetSaveSystem.SaveAll();

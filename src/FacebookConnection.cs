@@ -52,6 +52,7 @@ public class FacebookConnection : MonoBehaviour {
 				return;
 			}
 			DatabaseController.Instance.GetSaveSystem.FriendsList = new Dictionary<string,object>(result.ResultDictionary);
+			DatabaseController.Instance.GetSaveSystem.PlayerName = (string)result.ResultDictionary["first_name"];
 			// Set before the rows are made: each row's Start reads its name only when signed in.
 			DatabaseController.Instance.FacebookisAuthenthicated = true;
 			StartCoroutine(LoadFriendNameAndPic());

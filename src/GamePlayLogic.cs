@@ -207,6 +207,7 @@ public class GamePlayLogic : MonoBehaviour {
 			if(!string.IsNullOrEmpty(crafting)){
 				int split = crafting.LastIndexOf('|');
 				station.ReloadCrafting(crafting.Substring(0, split), Convert.ToDateTime(crafting.Substring(split + 1)));
+				station.ResultAmountLabel.text = station.Amount.ToString();
 				NGUITools.SetActive(station.CraftButton, false);
 				NGUITools.SetActive(station.CraftCancel, true);
 			}

@@ -57,6 +57,11 @@ public class GuiLabels : MonoBehaviour {
 		Instance = this;
 	}
 
+	void Start(){
+		// The name the player signed in with; a Google sign-in on the island sets it again.
+		PlayerName.text = DatabaseController.Instance.GetSaveSystem.PlayerName;
+	}
+
 	void Update(){
 		SaveSystem save = DatabaseController.Instance.GetSaveSystem;
 		if(LifeBar != null && save.MaxHealth > 0){

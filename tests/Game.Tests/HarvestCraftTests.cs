@@ -119,6 +119,7 @@ public class HarvestCraftTests : EngineTest
 		Program.Launch();
 		station = GuiLabels.Instance.CraftSlotList[0];
 		Assert.True(station.isCrafting);
+		Assert.Equal("5", station.ResultAmountLabel.text);
 		EngineHost.Run(17f);
 		Assert.False(station.isCrafting);
 		Assert.Equal("", Save.CraftSlotOne);

@@ -94,6 +94,9 @@ public class SocialTests : EngineTest
 		Assert.Equal(diamonds + 5, (int)Save.DiamondAmount);
 		Assert.Contains("The Crafter", Save.EarnedAchievement);
 		Assert.Equal("The Crafter", Find("Label_Achievement").GetComponent<UILabel>().text);
+		GooglePlayManager.Instance.UnlockAchievementById("CgkIlISkiNEZEAIQDQ"); // reported again, paid once
+		EngineHost.Run(0.1f);
+		Assert.Equal(diamonds + 5, (int)Save.DiamondAmount);
 
 		// Next run Google Play refuses at first: the launch goes on to the sign-in choice; signing in again finds the same player.
 		Relaunch();
@@ -137,6 +140,7 @@ public class SocialTests : EngineTest
 		FacebookRun("200", "Bea Stone");
 		int beaDiamonds = Save.DiamondAmount;
 		FacebookRun("100", "Al Reed");
+		Assert.Equal("Al", Find("Label_PlayerName").GetComponent<UILabel>().text);
 		Assert.Equal(5, (int)Save.GiftAmount);
 		Gift("200");
 		Assert.Equal(4, (int)Save.GiftAmount);
@@ -159,6 +163,7 @@ public class SocialTests : EngineTest
 		SceneKit.RunUntil(() => Object.FindObjectsOfType<Messenger>().Length == 2, "the gifts in the mailbox");
 		EngineHost.Run(0.1f);
 		Assert.Equal("This should help. Please return the favor!", Find("Label_Subject").GetComponent<UILabel>().text);
+		Assert.Equal("Al", Find("Label_From").GetComponent<UILabel>().text);
 		foreach (Messenger mail in Object.FindObjectsOfType<Messenger>()) SceneKit.Click(mail.OpenMessageButton);
 		EngineHost.Run(1f);
 		Assert.Equal(beaDiamonds + 2, (int)Save.DiamondAmount);
