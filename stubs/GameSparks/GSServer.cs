@@ -27,8 +27,8 @@ namespace GameSparks.Core
 		static Dictionary<string, object> s_Db;
 		static string s_DbPath;
 		static Dictionary<string, object> s_Settings;
-		// The host's clock, shared with the engine as a real server's is: the machine's time when the engine first ran,
-		// moved on by the engine time run since, across EngineHost.Reset (the program's next run).
+		// The host's clock, shared with the engine as a real server's is: the machine's time when the server is first
+		// asked, in the program's first run, moved on by the engine time run since, across EngineHost.Reset (the next run).
 		static DateTime s_Clock = DateTime.Now;
 
 		static string Path { get { return System.IO.Path.Combine(Application.persistentDataPath, "GameSparksServer.json"); } }
