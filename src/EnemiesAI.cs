@@ -92,6 +92,7 @@ public class EnemiesAI : MonoBehaviour
     bool isFrozen;
     bool isSlow;
     #endregion
+    IEnumerator HitFlash;
 
     bool DecisionMade;
     bool PathisReady;
@@ -471,7 +472,7 @@ public class EnemiesAI : MonoBehaviour
     bool ClearSight(Transform _Target)
     {
         RaycastHit _RaycastHit;
-        if (Physics.Raycast(Detection.localPosition, _Target.position,out _RaycastHit, GetTracker.range.x,thisGameObject.layer))
+        if (Physics.Raycast(Detection.position, _Target.position - Detection.position,out _RaycastHit, GetTracker.range.x,~(1 << thisGameObject.layer)))
         {
             if(_RaycastHit.transform == _Target)
             {
@@ -674,13 +675,13 @@ public class EnemiesAI : MonoBehaviour
     }
  
     /// <summary>
-    /// Both timers count down every frame; ShowLifeBar above zero keeps the bar visible.
+    /// Both timers count down by the frame's time; ShowLifeBar above zero keeps the bar visible.
     /// </summary>
     void Update()
     {
         
-        AttackInterValCurrent -= Time.fixedDeltaTime;
-        ShowLifeBar -= Time.fixedDeltaTime;
+        AttackInterValCurrent -= Time.deltaTime;
+        ShowLifeBar -= Time.deltaTime;
 
         if(GetLifeBar!=null)
         {
@@ -824,7 +825,7 @@ public class EnemiesAI : MonoBehaviour
         else
         {
             ShowLifeBar = 5;
-            StartCoroutine(ApplyHit());
+            StartCoroutine(HitFlash = ApplyHit());
         }      
     }
     
@@ -953,13 +954,13 @@ public class EnemiesAI : MonoBehaviour
     }
 	/// <summary>
 	/// Deals Damage once per second for Duration ticks; example: 5 ticks of 8 deal 40 in total. It
-	/// does nothing if isBurn is already set.
+	/// does nothing if isBurn is already set; else ApplyBurn sets it and shows the fire as long.
 	/// </summary>
 	public IEnumerator ApplyBurnDamage(int Duration, int Damage)
     {
 	    if(!isBurn)
 		{
-			isBurn = true;
+			StartCoroutine(ApplyBurn(Duration));
 			
 			
 			for(int i = 0; i < Duration; i++)
@@ -971,7 +972,7 @@ public class EnemiesAI : MonoBehaviour
                 }
                 BaseHP -= Mathf.FloorToInt(Damage);
                 GetLifeBar.SetValueCurrent((int)(((float)BaseHP / (float)FullHealth) * 100));
-				StopCoroutine(ApplyHit());
+				if (HitFlash != null) StopCoroutine(HitFlash);
                 ShooterAI.DamageTargetText("[ff0000]BURN! " + Damage + "[-]", true, 2, thisTran);
                 if (BaseHP <= 0 && !AlreadyTriggered)
                 {

@@ -256,13 +256,13 @@ public class TurretAI : MonoBehaviour
 				}
 				case _BarralAxis.RotateY:{
 					Vector3 StorePos = BarrelJerk.transform.localEulerAngles;
-					BarrelJerk.transform.DOLocalRotate(new Vector3(BarrelJerk.transform.localEulerAngles.x,JerkAmount, BarrelJerk.transform.localEulerAngles.z),0.5f);
+					BarrelJerk.transform.DOLocalRotate(new Vector3(BarrelJerk.transform.localEulerAngles.x,JerkAmount, BarrelJerk.transform.localEulerAngles.z),0.05f);
 					BarrelJerk.transform.DOLocalRotate(StorePos,0.05f).SetDelay(0.06f);
 					break;
 				}
 				case _BarralAxis.RotateX:{
 					Vector3 StorePos = BarrelJerk.transform.localEulerAngles;
-					BarrelJerk.transform.DOLocalRotate(new Vector3(JerkAmount, BarrelJerk.transform.localEulerAngles.y, BarrelJerk.transform.localEulerAngles.z),0.5f);
+					BarrelJerk.transform.DOLocalRotate(new Vector3(JerkAmount, BarrelJerk.transform.localEulerAngles.y, BarrelJerk.transform.localEulerAngles.z),0.05f);
 					BarrelJerk.transform.DOLocalRotate(StorePos,0.05f).SetDelay(0.06f);
 					break;
 				}
@@ -449,7 +449,7 @@ public class TurretAI : MonoBehaviour
 			DatabaseController.Instance.GetSaveSystem.RemoveTurret(TurretString, thisGameObject);
 			DatabaseController.Instance.GetSaveSystem.SaveAll();
 		}
-		else if(DatabaseController.Instance.GetSaveSystem.GoldAmount <= TotalCost){
+		else if(DatabaseController.Instance.GetSaveSystem.GoldAmount < TotalCost){
 			Vector3 NewPos = GamePlayLogic.Instance.GameCamera.WorldToViewportPoint(thisTransform.position);
 			GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Coin_001", "[FF0000]-", (TotalCost - DatabaseController.Instance.GetSaveSystem.GoldAmount) , GamePlayLogic.Instance.GuiCamera.ViewportToWorldPoint(NewPos), 0f));
 		}
@@ -1137,7 +1137,7 @@ public class TurretAI : MonoBehaviour
 				DamageTargetText("[FFFF00]+" + TempIndex + "[-]" , true, 3f, thisTransform);
 				PathologicalGames.PoolManager.Pools["Particles"].Spawn("Heal", thisTransform.position, Quaternion.identity);
 			}
-			if(Health > CacheHealth){
+			if(Health >= CacheHealth){
 				Health = CacheHealth;
 				CancelInvoke("AddToHealth");
 			}

@@ -266,6 +266,11 @@ public class BattleTests : EngineTest
 		Press(0.02f);
 		Assert.Equal(hp - 5, target.BaseHP);
 		Assert.Same(gun, target.ShooterAI);
+		// The hit shows the monster's life bar for 5 s at any frame rate: at 200 frames a second it is still up after 2 s.
+		GameObject bar = Object.FindObjectsOfType<UIFollowTarget>().First(f => f.target == target.LifeBarPoition).transform.GetChild(0).gameObject;
+		EngineHost.Run(2f, 0.005f);
+		Assert.Equal(hp - 5, target.BaseHP);
+		Assert.True(bar.activeSelf);
 
 		MasterShot(save);
 		MasterShot(save); // the clips reload for the next one
