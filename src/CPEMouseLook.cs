@@ -38,6 +38,11 @@ public class CPEMouseLook : MonoBehaviour
 	}
 	
 	
+	void OnDisable ()
+	{
+		UnRegisteredTouchEvent ();
+	}
+	
 	//My UnRegistered Event
 	public void UnRegisteredTouchEvent ()
 	{
@@ -70,7 +75,7 @@ public class CPEMouseLook : MonoBehaviour
 		if (GUILogics.Instance.GUIOpen)
 			return;
 		
-		if (GUILogics.Instance.GameMode == GUILogics._GameMode.InMountTurret)
+		if (GUILogics.Instance != null && GUILogics.Instance.GameMode == GUILogics._GameMode.InMountTurret)
 		{
 			CameraLimits.Instance.LockCommand = true;
 			SetLook = true;

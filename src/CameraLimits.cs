@@ -158,6 +158,10 @@ public class CameraLimits : MonoBehaviour {
 		RegisteredTouchEvent();
 	}
 	
+	void OnDisable(){
+		UnRegisteredTouchEvent();
+	}
+	
 	public void UnRegisteredTouchEvent(){
 		// A new delegate of the same method still unsubscribes it, because delegates compare by
 		// target and method.

@@ -201,6 +201,12 @@ public class SmoothCameraOrbit : MonoBehaviour
             target.Translate(Vector3.left * 5f * Time.fixedDeltaTime);
 
 		}
+		if (MoveRight)
+			target.Translate(Vector3.right * 5f * Time.fixedDeltaTime);
+		if (MoveForward)
+			target.Translate(Vector3.forward * 5f * Time.fixedDeltaTime);
+		if (MoveBack)
+			target.Translate(-Vector3.forward * 5f * Time.fixedDeltaTime);
 
 		if (Input.GetMouseButton (0))
 		{
