@@ -26,6 +26,7 @@ public class CommunityConnection : MonoBehaviour
 
 		GooglePlayManager.ActionScoreSubmited += ActionScoreSubmit;
 		GooglePlayManager.ActionLeaderboardsLoaded += ActionLeaderboardLoaded;
+		GooglePlayManager.ActionAchievementsLoaded += OnAchievementsLoaded;
 		
 
 		if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED) 
@@ -55,6 +56,8 @@ public class CommunityConnection : MonoBehaviour
 			GooglePlayManager.ActionAvailableDeviceAccountsLoaded -= ActionAvailableDeviceAccountsLoaded;
 			GooglePlayManager.ActionOAuthTokenLoaded -= ActionOAuthTokenLoaded;
 			GooglePlayManager.ActionScoreSubmited-= ActionScoreSubmit;
+			GooglePlayManager.ActionLeaderboardsLoaded -= ActionLeaderboardLoaded;
+			GooglePlayManager.ActionAchievementsLoaded -= OnAchievementsLoaded;
 		}
 	}
 
@@ -274,7 +277,7 @@ public class CommunityConnection : MonoBehaviour
 					DiamondAmount = 5;
 					break;
 				case "CgkIlISkiNEZEAIQEg":
-					IconSpriteName = "The Rookie";
+					IconSpriteName = "The Wonderer";
 					DiamondAmount = 5;
 					break;
 				case "CgkIlISkiNEZEAIQEw":

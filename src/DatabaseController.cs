@@ -442,7 +442,7 @@ public class DatabaseController : MonoBehaviour {
 			PlayerDataToSave.Add ("ClaimedFacebookCRE", GetSaveSystem.DecryptInt (GetSaveSystem.ClaimedFacebookCRE));
 			PlayerDataToSave.Add ("ClaimedFacebookLikeApp",GetSaveSystem.DecryptInt (GetSaveSystem.ClaimedFacebookLikeApp));
 			PlayerDataToSave.Add ("VideoAdsTimer", GetSaveSystem.VideoAdsTimer);
-			PlayerDataToSave.Add ("VideoAdsCounter", GetSaveSystem.DecryptInt(GetSaveSystem.VideoAdsCounter));
+			PlayerDataToSave.Add ("VideoAdsCounter", GetSaveSystem.VideoAdsCounter);
             PlayerDataToSave.Add("GiftTimer", GetSaveSystem.GiftTimer);
             PlayerDataToSave.Add("ShareTimer", GetSaveSystem.ShareTimer);
 			PlayerDataToSave.Add ("CraftedBlocks", GetSaveSystem.CraftedBlocks);
@@ -599,6 +599,7 @@ public class DatabaseController : MonoBehaviour {
             {
                 SendAnalyticEvent("RegistrationError");
                 Debug.Log("GameSpark Registration Error");
+                NGUITools.SetActive(SocialButton, true);
             }
             else
             {
@@ -888,6 +889,7 @@ public class DatabaseController : MonoBehaviour {
 				Login.Send((response) =>{
 					if (response.HasErrors){
 						Debug.Log("Unable to login to Gamespark. Going To Retry");
+						NGUITools.SetActive(SocialButton, true);
 					}
 					else{
 						GetSaveSystem.PlayerName = PlayerPrefs.GetString("GSUserName");
@@ -1212,7 +1214,7 @@ public class DatabaseController : MonoBehaviour {
 			if(response.HasErrors)
 			{
 				appendLog("DatabaseController: GetPlayerMail: Error: "+response.Errors.ToString());
-                
+                NGUITools.SetActive(GuiLabels.Instance.SocialButtonExit.transform.parent.transform.parent.gameObject, false);
 			}
 			else
 			{
@@ -1289,8 +1291,8 @@ public class DatabaseController : MonoBehaviour {
 		
 	private void OnDestroy(){ // Called on end to clean the mess.
 		
+        GS.GameSparksAvailable -= GSStatus; // Unsubscribe from the event
 		if(GS.Authenticated){
-            GS.GameSparksAvailable -= GSStatus; // Unsubscribe from the event
             GS.Disconnect();
         }
         // Reset instance and connections.

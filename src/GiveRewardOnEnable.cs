@@ -20,13 +20,24 @@ public class GiveRewardOnEnable : MonoBehaviour
 
     void OnEnable()
     {
-        // Only Gold and Diamond are paid out, by the "+" popup, which pays what it shows. Other
-        // reward types show the amount with the label left from an earlier enable, or null on the
-        // first one.
+        // Paid out by the "+" popup, which pays what it shows: gold, diamonds, or raw blocks into
+        // the inventory.
         switch (RewardType)
         {
             case _RewardType.Gold:
                 RewardString = "Gold";
+                break;
+            case _RewardType.Wood:
+                RewardString = "Raw Wood";
+                break;
+            case _RewardType.Water:
+                RewardString = "Raw Water";
+                break;
+            case _RewardType.Sand:
+                RewardString = "Raw Sand";
+                break;
+            case _RewardType.Iron:
+                RewardString = "Raw Iron";
                 break;
             case _RewardType.Diamond:
                 RewardString = "Diamond";

@@ -75,6 +75,14 @@ public class HarvestCraftTests : EngineTest
 		Assert.True(wood.activeSelf);
 		EngineHost.Run(4f);
 		Assert.False(wood.activeSelf);
+
+		// A reward of raw blocks that shows pays them into the inventory.
+		GiveRewardOnEnable reward = SceneKit.Prefab("Reward", null).AddComponent<GiveRewardOnEnable>();
+		reward.RewardType = GiveRewardOnEnable._RewardType.Wood;
+		reward.RewardAmount = 2;
+		reward.gameObject.SetActive(true);
+		EngineHost.Run(0.1f);
+		Assert.Equal(3, Count("Raw Wood"));
 	}
 
 	[Fact]

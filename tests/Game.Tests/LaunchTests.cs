@@ -36,5 +36,20 @@ public class LaunchTests : EngineTest
 		Assert.Equal(JsonDocument.Parse(GSServerData.Json).RootElement.GetProperty("Version").GetString(), PlayerPrefs.GetString("Version"));
 		Assert.Equal(player, save.PlayerID);
 		Assert.Equal(1, save.DyMaxWorker);
+
+		// Kept sign-in details that the server refuses bring back the sign-in buttons.
+		PlayerPrefs.SetString("GSPassword", "another device");
+		Relaunch();
+		EngineHost.LoadScene(0);
+		SceneKit.RunUntil(() => GameObject.Find("SocialButton") != null, "the sign-in buttons");
+
+		// So does a registration that fails while the server is away; the next press signs up.
+		GSServer.Reachable = false;
+		SceneKit.Click(GameObject.Find("Button_Device"));
+		EngineHost.Run(6f);
+		GSServer.Reachable = true;
+		SceneKit.RunUntil(() => GameObject.Find("SocialButton") != null, "the sign-in buttons again");
+		SceneKit.Click(GameObject.Find("Button_Device"));
+		SceneKit.RunUntil(() => GameObject.Find("LaunchButton") != null, "the Launch button");
 	}
 }
