@@ -186,7 +186,7 @@ public static class IslandPrefabs
 		ai.NormalShader = Mat("Normal");
 		ai.DisableShader = Mat("Disable");
 		ai.HitShaer = Mat("Hit");
-		ai.KillTillNextLevel = new int[] { 5, 10, 20, 40, 80, 160, 320, 640, 1280, 2560 };
+		ai.KillTillNextLevel = new int[] { 5, 10, 20, 40, 80, 160, 320, 640, 1280, 2560, 5120 };
 		ai.UpgradeMinutes = new int[] { 1, 2, 4, 8, 15, 30, 60, 120, 240, 480 };
 		ai.DamagePerLevel = new int[11];
 		for (int i = 0; i <= 10; i++) ai.DamagePerLevel[i] = damage + damage * i / 2;

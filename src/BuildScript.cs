@@ -69,6 +69,8 @@ public class BuildScript : MonoBehaviour {
 		IconString = _IconString;
 		isBeingWorkedOn = true;
 		FinishTimeStamp = GetDate;
+		// The work's length, for its experience, is the placeholder's, as BeingWorked takes it.
+		FinishValue = new TimeSpan (FinishDay, FinishHour, FinishMinutes, FinishSeconds);
 		CacheInt = (int)FinishValue.TotalSeconds;
 		AddRemoveDyPopAccordingToString (IconString,true);
 

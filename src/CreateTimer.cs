@@ -84,8 +84,8 @@ public class CreateTimer : MonoBehaviour {
 	public void ReloadTime(DateTime getTime, GameObject _SenderObject) {
 		InitTimeStamp = DatabaseController.Instance.GetSaveSystem.ServerTimeStamp;
 		FinishTimeStamp = getTime;
-		// FinishValue is not set in this method, so the cost stays at its existing value until the
-		// first TimeOut tick recomputes it.
+		// FinishValue is the time left, so the notification CreateArts schedules comes at the finish.
+		FinishValue = FinishTimeStamp.Subtract(InitTimeStamp);
 		FinishDiamoundAmount = FinishValue.TotalMinutes.ToString();
 		givePlayerReward = true;
 		SenderObject = _SenderObject;
@@ -124,11 +124,11 @@ public class CreateTimer : MonoBehaviour {
 	void TimeOut() {
 		FinishValue = FinishTimeStamp.Subtract(DatabaseController.Instance.GetSaveSystem.ServerTimeStamp);
 
-		// Shows whole hours, e.g. 2h30m -> "03Hrs" after rounding. The cost is the Minutes
-		// component only (30 here), not total minutes.
+		// Shows whole hours, e.g. 2h30m -> "03Hrs" after rounding. The cost is the total minutes
+		// (150 here).
 		if (FinishValue.TotalHours >= 1) {
 			TimerText = StringText(FinishValue.TotalHours) + "Hrs";
-			FinishDiamoundAmount = FinishValue.Minutes.ToString();
+			FinishDiamoundAmount = ((int)FinishValue.TotalMinutes).ToString();
 			if (ShowArt) {
 				TimerLabel.text = TimerText;
 				
@@ -167,12 +167,12 @@ public class CreateTimer : MonoBehaviour {
 			}
 			
 			// When time runs out, ticking stops. An inactive object cannot start coroutines, so it
-			// only shrinks the art instead of rewarding.
+			// only shrinks the art, if it has one, instead of rewarding.
 			if (FinishValue.TotalSeconds <= 0) {
 				CancelInvoke("TimeOut");	
 				if (givePlayerReward && gameObject.activeInHierarchy) {
 					StartCoroutine(RewardPlayer());
-				} else {
+				} else if (ShowArt) {
 					TimerArts.DOScale(0,0.1f);
 				}
 			}
@@ -230,6 +230,7 @@ public class CreateTimer : MonoBehaviour {
 		if (IsInvoking("TimeOut")) {
 			CancelInvoke("TimeOut");	
 		}
+		SA_Singleton<AndroidNotificationManager>.Instance.CancelLocalNotification(PushID, true);
 		
 		PoolManager.Pools["HudText"].Despawn(TimerArts);
 		PoolManager.Pools["Particles"].Despawn(AdditionalVisualArt.transform);
@@ -246,7 +247,7 @@ public class CreateTimer : MonoBehaviour {
 			TimerArts.DOScale(1f,1);
 			
 			BlockTimers bt = TimerArts.GetComponent<BlockTimers>();
-			DiamondLabel.text = FinishDiamoundAmount;
+			DiamondLabel.text = DatabaseController.Instance.GetPromo.FreeUpgrade ? "0" : FinishDiamoundAmount;
 			TweenAlpha.Begin(bt.AlphaSprite.gameObject,0.3f,1.0f	);
 			yield return new WaitForEndOfFrame();
 			Displaying = false;
@@ -285,7 +286,9 @@ public class CreateTimer : MonoBehaviour {
 			CancelInvoke("TimeOut");	
 		}
 
-		TimerArts.DOScale(0,0.1f);
+		if (ShowArt) {
+			TimerArts.DOScale(0,0.1f);
+		}
 		GetComponent<BoxCollider>().enabled = false;
 		PoolManager.Pools["Particles"].Spawn("BoxEffect", transform.position, Quaternion.identity);
 		
@@ -348,7 +351,7 @@ public class CreateTimer : MonoBehaviour {
 				                                      " RewardPlayer: Block already exist in the remove list.");
 			}
 			
-			GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Build_Mode", "+", 1, TimerArts.localPosition, 0));
+			GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Build_Mode", "+", 1, ShowArt ? TimerArts.localPosition : Vector3.zero, 0));
 		}
 		
 		yield return new WaitForEndOfFrame();
@@ -356,12 +359,14 @@ public class CreateTimer : MonoBehaviour {
 		// RewardAmount must be at least as long as RewardSprite, because it is indexed in
 		// parallel.
 		foreach (string s in RewardSprite) {
-			GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward(s, "+", RewardAmount[i], TimerArts.localPosition, 0));
+			GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward(s, "+", RewardAmount[i], ShowArt ? TimerArts.localPosition : Vector3.zero, 0));
 			i ++;
 			yield return new WaitForSeconds(0.5f);
 		}
 		
-		PoolManager.Pools["HudText"].Despawn(TimerArts);
+		if (ShowArt) {
+			PoolManager.Pools["HudText"].Despawn(TimerArts);
+		}
 
 		if (isBlock) {
 			// The HammerAI reference is cleared before the hammer is pooled, so the reused

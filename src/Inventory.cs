@@ -67,16 +67,16 @@ public class Inventory : MonoBehaviour
         {
             case InventoryInfo._SlotType.Wall:
                 {
-                    // Walls stack. If a saved entry starts with this art, the matching tower
-                    // slot's amount grows instead of taking a new slot. Prefix matching means art
-                    // "Wall" also matches a saved "Wall2|...".
-                    if (DatabaseController.Instance.GetSaveSystem.EquiptList.Exists(s => s.StartsWith(SlotArt)))
+                    // Walls stack. If a saved entry starts with this art and its "|", the matching
+                    // tower slot's amount grows instead of taking a new slot. Art "Wall" does not
+                    // match a saved "Wall2|...".
+                    if (DatabaseController.Instance.GetSaveSystem.EquiptList.Exists(s => s.StartsWith(SlotArt + "|")))
                     {
                         foreach (InventoryInfo _InfoA in TowerSlots)
                         {
                             if(_InfoA.SlotArt == SlotArt)
                             {
-                                int FoundAt = DatabaseController.Instance.GetSaveSystem.EquiptList.FindIndex(x => x.StartsWith(SlotArt));
+                                int FoundAt = DatabaseController.Instance.GetSaveSystem.EquiptList.FindIndex(x => x.StartsWith(SlotArt + "|"));
                                 char delimiter = '|';
 
                                 string _String = DatabaseController.Instance.GetSaveSystem.EquiptList[FoundAt];
@@ -182,13 +182,19 @@ public class Inventory : MonoBehaviour
                             _Info.SlotArt = SlotArt;
                             _Info.SlotSprite.spriteName = SlotArt;
 
-                            // Turrets never stack. Without a source slot the InventoryString is
-                            // not set here, so whatever the slot already held is saved.
+                            // Turrets never stack. Without a source slot a new turret gets a record
+                            // as SaveSystem.SaveTurrets lays it out: the next turret index, level 0,
+                            // no kills.
                             if (SendBackToInfo != null)
                             {
                                 _Info.InventoryID = SendBackToInfo.InventoryID;
                                 _Info.InventoryString = SendBackToInfo.InventoryString;
                                 SendBackToInfo.SetEmpty();
+                            }
+                            else
+                            {
+                                _Info.InventoryString = DatabaseController.Instance.GetSaveSystem.RealTurretIndex + "|" + SlotArt + "|" + AddSlotType(SlotType) + "|0|0|0|0|0";
+                                DatabaseController.Instance.GetSaveSystem.RealTurretIndex += 1;
                             }
 
                             _Info.SetIcon();
@@ -230,7 +236,7 @@ public class Inventory : MonoBehaviour
         {
             // Stacking looks only at unlocked, taken material slots whose art matches. The loop
             // does not break, so several matching slots would each add the amount and save.
-            if (DatabaseController.Instance.GetSaveSystem.InventoryItem.Exists(s => s.StartsWith(SlotArt)))
+            if (DatabaseController.Instance.GetSaveSystem.InventoryItem.Exists(s => s.StartsWith(SlotArt + "|")))
             {
                 foreach (InventoryInfo _InfoA in MaterialSlots)
                 {
@@ -242,7 +248,7 @@ public class Inventory : MonoBehaviour
                     {
                         _Info = _InfoA;
                         char delimiter = '|';
-                        int FoundAt = DatabaseController.Instance.GetSaveSystem.InventoryItem.FindIndex(x => x.StartsWith(SlotArt));
+                        int FoundAt = DatabaseController.Instance.GetSaveSystem.InventoryItem.FindIndex(x => x.StartsWith(SlotArt + "|"));
                         string _String = DatabaseController.Instance.GetSaveSystem.InventoryItem[FoundAt];
                         string[] substrings = _String.Split(delimiter);
                         // Adds to the saved count, not the slot's shown count. For example,

@@ -182,9 +182,10 @@ public class InventoryInfo : MonoBehaviour {
                 }
                 break;
             case _SlotType.ShopItem:
-                // The shop item is taken off the equip list by its full string before SetEmpty
-                // wipes InventoryString.
-                DatabaseController.Instance.GetSaveSystem.EquiptList.Remove(InventoryString);
+                // SetEmpty takes an equipment slot's shop item off the equip list; any other slot's
+                // is taken off here by its full string before SetEmpty wipes InventoryString.
+                if (InventoryType != _InventoryType.Equiptment)
+                    DatabaseController.Instance.GetSaveSystem.EquiptList.Remove(InventoryString);
                 SetEmpty();
                 break;
             case _SlotType.Turret:
@@ -195,12 +196,13 @@ public class InventoryInfo : MonoBehaviour {
                 if (SlotAmount <= 0)
                     SetEmpty();
                 else {
-                    // Wall stacks are always looked up in the equip list, whichever InventoryType
-                    // the slot has.
+                    // Wall stacks are looked up by art and "|" in the save list of the slot's
+                    // InventoryType.
                     InventoryString = SlotArt + "|" + SlotAmount + "|Wall";
 
-                    int findIndex = DatabaseController.Instance.GetSaveSystem.EquiptList.FindIndex(s => s.StartsWith(SlotArt));
-                    DatabaseController.Instance.GetSaveSystem.EquiptList[findIndex] = InventoryString;
+                    List<string> WallList = InventoryType == _InventoryType.Inventory ? DatabaseController.Instance.GetSaveSystem.InventoryItem : DatabaseController.Instance.GetSaveSystem.EquiptList;
+                    int findIndex = WallList.FindIndex(s => s.StartsWith(SlotArt + "|"));
+                    WallList[findIndex] = InventoryString;
 
                     SlotAmountLabel.text = SlotAmount.ToString();
                 }

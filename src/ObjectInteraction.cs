@@ -356,11 +356,11 @@ public class ObjectInteraction : MonoBehaviour
 		}
 
 		// Despawns only if the popup is still active, so a popup already recycled elsewhere is not
-		// despawned twice.
+		// despawned twice. A newer popup stays the one the next tap fades.
 		if (popUp != null && popUp.gameObject.activeInHierarchy)
 		{
 			PoolManager.Pools["HudText"].Despawn(popUp.transform);
-			_LastPopUp = null;
+			if (_LastPopUp == popUp.gameObject) _LastPopUp = null;
 		}
 	}
 

@@ -22,6 +22,7 @@ public class PlayerBlockScript : MonoBehaviour
 	public string DamageSound;
 
 	private Vector3 StoredPosition;
+	private float SpawnHP;
 	public bool SetAsVisit;
 
 	void Awake(){
@@ -34,6 +35,7 @@ public class PlayerBlockScript : MonoBehaviour
 		thisTransform = transform;
 		thisGameObject = gameObject;
 		GetTargetable = GetComponent<Targetable> ();
+		SpawnHP = HP;
 
 
 	}
@@ -55,6 +57,8 @@ public class PlayerBlockScript : MonoBehaviour
 
 	void OnSpawned ()
 	{
+		// A block destroyed and spawned again from the pool starts with its full HP.
+		HP = SpawnHP;
 		if (!SetAsVisit) {
 			// The save key is the sprite name, "|" and Vector3.ToString of the position.
 			// OnDespawned must build the same string to remove it. Contains keeps a respawn at the
@@ -64,8 +68,8 @@ public class PlayerBlockScript : MonoBehaviour
 			
 			}
 
-			// Grid occupancy is removed by this stored spawn position, not the live transform,
-			// which a damage shake can offset.
+			// Grid occupancy and the save entry are removed by this stored spawn position, not the
+			// live transform, which a damage shake can offset.
 			StoredPosition = thisTransform.position;
 
 
@@ -97,9 +101,9 @@ public class PlayerBlockScript : MonoBehaviour
 	void OnDespawned ()
 	{
 		if (!SetAsVisit) {
-			// This key must match the format built in OnSpawned.
-			if (DatabaseController.Instance.GetSaveSystem.PlaceBlock.Contains (SpriteImageName + "|" + thisTransform.position.ToString ())) {
-				DatabaseController.Instance.GetSaveSystem.PlaceBlock.Remove (SpriteImageName + "|" + thisTransform.position.ToString ());
+			// This key must match the one built in OnSpawned.
+			if (DatabaseController.Instance.GetSaveSystem.PlaceBlock.Contains (SpriteImageName + "|" + StoredPosition.ToString ())) {
+				DatabaseController.Instance.GetSaveSystem.PlaceBlock.Remove (SpriteImageName + "|" + StoredPosition.ToString ());
 			}
 
 			GUILogics.Instance.GetGridData.RemoveOccupiedPosition (StoredPosition);

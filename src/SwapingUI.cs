@@ -34,7 +34,8 @@ public class SwapingUI : MonoBehaviour {
 
 	void OnDisable()
 	{
-		if(trigger == Trigger.OnDisable)StartCoroutine(SwapTarget());
+		// An inactive object can't run a coroutine, so the lasting DatabaseController runs this one.
+		if(trigger == Trigger.OnDisable)DatabaseController.Instance.StartCoroutine(SwapTarget());
 	}
 
 	void OnClick()

@@ -93,11 +93,16 @@ public class TurretPopup : MonoBehaviour {
 			KillLabel.color = Color.cyan;
 			UpgradeButton.GetComponent<BoxCollider>().enabled = false;
 			UpgradeButton.GetComponent<UISprite>().color = Color.grey;
-			// From level 10 the upgrade button is shrunk away and the max marker is shown instead.
+			// From level 10 the upgrade button is shrunk away and the max marker is shown instead;
+			// below it, a pop-up reused from the pool gets them back.
 			if(TurretLevel >= 10)
 			{
 				UpgradeButton.transform.localScale = Vector3.zero;
 				MaxSprite.transform.localScale = Vector3.one;
+			}else
+			{
+				UpgradeButton.transform.localScale = Vector3.one;
+				MaxSprite.transform.localScale = Vector3.zero;
 			}
 
 		}

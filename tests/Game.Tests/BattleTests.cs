@@ -170,9 +170,11 @@ public class BattleTests : EngineTest
 		Assert.Equal(50, (int)save.GoldAmount);
 		Assert.Empty(save.HoldTurret);
 		Assert.Single(save.FakeTurretString);
+		int xp = save.XP;
 		EngineHost.Run(62f);
 		Assert.Empty(save.FakeTurretString);
 		Assert.Equal(1, save.DyMaxWorker);
+		Assert.Equal(xp + 30, (int)save.XP); // half the minute's work, resumed or not
 		Relaunch();
 		Program.Launch();
 		save = DatabaseController.Instance.GetSaveSystem;
@@ -201,17 +203,23 @@ public class BattleTests : EngineTest
 	[Fact]
 	public void UpgradeNeedsTheKillsTheGoldAndAWorker()
 	{
-		SaveSystem save = Island(1, "0|TurretGun|Turret|0|3|4|1|0", "1|TurretGun|Turret|0|5|-4|1|0");
+		SaveSystem save = Island(1, "0|TurretGun|Turret|0|3|4|1|0", "1|TurretGun|Turret|10|0|-4|1|0");
+		Tap(save.HoldTurret[1].transform);
+		Assert.Equal(Vector3.zero, Popup().UpgradeButton.transform.localScale); // the max level: no upgrade button
+		EngineHost.Run(5f); // the pop-up goes back to the pool, to show the next turret
 		Tap(save.HoldTurret[0].transform);
 		Assert.Equal("3/5", Popup().KillLabel.text);
 		Assert.False(Popup().UpgradeButton.GetComponent<BoxCollider>().enabled);
+		Assert.Equal(Vector3.one, Popup().UpgradeButton.transform.localScale);
+		Assert.Equal(Vector3.zero, Popup().MaxSprite.transform.localScale);
 
+		Turret(save, 0).AddToCurrentKill(2);
 		save.GoldAmount = 100;
-		Tap(save.HoldTurret[1].transform);
+		Tap(save.HoldTurret[0].transform);
 		SceneKit.Click(Popup().UpgradeButton.gameObject);
 		save.GoldAmount = 200;
 		save.DyMaxWorker = 0;
-		Tap(save.HoldTurret[1].transform);
+		Tap(save.HoldTurret[0].transform);
 		SceneKit.Click(Popup().UpgradeButton.gameObject);
 		Assert.Empty(save.FakeTurretString);
 		Assert.Equal(2, save.HoldTurret.Count);

@@ -26,6 +26,13 @@ public class InventoryBuildShopTests : EngineTest
 		return new Vector2(p.x, p.y);
 	}
 	static bool Shown(string text) { return Object.FindObjectsOfType<UILabel>().Any(l => l.text == text); }
+	// A monster's hit as its event trigger delivers it.
+	static void Hit(GameObject block, float damage)
+	{
+		var hit = new PathologicalGames.EventInfoList();
+		hit.Add(new PathologicalGames.EventInfo { name = "MonsterDamage", value = damage });
+		block.GetComponent<PathologicalGames.Targetable>().OnHit(hit, new PathologicalGames.Target());
+	}
 
 	[Fact]
 	public void ItemsMoveBetweenInventoryAndLoadout_AndTurretSellsForGold()
@@ -66,6 +73,13 @@ public class InventoryBuildShopTests : EngineTest
 		Assert.Empty(Save.EquiptList);
 		Assert.Equal(gold + 332, (int)Save.GoldAmount);
 		Assert.Equal("Dirt Grass", Slot("Slot_1_1").SlotArt);
+
+		// Crafted walls whose names begin alike keep a stack each, in the inventory and the loadout.
+		Inventory.Instance.SendToInventory("Drywall White Tile", 3, InventoryInfo._SlotType.Wall, null);
+		Inventory.Instance.SendToInventory("Drywall White", 2, InventoryInfo._SlotType.Wall, null);
+		Click("Slot_1_2");
+		Click("Slot_1_3");
+		Assert.Equal(new[] { "Drywall White Tile|3|Wall", "Drywall White|2|Wall" }, Save.EquiptList);
 	}
 
 	[Fact]
@@ -82,11 +96,23 @@ public class InventoryBuildShopTests : EngineTest
 		Assert.Equal(new[] { "Dirt Grass|" + cell }, Save.PlaceBlock);
 		Assert.Equal("Dirt Grass|4|Wall", Save.EquiptList[0]);
 
+		// A monster's hits shake the wall; the one that fells it takes its record along. Placed again from the pool, it takes hits.
+		Hit(wall, 9);
+		EngineHost.Run(0.06f);
+		Hit(wall, 1);
+		Assert.False(wall.activeSelf);
+		Assert.Empty(Save.PlaceBlock);
+		EasyTouch.RaiseSimpleTap(OnScreen(new Vector3(6.5f, 0, -3.5f)));
+		EngineHost.Frame();
+		Assert.True(wall.activeSelf);
+		Hit(wall, 1);
+		Assert.Equal(9, wall.GetComponent<PlayerBlockScript>().HP);
+
 		EasyTouch.RaiseDoubleTap(OnScreen(top));
 		EngineHost.Run(0.5f);
 		Assert.False(wall.activeSelf);
 		Assert.Empty(Save.PlaceBlock);
-		Assert.Equal("Dirt Grass|5|Wall", Save.EquiptList[0]);
+		Assert.Equal("Dirt Grass|4|Wall", Save.EquiptList[0]);
 
 		// Built again, with the turret on it: a wall under a turret stays.
 		EasyTouch.RaiseSimpleTap(OnScreen(new Vector3(6.5f, 0, -3.5f)));
@@ -104,13 +130,13 @@ public class InventoryBuildShopTests : EngineTest
 		Program.Launch();
 		Assert.Equal(cell, GamePlayLogic.Instance.PlayerOWNBlocks.GetChild(0).position);
 		Assert.Equal(new Vector3(6, 3, -4), Save.HoldTurret[0].transform.position);
-		Assert.Equal(4, (int)Slot("Loadout_1").SlotAmount);
+		Assert.Equal(3, (int)Slot("Loadout_1").SlotAmount);
 	}
 
 	[Fact]
 	public void BoughtTurretBuildsBehindTimer_IsDraggedAndPacked()
 	{
-		LaunchWith(s => s.EquiptList.Add("TurretGun|1|ShopItem"));
+		LaunchWith(s => { s.EquiptList.Add("TurretGun|1|ShopItem"); s.EquiptList.Add("TurretGun|1|ShopItem"); });
 		int xp = Save.XP;
 		Click("Button_EditModeOn");
 		Click("Loadout_1");
@@ -120,7 +146,7 @@ public class InventoryBuildShopTests : EngineTest
 		Assert.Equal(1, Save.DyPopCap);
 		Assert.Single(Save.FakeTurretString);
 		Assert.StartsWith("0|TurretGun|", Save.FakeTurretString[0]);
-		Assert.Empty(Save.EquiptList);
+		Assert.Equal(new[] { "TurretGun|1|ShopItem" }, Save.EquiptList); // the other one stays
 
 		EngineHost.Run(62f);
 		Assert.Empty(Save.FakeTurretString);
