@@ -14,10 +14,8 @@ public class RenameObjects : MonoBehaviour
             // position suffix instead of adding another. For example, "Wall|(1.0, 2.0, 0.0)"
             // becomes "Wall|" followed by the current localPosition.
             char cutLetter = '|';
-            string objName = child.name;
-            string[] name = objName.Split(cutLetter);
-            string newName = name[0];
-            child.name = newName + "|" + child.transform.localPosition.ToString();
+            string[] parts = child.name.Split(cutLetter);
+            child.name = parts[0] + "|" + child.transform.localPosition.ToString();
         }
     }
 
