@@ -195,7 +195,7 @@ public class UITransitions : MonoBehaviour {
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
 					// The red number shows how many diamonds are missing, price minus balance. For
 					// example, price 50 with 30 diamonds shows 20.
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -213,7 +213,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.CheckWorker();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -231,7 +231,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.CheckWorker();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -249,7 +249,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.CheckWorker();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -267,7 +267,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.CheckWorker();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -289,7 +289,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.CheckHammer();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -305,7 +305,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.CheckHammer();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -327,7 +327,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.CheckCraft();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -347,7 +347,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.CheckCraft();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -367,7 +367,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.CheckCraft();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -387,7 +387,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.CheckCraft();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -409,7 +409,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.InventoryCheck();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -428,7 +428,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.InventoryCheck();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -447,7 +447,7 @@ public class UITransitions : MonoBehaviour {
 					GetShopText.InventoryCheck();
 				}else{
 					PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+					GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 				}
 			break;
 			
@@ -469,7 +469,7 @@ public class UITransitions : MonoBehaviour {
 						GetShopText.CheckLife();
 					}else{
 						PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-						GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));
+						GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));
 					}
 					// This branch saves here and again after the switch, so a refill attempt
 					// writes the save twice.
@@ -498,7 +498,7 @@ public class UITransitions : MonoBehaviour {
 						GetShopText.CheckEnergy();
 					}else{
 						PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
-						GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+((ObscuredInt)Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
+						GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]"+(Price - DatabaseController.Instance.GetSaveSystem.DiamondAmount).ToString(), -1, UICamera.lastHit.collider.transform.localPosition, 0));//Not Enough Diamond.
 					}
 					DatabaseController.Instance.GetSaveSystem.SaveAll();
 				}else{
