@@ -56,7 +56,7 @@ public class SwapingUI : MonoBehaviour {
 	{
 		if(setToActive)
 		{
-			if(ActivateIfInactive)NGUITools.SetActive(ActiveObject.gameObject,true);
+			if(ActivateIfInactive)NGUITools.SetActive(ActiveObject,true);
 			ActiveObject.transform.localPosition = ActivePos;
 			if(doTweenAlpha)
 			{
@@ -77,7 +77,7 @@ public class SwapingUI : MonoBehaviour {
 				yield return new WaitForSeconds(1.0f);
 			}
 			
-			if(ActivateIfInactive)NGUITools.SetActive(ActiveObject.gameObject,false);
+			if(ActivateIfInactive)NGUITools.SetActive(ActiveObject,false);
 		}
 	}
 }
