@@ -297,17 +297,17 @@ public class CraftSlot : MonoBehaviour {
 	/// Swaps the sprite ten times at 0.1 s per step, about 2 s in total, and always ends on
 	/// "Block_Orange".
 	/// </summary>
-	IEnumerator Blink(UISprite HarvestButton) {
-		UISprite StartSprite = HarvestButton.GetComponent<UISprite>();
+	IEnumerator Blink(UISprite Button) {
+		UISprite StartSprite = Button.GetComponent<UISprite>();
 
 		for (int i = 0; i < 10; i++) {
-			HarvestButton.spriteName = "Block_Blue";
+			Button.spriteName = "Block_Blue";
 			yield return new WaitForSeconds(.1f);
-			HarvestButton.spriteName = "Block_Orange";
+			Button.spriteName = "Block_Orange";
 			yield return new WaitForSeconds(.1f);
 
 		}
-		HarvestButton.spriteName = "Block_Orange";
+		Button.spriteName = "Block_Orange";
 	}
 
 	/// <summary>
