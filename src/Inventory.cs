@@ -231,8 +231,8 @@ public class Inventory : MonoBehaviour
     {
         InventoryInfo _Info = null;
 
-        // A SlotType of 0 is treated as Material whatever enum member 0 is.
-        if (SlotType == InventoryInfo._SlotType.Material || SlotType == 0)
+        // Walls stack in the inventory the way materials do.
+        if (SlotType == InventoryInfo._SlotType.Material || SlotType == InventoryInfo._SlotType.Wall)
         {
             // Stacking looks only at unlocked, taken material slots whose art matches. The loop
             // does not break, so several matching slots would each add the amount and save.
