@@ -372,7 +372,6 @@ public class Inventory : MonoBehaviour
     public string SetStringFormat(int ID, string SlotArt, int Amount, InventoryInfo._SlotType SlotType, int Level, int Kill, Vector3 POS)
     {
         char delimiter = '|';
-        string Format;
         string TypeInsert = string.Empty;
 
         switch (SlotType)
@@ -386,9 +385,7 @@ public class Inventory : MonoBehaviour
             default: TypeInsert = "Material"; break;
         }
 
-        Format = SlotArt + delimiter + "ID" + ID + delimiter + Amount + delimiter + TypeInsert + delimiter + Level + delimiter + Kill + delimiter + POS.x + delimiter + POS.y + delimiter + POS.z;
-
-        return Format;
+        return SlotArt + delimiter + "ID" + ID + delimiter + Amount + delimiter + TypeInsert + delimiter + Level + delimiter + Kill + delimiter + POS.x + delimiter + POS.y + delimiter + POS.z;
     }
 
     /// <summary>
@@ -400,8 +397,7 @@ public class Inventory : MonoBehaviour
         Dictionary<string, object> ReturnArray = new Dictionary<string, object>();
         char delimiter = '|';
 
-        string _String = StringFormat;
-        string[] Substrings = _String.Split(delimiter);
+        string[] Substrings = StringFormat.Split(delimiter);
 
         // Coordinates are parsed with the current culture, matching how SetStringFormat wrote
         // them.
@@ -409,7 +405,7 @@ public class Inventory : MonoBehaviour
         float y = (float)System.Convert.ToDouble(Substrings[7]);
         float z = (float)System.Convert.ToDouble(Substrings[8]);
 
-        Vector3 _POSSTR = new Vector3(x, y, z);
+        Vector3 Position = new Vector3(x, y, z);
 
         ReturnArray.Add("ID", Substrings[0]);
         ReturnArray.Add("SpriteName", Substrings[1]);
@@ -417,7 +413,7 @@ public class Inventory : MonoBehaviour
         ReturnArray.Add("Type", Substrings[3]);
         ReturnArray.Add("Level", Substrings[4]);
         ReturnArray.Add("Kill", Substrings[5]);
-        ReturnArray.Add("Vector3", _POSSTR);
+        ReturnArray.Add("Vector3", Position);
 
         return ReturnArray;
     }
