@@ -226,8 +226,7 @@ public class InventoryInfo : MonoBehaviour {
         if (SlotType == _SlotType.Turret)
             Save.DyPopCap -= PopAmount;
 
-        GameObject t = ((Transform)PoolManager.Pools["ProjectileAudio"].Spawn("Cash", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity)).gameObject;
-        t.GetComponent<AudioSource>().Play();
+        PoolManager.Pools["ProjectileAudio"].Spawn("Cash", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
 
         // Gold and sound come first; DecreaseAmount may empty the slot and clear
         // CostAmount-related state afterwards.
