@@ -31,8 +31,7 @@ public class RawPopUp : MonoBehaviour {
 		// Layer 5 is Unity's built-in UI layer; it is applied to every child as well.
 		SetLayerRecursively (gameObject, 5);
 		StartCoroutine (Blink ());
-		var AudioObj = PoolManager.Pools ["ProjectileAudio"].Spawn ("ButtonNotified", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity);
-		AudioObj.GetComponent<AudioSource> ().Play ();
+		PoolManager.Pools ["ProjectileAudio"].Spawn ("ButtonNotified", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource> ().Play ();
 		GUILogics.Instance.UIManager.Add (gameObject);	
 
 	}
