@@ -56,12 +56,12 @@ public class ShopText : MonoBehaviour {
 	public void CheckLife(){
 		// The price is half the missing amount, using integer division: MaxHealth 10 and
 		// DyMaxHealth 5 gives 5 missing, so 2 diamonds. Zero or less missing shows a red MAX.
-		int NowHP = DatabaseController.Instance.GetSaveSystem.MaxHealth - DatabaseController.Instance.GetSaveSystem.DyMaxHealth;
-		if(NowHP<=0){
+		int MissingHP = DatabaseController.Instance.GetSaveSystem.MaxHealth - DatabaseController.Instance.GetSaveSystem.DyMaxHealth;
+		if(MissingHP<=0){
 			DiamondLabel.text = "MAX";
 			DiamondLabel.color = Color.red;
 		}else{
-			int Diamond = NowHP / 2;
+			int Diamond = MissingHP / 2;
 			DiamondLabel.text = Diamond.ToString ();
 			DiamondLabel.color = Color.blue;
 		}
@@ -69,12 +69,12 @@ public class ShopText : MonoBehaviour {
 
 	public void CheckEnergy(){
 		// Energy follows the same half-of-missing rule as CheckLife.
-		int NowEnergy = DatabaseController.Instance.GetSaveSystem.MaxEnergy - DatabaseController.Instance.GetSaveSystem.DyMaxEnergy;
-		if(NowEnergy<=0){
+		int MissingEnergy = DatabaseController.Instance.GetSaveSystem.MaxEnergy - DatabaseController.Instance.GetSaveSystem.DyMaxEnergy;
+		if(MissingEnergy<=0){
 			DiamondLabel.text = "MAX";
 			DiamondLabel.color = Color.red;
 		}else{
-			int Diamond = NowEnergy / 2;
+			int Diamond = MissingEnergy / 2;
 			DiamondLabel.text = Diamond.ToString ();
 			DiamondLabel.color = Color.blue;
 		}
