@@ -103,227 +103,227 @@ public class CraftDatabase : MonoBehaviour{
 	#region 2x2
 
 	static Dictionary<string, int> // Fertile Dirt Straw
-		bbb;
+		FertileDirtStraw;
 	static Dictionary<string, int> // Glowing Rock Dirt
-		bbc;
+		GlowingRockDirt;
 	static Dictionary<string, int> // Dry Slab Dirt
-		bbd;
+		DrySlabDirt;
 	static Dictionary<string, int> // Red Brick Dirt
-		bbe;
+		RedBrickDirt;
 	static Dictionary<string, int> // Soft Stone Dirt
-		bbf;
+		SoftStoneDirt;
 	static Dictionary<string, int> // Old Tree Dirt
-		bbg;
+		OldTreeDirt;
 	static Dictionary<string, int> // Fertile Dirt
-		bbh;
+		FertileDirt;
 	static Dictionary<string, int> // Glowing Rock Grass
-		bbi;
+		GlowingRockGrass;
 	static Dictionary<string, int> // Dry Slab Grass
-		bbj;
+		DrySlabGrass;
 	static Dictionary<string, int> // Red Brick Grass
-		bbk;
+		RedBrickGrass;
 	static Dictionary<string, int> // Soft Stone Grass
-		bbl;
+		SoftStoneGrass;
 	static Dictionary<string, int> // Old Tree Grass
-		bbm;
+		OldTreeGrass;
 	static Dictionary<string, int> // Fertile Dirt Stone
-		bbn;
+		FertileDirtStone;
 	static Dictionary<string, int> // Glowing Rock Stone
-		bbo;
+		GlowingRockStone;
 	static Dictionary<string, int> // Dry Slab Stone
-		bbp;
+		DrySlabStone;
 	static Dictionary<string, int> // Red Brick Stone
-		bbq;
+		RedBrickStone;
 	static Dictionary<string, int> // Soft Stone Stone
-		bbr;
+		SoftStoneStone;
 	static Dictionary<string, int> // Old Tree Stone
-		bbs;
+		OldTreeStone;
 	static Dictionary<string, int> // Fertile Dirt Water
-		bbt;
+		FertileDirtWater;
 	static Dictionary<string, int> // Glowing Rock Water
-		bbu;
+		GlowingRockWater;
 	static Dictionary<string, int> // Dry Slab Water
-		bbv;
+		DrySlabWater;
 	static Dictionary<string, int> // Red Brick Water
-		bbw;
+		RedBrickWater;
 	static Dictionary<string, int> // Soft Stone Water
-		bbx;
+		SoftStoneWater;
 	static Dictionary<string, int> // Old Tree Water
-		bby;
+		OldTreeWater;
 	static Dictionary<string, int> // Fertile Dirt Diamond
-		bbz;
+		FertileDirtDiamond;
 	static Dictionary<string, int> // Glowing Rock Diamond
-		bca;
+		GlowingRockDiamond;
 	static Dictionary<string, int> // Dry Slab Diamond
-		bcb;
+		DrySlabDiamond;
 	static Dictionary<string, int> // Red Brick Diamond
-		bcc;
+		RedBrickDiamond;
 	static Dictionary<string, int> // Soft Stone Diamond
-		bcd;
+		SoftStoneDiamond;
 	static Dictionary<string, int> // Old Tree Diamond
-		bce;
+		OldTreeDiamond;
 	static Dictionary<string, int> // Fertile Dirt Sand
-		bcf;
+		FertileDirtSand;
 	static Dictionary<string, int> // Glowing Rock Sand
-		bcg;
+		GlowingRockSand;
 	static Dictionary<string, int> // Dry Slab Sand
-		bch;
+		DrySlabSand;
 	static Dictionary<string, int> // Red Brick Sand
-		bci;
+		RedBrickSand;
 	static Dictionary<string, int> // Soft Stone Sand
-		bcj;
+		SoftStoneSand;
 	static Dictionary<string, int> // Old Tree Sand
-		bck;
+		OldTreeSand;
 	static Dictionary<string, int> // Fertile Dirt Iron
-		bcl;
+		FertileDirtIron;
 	static Dictionary<string, int> // Glowing Rock Iron
-		bcm;
+		GlowingRockIron;
 	static Dictionary<string, int> // Dry Slab Iron
-		bcn;
+		DrySlabIron;
 	static Dictionary<string, int> // Red Brick Iron
-		bco;
+		RedBrickIron;
 	static Dictionary<string, int> // Soft Stone Iron
-		bcp;
+		SoftStoneIron;
 	static Dictionary<string, int> // Old Tree Iron
-		bcq;
+		OldTreeIron;
 	static Dictionary<string, int> // Fertile Dirt Gold
-		bcr;
+		FertileDirtGold;
 	static Dictionary<string, int> // Glowing Rock Gold
-		bcs;
+		GlowingRockGold;
 	static Dictionary<string, int> // Dry Slab Gold
-		bct;
+		DrySlabGold;
 	static Dictionary<string, int> // Red Brick Gold
-		bcu;
+		RedBrickGold;
 	static Dictionary<string, int> // Soft Stone Gold
-		bcv;
+		SoftStoneGold;
 	static Dictionary<string, int> // Old Tree Gold
-		bcw;
+		OldTreeGold;
 	static Dictionary<string, int> // Fertile Dirt Lava
-		bcx;
+		FertileDirtLava;
 	static Dictionary<string, int> // Glowing Rock Lava
-		bcy;
+		GlowingRockLava;
 	static Dictionary<string, int> // Dry Slab Lava
-		bcz;
+		DrySlabLava;
 	static Dictionary<string, int> // Red Brick Lava
-		bda;
+		RedBrickLava;
 	static Dictionary<string, int> // Soft Stone Lava
-		bdb;
+		SoftStoneLava;
 	static Dictionary<string, int> // Old Tree Lava
-		bdc;
+		OldTreeLava;
 	static Dictionary<string, int> // Bush Grass Dirt
-		bdd;
+		BushGrassDirt;
 	static Dictionary<string, int> // Vine Roof Dirt
-		bde;
+		VineRoofDirt;
 	static Dictionary<string, int> // Moss Brick Dirt
-		bdf;
+		MossBrickDirt;
 	static Dictionary<string, int> // Grass Roof Dirt
-		bdg;
+		GrassRoofDirt;
 	static Dictionary<string, int> // Dirt Roof Dirt
-		bdh;
+		DirtRoofDirt;
 	static Dictionary<string, int> // Medium Tile Dirt
-		bdi;
+		MediumTileDirt;
 	static Dictionary<string, int> // Grass Dirt
-		bdj;
+		GrassDirt;
 	static Dictionary<string, int> // Dirt Dirt
-		bdk;
+		DirtDirt;
 	static Dictionary<string, int> // Medium Roof Dirt
-		bdl;
+		MediumRoofDirt;
 	static Dictionary<string, int> // Red Roof Dirt
-		bdm;
+		RedRoofDirt;
 	static Dictionary<string, int> // Bush Grass Grass
-		bdn;
+		BushGrassGrass;
 	static Dictionary<string, int> // Vine Roof Grass
-		bdo;
+		VineRoofGrass;
 	static Dictionary<string, int> // Moss Brick Grass
-		bdp;
+		MossBrickGrass;
 	static Dictionary<string, int> // Grass Roof Grass
-		bdq;
+		GrassRoofGrass;
 	static Dictionary<string, int> // Dirt Roof Grass
-		bdr;
+		DirtRoofGrass;
 	static Dictionary<string, int> // Medium Tile Grass
-		bds;
+		MediumTileGrass;
 	static Dictionary<string, int> // Grass Grass
-		bdt;
+		GrassGrass;
 	static Dictionary<string, int> // Dirt Grass Brick
-		bdu;
+		DirtGrassBrick;
 	static Dictionary<string, int> // Medium Roof Grass
-		bdv;
+		MediumRoofGrass;
 	static Dictionary<string, int> // Red Roof Grass
-		bdw;
+		RedRoofGrass;
 	static Dictionary<string, int> // Bush Grass Stone
-		bdx;
+		BushGrassStone;
 	static Dictionary<string, int> // Vine Roof Stone
-		bdy;
+		VineRoofStone;
 	static Dictionary<string, int> // Moss Brick Stone
-		bdz;
+		MossBrickStone;
 	static Dictionary<string, int> // Grass Roof Stone
-		bea;
+		GrassRoofStone;
 	static Dictionary<string, int> // Dirt Roof Stone
-		beb;
+		DirtRoofStone;
 	static Dictionary<string, int> // Medium Tile Stone
-		bec;
+		MediumTileStone;
 	static Dictionary<string, int> // Grass Stone
-		bed;
+		GrassStone;
 	static Dictionary<string, int> // Dirt Stone Brick
-		bee;
+		DirtStoneBrick;
 	static Dictionary<string, int> // Medium Roof Stone
-		bef;
+		MediumRoofStone;
 	static Dictionary<string, int> // Red Roof Stone
-		beg;
+		RedRoofStone;
 	static Dictionary<string, int> // Bush Grass Wood
-		beh;
+		BushGrassWood;
 	static Dictionary<string, int> // Vine Roof Wood
-		bei;
+		VineRoofWood;
 	static Dictionary<string, int> // Moss Brick Wood
-		bej;
+		MossBrickWood;
 	static Dictionary<string, int> // Grass Roof Wood
-		bek;
+		GrassRoofWood;
 	static Dictionary<string, int> // Dirt Roof Wood
-		bel;
+		DirtRoofWood;
 	static Dictionary<string, int> // Medium Tile Wood
-		bem;
+		MediumTileWood;
 	static Dictionary<string, int> // Grass Wood
-		ben;
+		GrassWood;
 	static Dictionary<string, int> // Dirt Wood Brick
-		beo;
+		DirtWoodBrick;
 	static Dictionary<string, int> // Medium Roof Wood
-		bep;
+		MediumRoofWood;
 	static Dictionary<string, int> // Red Roof Wood
-		beq;
+		RedRoofWood;
 	static Dictionary<string, int> // Bush Grass Water
-		ber;
+		BushGrassWater;
 	static Dictionary<string, int> // Vine Roof Water
-		bes;
+		VineRoofWater;
 	static Dictionary<string, int> // Moss Brick Water
-		bet;
+		MossBrickWater;
 	static Dictionary<string, int> // Grass Roof Water
-		beu;
+		GrassRoofWater;
 	static Dictionary<string, int> // Dirt Roof Water
-		bev;
+		DirtRoofWater;
 	static Dictionary<string, int> // Medium Tile Water
-		bew;
+		MediumTileWater;
 	static Dictionary<string, int> // Grass Water
-		bex;
+		GrassWater;
 	static Dictionary<string, int> // Dirt Stone Water
-		bey;
+		DirtStoneWater;
 	static Dictionary<string, int> // Medium Roof Water
-		bez;
+		MediumRoofWater;
 	static Dictionary<string, int> // Red Roof Water
-		bfa;
+		RedRoofWater;
 	static Dictionary<string, int> // Bush Grass Diamond
-		bfb;
+		BushGrassDiamond;
 	static Dictionary<string, int> // Vine Roof Diamond
-		bfc;
+		VineRoofDiamond;
 	static Dictionary<string, int> // Moss Brick Diamond
-		bfd;
+		MossBrickDiamond;
 	static Dictionary<string, int> // Grass Roof Diamond
-		bfe;
+		GrassRoofDiamond;
 	static Dictionary<string, int> // Dirt Roof Diamond
-		bff;
+		DirtRoofDiamond;
 	static Dictionary<string, int> // Medium Tile Diamond
-		bfg;
+		MediumTileDiamond;
 	static Dictionary<string, int> // Grass Diamond
-		bfh;
+		GrassDiamond;
 	
 	#endregion
 
