@@ -132,7 +132,7 @@ public class CreateTimer : MonoBehaviour {
 			if (ShowArt) {
 				TimerLabel.text = TimerText;
 				
-				if ((bool)!DatabaseController.Instance.GetPromo.FreeUpgrade) {
+				if (!DatabaseController.Instance.GetPromo.FreeUpgrade) {
 					DiamondLabel.text = FinishDiamoundAmount;
 				} else {
 					DiamondLabel.text = "0";
@@ -145,7 +145,7 @@ public class CreateTimer : MonoBehaviour {
 			if (ShowArt) {
 				TimerLabel.text = TimerText;						
 				
-				if ((bool)!DatabaseController.Instance.GetPromo.FreeUpgrade) {
+				if (!DatabaseController.Instance.GetPromo.FreeUpgrade) {
 					DiamondLabel.text = FinishDiamoundAmount;
 				} else {
 					DiamondLabel.text = "0";
@@ -159,7 +159,7 @@ public class CreateTimer : MonoBehaviour {
 			if (ShowArt) {
 				TimerLabel.text = TimerText;
 				
-				if ((bool)!DatabaseController.Instance.GetPromo.FreeUpgrade) {
+				if (!DatabaseController.Instance.GetPromo.FreeUpgrade) {
 					DiamondLabel.text = FinishDiamoundAmount;
 				} else {
 					DiamondLabel.text = "0";
@@ -188,7 +188,7 @@ public class CreateTimer : MonoBehaviour {
 		CacheInt = (int)FinishValue.TotalSeconds;
 		
 		TimerArts = PoolManager.Pools["HudText"].Spawn("TimerArts");
-		((AudioSource)PoolManager.Pools["ProjectileAudio"].Spawn("Harvest",GamePlayLogic.Instance.GameCamera.transform.localPosition,Quaternion.identity).GetComponent<AudioSource>()).Play();
+		PoolManager.Pools["ProjectileAudio"].Spawn("Harvest",GamePlayLogic.Instance.GameCamera.transform.localPosition,Quaternion.identity).GetComponent<AudioSource>().Play();
 		// The world-to-viewport-to-GUI conversion places the label at the sender's screen position
 		// before UIFollowTarget takes over.
 		Vector3 CachePos = GamePlayLogic.Instance.GameCamera.WorldToViewportPoint(SenderObject.transform.localPosition);
@@ -207,7 +207,7 @@ public class CreateTimer : MonoBehaviour {
 		// Pooled art may already carry a UIFollowTarget from an earlier spawn. In that case only
 		// the target is swapped, and the cameras stay as they were.
 		if (TimerArts.GetComponent<UIFollowTarget>() == null) {
-			UIFollowTarget temp = ((UIFollowTarget)TimerArts.gameObject.AddComponent<UIFollowTarget> ());
+			UIFollowTarget temp = TimerArts.gameObject.AddComponent<UIFollowTarget> ();
 			temp.target = SenderObject.transform;
 			temp.uiCamera = GamePlayLogic.Instance.GuiCamera;
 			temp.gameCamera = GamePlayLogic.Instance.GameCamera;
