@@ -22,7 +22,7 @@ public class CreateTimer : MonoBehaviour {
 	DateTime FinishTimeStamp;
 	Transform TimerArts;
 	UILabel TimerLabel, DiamondLabel;	
-	int CacheInt;
+	int WorkSeconds;
 	bool ShowArt;
 	public string SenderMessage;
 	bool Displaying = false;
@@ -81,19 +81,19 @@ public class CreateTimer : MonoBehaviour {
 	/// Rebuilds a timer from a saved finish time. The reward is always given and the art always
 	/// shown, so the else branch below never runs here.
 	/// </summary>
-	public void ReloadTime(DateTime getTime, GameObject _SenderObject) {
+	public void ReloadTime(DateTime finishTime, GameObject senderObject) {
 		InitTimeStamp = DatabaseController.Instance.GetSaveSystem.ServerTimeStamp;
-		FinishTimeStamp = getTime;
+		FinishTimeStamp = finishTime;
 		// FinishValue is the time left, so the notification CreateArts schedules comes at the finish.
 		FinishValue = FinishTimeStamp.Subtract(InitTimeStamp);
 		FinishDiamoundAmount = FinishValue.TotalMinutes.ToString();
 		givePlayerReward = true;
-		SenderObject = _SenderObject;
+		SenderObject = senderObject;
 		ShowArt = true;
 		
-		// Uses getTime's string form so it matches the saved BlockTimer entry this timer was
+		// Uses finishTime's string form so it matches the saved BlockTimer entry this timer was
 		// loaded from.
-		IndexString =  SenderObject.name + "|" + getTime.ToString();
+		IndexString =  SenderObject.name + "|" + finishTime.ToString();
 		
 		if (ShowArt) {
 			CreateArts();
@@ -106,14 +106,14 @@ public class CreateTimer : MonoBehaviour {
 	/// Pads to at least two digits, e.g. 5 -&gt; "05" and 123 -&gt; "123". Fractional values are
 	/// rounded by the format, e.g. 1.6 -&gt; "02".
 	/// </summary>
-	string StringText(double intValue) {
+	string StringText(double value) {
 		
-		if (intValue >= 100) {
-			return intValue.ToString("000");
-		} else if (intValue >= 10 && intValue <= 100 ){
-			return intValue.ToString("00");
+		if (value >= 100) {
+			return value.ToString("000");
+		} else if (value >= 10 && value <= 100 ){
+			return value.ToString("00");
 		} else {
-			return intValue.ToString("00");
+			return value.ToString("00");
 		}
 	}
 	
@@ -184,17 +184,17 @@ public class CreateTimer : MonoBehaviour {
 	/// seconds after the finish so it arrives after the reward is due.
 	/// </summary>
 	void CreateArts() {
-		// CacheInt is assigned here but not read in this class.
-		CacheInt = (int)FinishValue.TotalSeconds;
+		// WorkSeconds is assigned here but not read in this class.
+		WorkSeconds = (int)FinishValue.TotalSeconds;
 		
 		TimerArts = PoolManager.Pools["HudText"].Spawn("TimerArts");
 		PoolManager.Pools["ProjectileAudio"].Spawn("Harvest",GamePlayLogic.Instance.GameCamera.transform.localPosition,Quaternion.identity).GetComponent<AudioSource>().Play();
 		// The world-to-viewport-to-GUI conversion places the label at the sender's screen position
 		// before UIFollowTarget takes over.
-		Vector3 CachePos = GamePlayLogic.Instance.GameCamera.WorldToViewportPoint(SenderObject.transform.localPosition);
+		Vector3 viewportPosition = GamePlayLogic.Instance.GameCamera.WorldToViewportPoint(SenderObject.transform.localPosition);
 		TimerArts.DOScale(1.5f,0.5f);
 		TimerArts.DOScale(1,0.1f).SetDelay(1);
-		TimerArts.transform.position = GamePlayLogic.Instance.GuiCamera.ViewportToWorldPoint(CachePos);
+		TimerArts.transform.position = GamePlayLogic.Instance.GuiCamera.ViewportToWorldPoint(viewportPosition);
 		
 		TimerLabel = TimerArts.GetComponent<BlockTimers> ().TimerLabel;
 		DiamondLabel = TimerArts.GetComponent<BlockTimers> ().DiamondLabel;
@@ -207,13 +207,13 @@ public class CreateTimer : MonoBehaviour {
 		// Pooled art may already carry a UIFollowTarget from an earlier spawn. In that case only
 		// the target is swapped, and the cameras stay as they were.
 		if (TimerArts.GetComponent<UIFollowTarget>() == null) {
-			UIFollowTarget temp = TimerArts.gameObject.AddComponent<UIFollowTarget> ();
-			temp.target = SenderObject.transform;
-			temp.uiCamera = GamePlayLogic.Instance.GuiCamera;
-			temp.gameCamera = GamePlayLogic.Instance.GameCamera;
+			UIFollowTarget followTarget = TimerArts.gameObject.AddComponent<UIFollowTarget> ();
+			followTarget.target = SenderObject.transform;
+			followTarget.uiCamera = GamePlayLogic.Instance.GuiCamera;
+			followTarget.gameCamera = GamePlayLogic.Instance.GameCamera;
 		} else {
-			UIFollowTarget temp = TimerArts.GetComponent<UIFollowTarget> ();
-			temp.target = SenderObject.transform;
+			UIFollowTarget followTarget = TimerArts.GetComponent<UIFollowTarget> ();
+			followTarget.target = SenderObject.transform;
 		}
 
 		TweenAlpha.Begin(TimerArts.gameObject,0.3f,1.0f	);
