@@ -19,7 +19,7 @@ public class BuildScript : MonoBehaviour {
 	private GameObject TimerArts;
 	private BlockTimers GetTimerLabel;
 	private GameObject Hammer;
-	private int CacheInt;
+	private int WorkSeconds;
 	private Transform thisTransform;
 	private Transform TempParticles;
 	private GameObject _TempGameObject;
@@ -64,26 +64,26 @@ public class BuildScript : MonoBehaviour {
 	/// recomputed, and fakeString must be that exact record so FinishWork can remove it from
 	/// FakeTurretString.
 	/// </summary>
-	public void ReloadBeingWorked(DateTime GetDate, int GetTurretIndex, string _IconString,string fakeString){
+	public void ReloadBeingWorked(DateTime finishDate, int turretIndex, string _IconString,string fakeString){
 
 		IconString = _IconString;
 		isBeingWorkedOn = true;
-		FinishTimeStamp = GetDate;
+		FinishTimeStamp = finishDate;
 		// The work's length, for its experience, is the placeholder's, as BeingWorked takes it.
 		FinishValue = new TimeSpan (FinishDay, FinishHour, FinishMinutes, FinishSeconds);
-		CacheInt = (int)FinishValue.TotalSeconds;
+		WorkSeconds = (int)FinishValue.TotalSeconds;
 		AddRemoveDyPopAccordingToString (IconString,true);
 
-		TurretIndex = GetTurretIndex;
+		TurretIndex = turretIndex;
 		RemoveFakeString = fakeString;
 
 		PoolManager.Pools ["ProjectileAudio"].Spawn ("Build", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource> ().Play ();
 		
-		var TempPosition = GamePlayLogic.Instance.GameCamera.WorldToViewportPoint (thisTransform.position);
+		var viewportPosition = GamePlayLogic.Instance.GameCamera.WorldToViewportPoint (thisTransform.position);
 		TimerArts = PoolManager.Pools ["HudText"].Spawn ("TimerArts").gameObject;
 		GetTimerLabel = TimerArts.GetComponent<BlockTimers>();
 		GetTimerLabel.SenderObject = TempGameObject;
-		TimerArts.transform.position = GamePlayLogic.Instance.GuiCamera.ViewportToWorldPoint (TempPosition);
+		TimerArts.transform.position = GamePlayLogic.Instance.GuiCamera.ViewportToWorldPoint (viewportPosition);
 		
 		if(TimerArts.GetComponent<UIFollowTarget>() == null){
 			UIFollowTarget QuickFollow = TimerArts.AddComponent<UIFollowTarget>();
@@ -177,17 +177,17 @@ public class BuildScript : MonoBehaviour {
 		// and the finish time share one clock.
 		InitTimeStamp = DatabaseController.Instance.GetSaveSystem.ServerTimeStamp;
 		FinishTimeStamp = InitTimeStamp.Add (FinishValue);
-		CacheInt = (int)FinishValue.TotalSeconds;
+		WorkSeconds = (int)FinishValue.TotalSeconds;
 
 
 		PoolManager.Pools ["ProjectileAudio"].Spawn ("Build", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource> ().Play ();
 		
-		var TempPosition = GamePlayLogic.Instance.GameCamera.WorldToViewportPoint (thisTransform.position);
+		var viewportPosition = GamePlayLogic.Instance.GameCamera.WorldToViewportPoint (thisTransform.position);
 		TimerArts = PoolManager.Pools ["HudText"].Spawn ("TimerArts").gameObject;
 		GetTimerLabel = TimerArts.GetComponent<BlockTimers>();
 		GetTimerLabel.AlphaSprite.GetComponent<BoxCollider>().enabled = true;
 		GetTimerLabel.SenderObject = gameObject;
-		TimerArts.transform.position = GamePlayLogic.Instance.GuiCamera.ViewportToWorldPoint (TempPosition);
+		TimerArts.transform.position = GamePlayLogic.Instance.GuiCamera.ViewportToWorldPoint (viewportPosition);
 		
 		if(TimerArts.GetComponent<UIFollowTarget>() == null){
 			UIFollowTarget QuickFollow = TimerArts.AddComponent<UIFollowTarget>();
@@ -227,7 +227,7 @@ public class BuildScript : MonoBehaviour {
 	public void FinishWork(){
 
 		// Captured before isUpgrade is reset further down.
-		bool NotUpgradeOrBoolean = !isUpgrade;
+		bool isNewBuild = !isUpgrade;
 		
 		AndroidNotificationManager.Instance.CancelLocalNotification (PushID, true);
 		
@@ -247,18 +247,18 @@ public class BuildScript : MonoBehaviour {
 
 		// Experience is half the work duration in whole seconds. A 600 s build gives 300, and 45 s
 		// gives 22 after integer division.
-		GUILogics.Instance.StartCoroutine (GUILogics.Instance.GivePopReward ("Icon_Exp", "+", CacheInt / 2, TimerArts.transform.localPosition, 0.5f));
+		GUILogics.Instance.StartCoroutine (GUILogics.Instance.GivePopReward ("Icon_Exp", "+", WorkSeconds / 2, TimerArts.transform.localPosition, 0.5f));
 
 		// The real turret is spawned at this placeholder's position.
 		TempGameObject = GUILogics.Instance.SetObject (ActualTurretName, "Turrets", thisTransform.position, GamePlayLogic.Instance.PlayerOWN);
-		TurretAI TempTurretAI = TempGameObject.GetComponent<TurretAI> ();
-		TempTurretAI.TurretID = TurretIndex;
+		TurretAI turretAI = TempGameObject.GetComponent<TurretAI> ();
+		turretAI.TurretID = TurretIndex;
 
 
-		if (NotUpgradeOrBoolean) {
-			TempTurretAI.TurretLevel = 0;
-			TempTurretAI.UpdateEventInfo();
-		}else if (NotUpgradeOrBoolean == false) {
+		if (isNewBuild) {
+			turretAI.TurretLevel = 0;
+			turretAI.UpdateEventInfo();
+		}else if (isNewBuild == false) {
 			if(!DatabaseController.Instance.GetSaveSystem.EarnedAchievement.Contains("The Mechanic")){
 				AchievementManager.Instance.DisplayAchievement("The Mechanic");
 			}
@@ -271,19 +271,19 @@ public class BuildScript : MonoBehaviour {
 
 			// Upgrades place the turret at HoldLevel, capped at 10. For example, 12 becomes 10.
 			if ( HoldLevel <= 10){
-				TempTurretAI.TurretLevel = HoldLevel;
+				turretAI.TurretLevel = HoldLevel;
 			}else{
-				TempTurretAI.TurretLevel = 10;
+				turretAI.TurretLevel = 10;
 			}
-			TempTurretAI.UpdateEventInfo();
+			turretAI.UpdateEventInfo();
 		}
 
 		//Passing infomations to TurretAI
-		TempTurretAI.CurrentKill = 0;
+		turretAI.CurrentKill = 0;
 		// Drops the saved placeholder record so a reload does not restart finished work.
 		DatabaseController.Instance.GetSaveSystem.FakeTurretString.Remove (RemoveFakeString);
 
-		TempTurretAI.TurretString = DatabaseController.Instance.GetSaveSystem.SaveTurrets (TurretIndex,TempTurretAI.IconString,HoldLevel,0,thisTransform.position,TempGameObject);
+		turretAI.TurretString = DatabaseController.Instance.GetSaveSystem.SaveTurrets (TurretIndex,turretAI.IconString,HoldLevel,0,thisTransform.position,TempGameObject);
 		DatabaseController.Instance.GetSaveSystem.SaveAll ();
 
 		switch (GUILogics.Instance.GameMode) {
@@ -299,13 +299,13 @@ public class BuildScript : MonoBehaviour {
 			}
 			break;
 		case GUILogics._GameMode.InBattleMode:
-			TempTurretAI.SetAsPlayMode();
+			turretAI.SetAsPlayMode();
 			break;
 		case GUILogics._GameMode.InMountTurret:
-			TempTurretAI.SetAsPlayMode();
+			turretAI.SetAsPlayMode();
 			break;
 		default:
-			TempTurretAI.SetAsEditMode();
+			turretAI.SetAsEditMode();
 			break;
 		}
 
