@@ -87,8 +87,8 @@ public class BlockTimers : MonoBehaviour
     public void FastFinish()
     {
         // Convert Label text to Int32
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredInt ObscureDiaLabel = System.Convert.ToInt32(DiamondLabel.text);
-        DiamondAmount = ObscureDiaLabel;
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredInt price = System.Convert.ToInt32(DiamondLabel.text);
+        DiamondAmount = price;
 
         if (DatabaseController.Instance.GetSaveSystem.DiamondAmount >= DiamondAmount)
         {
@@ -113,11 +113,10 @@ public class BlockTimers : MonoBehaviour
         }
         else
         {
-            AudioSource SFX = PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>();
-            SFX.Play();
+            PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
 
             // The popup shows the shortfall. A price of 10 with a balance of 3 shows 7.
-            GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]", ((int)ObscureDiaLabel - DatabaseController.Instance.GetSaveSystem.DiamondAmount), transform.localPosition, 0));
+            GUILogics.Instance.StartCoroutine(GUILogics.Instance.GivePopReward("Diamond", "[ff0000]", ((int)price - DatabaseController.Instance.GetSaveSystem.DiamondAmount), transform.localPosition, 0));
         }
     }
 }
