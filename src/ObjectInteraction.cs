@@ -260,13 +260,13 @@ public class ObjectInteraction : MonoBehaviour
 	/// <summary>
 	/// Pads to two digits, or three once the value reaches 100: 5 gives "05" and 125 gives "125".
 	/// </summary>
-	private string StringText(double intValue)
+	private string StringText(double value)
 	{
-		if (intValue >= 100d)
+		if (value >= 100d)
 		{
-			return intValue.ToString("000");
+			return value.ToString("000");
 		}
-		return intValue.ToString("00");
+		return value.ToString("00");
 	}
 
 	private Color TextRequiredColor(int RequirementLevel)
