@@ -46,11 +46,11 @@ public class StatsTimer : MonoBehaviour  {
 				DatabaseController.Instance.GetSaveSystem.LifeTimer = InitTimeStamp.ToString()+"|"+FinishTimeStamp.ToString();
 			}else{
 				char delimiter = '|';
-				string firstTimeStampString = DatabaseController.Instance.GetSaveSystem.LifeTimer;
-				string[] Split = firstTimeStampString.Split(delimiter);
+				string savedTimer = DatabaseController.Instance.GetSaveSystem.LifeTimer;
+				string[] stamps = savedTimer.Split(delimiter);
 				
 				// With a saved timer, the next point comes one period after the saved finish.
-				FinishTimeStamp = Convert.ToDateTime(Split[1]).AddMinutes(FinishMinutes);
+				FinishTimeStamp = Convert.ToDateTime(stamps[1]).AddMinutes(FinishMinutes);
 				
 				DatabaseController.Instance.GetSaveSystem.LifeTimer = InitTimeStamp.ToString()+"|"+FinishTimeStamp.ToString();
 				
@@ -77,10 +77,10 @@ public class StatsTimer : MonoBehaviour  {
 						DatabaseController.Instance.GetSaveSystem.EnergyTimer = InitTimeStamp.ToString()+"|"+FinishTimeStamp.ToString();
 					}else{
 						char delimiter = '|';
-						string firstTimeStampString = DatabaseController.Instance.GetSaveSystem.EnergyTimer;
-						string[] Split = firstTimeStampString.Split(delimiter);
+						string savedTimer = DatabaseController.Instance.GetSaveSystem.EnergyTimer;
+						string[] stamps = savedTimer.Split(delimiter);
 						
-						FinishTimeStamp = Convert.ToDateTime(Split[1]).AddMinutes(FinishMinutes);
+						FinishTimeStamp = Convert.ToDateTime(stamps[1]).AddMinutes(FinishMinutes);
 						
 						DatabaseController.Instance.GetSaveSystem.EnergyTimer = InitTimeStamp.ToString()+"|"+FinishTimeStamp.ToString();
 						
