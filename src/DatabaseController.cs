@@ -131,9 +131,9 @@ public class DatabaseController : MonoBehaviour {
 		}else{
 	        if (useGameSpark)
 	        {
-	            GameSparks.Api.Requests.AnalyticsRequest PlayerID = new GameSparks.Api.Requests.AnalyticsRequest();
-	            PlayerID.SetKey(AnalyticKey);
-	            PlayerID.Send((response1) =>
+	            GameSparks.Api.Requests.AnalyticsRequest AnalyticRequest = new GameSparks.Api.Requests.AnalyticsRequest();
+	            AnalyticRequest.SetKey(AnalyticKey);
+	            AnalyticRequest.Send((response1) =>
 	            {
 	                if (response1.HasErrors)
 	                {
@@ -356,9 +356,9 @@ public class DatabaseController : MonoBehaviour {
 
     public void GetPremiumContent()
     {
-        GetPropertyRequest PlayerID = new GetPropertyRequest();
-        PlayerID.SetPropertyShortCode("PremContent");
-        PlayerID.Send((response) =>
+        GetPropertyRequest PremiumRequest = new GetPropertyRequest();
+        PremiumRequest.SetPropertyShortCode("PremContent");
+        PremiumRequest.Send((response) =>
         {
             if (response.HasErrors)
             {
@@ -500,9 +500,9 @@ public class DatabaseController : MonoBehaviour {
 
     public void PushRegistration(string id)
     {
-        PushRegistrationRequest PlayerID = new PushRegistrationRequest();
-        PlayerID.SetPushId(id);
-        PlayerID.Send((result) =>
+        PushRegistrationRequest PushRequest = new PushRegistrationRequest();
+        PushRequest.SetPushId(id);
+        PushRequest.Send((result) =>
         {
             if (result.HasErrors)
             {
@@ -564,14 +564,14 @@ public class DatabaseController : MonoBehaviour {
 	}	
 
 	public void GSSendGoogleConnect(){
-		GooglePlusConnectRequest PlayerID = new GooglePlusConnectRequest();
-		PlayerID.SetAccessToken (SA_Singleton<GooglePlayManager>.Instance.loadedAuthToken);
-		PlayerID.SetMaxQueueTimeInSeconds(20);
-        PlayerID.SetMaxResponseTimeInSeconds(30);
-        PlayerID.SetDurable(true);
-        PlayerID.SetSyncDisplayName(true);
-        PlayerID.SetSwitchIfPossible (true);
-		PlayerID.Send((response) =>
+		GooglePlusConnectRequest GoogleConnect = new GooglePlusConnectRequest();
+		GoogleConnect.SetAccessToken (SA_Singleton<GooglePlayManager>.Instance.loadedAuthToken);
+		GoogleConnect.SetMaxQueueTimeInSeconds(20);
+        GoogleConnect.SetMaxResponseTimeInSeconds(30);
+        GoogleConnect.SetDurable(true);
+        GoogleConnect.SetSyncDisplayName(true);
+        GoogleConnect.SetSwitchIfPossible (true);
+		GoogleConnect.Send((response) =>
 		              {
 			if (response.HasErrors){
 				SendAnalyticEvent("Google RegistrationError");
@@ -588,12 +588,12 @@ public class DatabaseController : MonoBehaviour {
     public void SendGameSparkConnect()
     {
         NGUITools.SetActive(SocialButton, false);
-        RegistrationRequest PlayerID = new RegistrationRequest();
+        RegistrationRequest Registration = new RegistrationRequest();
         string User = "Player" + NGUITools.RandomRange(1000000, 9999999);
-        PlayerID.SetDisplayName(User);
-        PlayerID.SetUserName(User);
-        PlayerID.SetPassword(SystemInfo.deviceUniqueIdentifier);
-        PlayerID.Send((response) =>
+        Registration.SetDisplayName(User);
+        Registration.SetUserName(User);
+        Registration.SetPassword(SystemInfo.deviceUniqueIdentifier);
+        Registration.Send((response) =>
         {
             if (response.HasErrors)
             {
@@ -666,15 +666,15 @@ public class DatabaseController : MonoBehaviour {
                         }
                         else
                         {
-                            FacebookConnectRequest PlayerID = new FacebookConnectRequest();
-                            PlayerID.SetAccessToken(AccessToken.CurrentAccessToken.TokenString);
-                            PlayerID.SetDurable(true);
-                            PlayerID.SetDoNotLinkToCurrentPlayer(true);
-                            PlayerID.SetSwitchIfPossible(false);
-                            PlayerID.SetMaxQueueTimeInSeconds(60);
-                            PlayerID.SetMaxResponseTimeInSeconds(60);
-                            PlayerID.SetSyncDisplayName(true);
-                            PlayerID.Send((facebookresponse) =>
+                            FacebookConnectRequest FacebookConnect = new FacebookConnectRequest();
+                            FacebookConnect.SetAccessToken(AccessToken.CurrentAccessToken.TokenString);
+                            FacebookConnect.SetDurable(true);
+                            FacebookConnect.SetDoNotLinkToCurrentPlayer(true);
+                            FacebookConnect.SetSwitchIfPossible(false);
+                            FacebookConnect.SetMaxQueueTimeInSeconds(60);
+                            FacebookConnect.SetMaxResponseTimeInSeconds(60);
+                            FacebookConnect.SetSyncDisplayName(true);
+                            FacebookConnect.Send((facebookresponse) =>
                             {
                                 if (facebookresponse.HasErrors)
                                 {
@@ -761,16 +761,16 @@ public class DatabaseController : MonoBehaviour {
     public void ConnectGSFacebook()
     {
         appendLog("DatabaseController: FacebookConnect: Preparing GS Connection");
-        FacebookConnectRequest PlayerID = new FacebookConnectRequest();
+        FacebookConnectRequest FacebookConnect = new FacebookConnectRequest();
         appendLog("Access Token: " + (string.IsNullOrEmpty(AccessToken.CurrentAccessToken.TokenString) ? "none" : "set"));
-        PlayerID.SetAccessToken(AccessToken.CurrentAccessToken.TokenString);
-        PlayerID.SetDurable(true);
-        PlayerID.SetDoNotLinkToCurrentPlayer(true);
-        PlayerID.SetSwitchIfPossible(false);
-        PlayerID.SetMaxQueueTimeInSeconds(60);
-        PlayerID.SetMaxResponseTimeInSeconds(60);
-        PlayerID.SetSyncDisplayName(true);
-        PlayerID.Send((facebookresponse) =>
+        FacebookConnect.SetAccessToken(AccessToken.CurrentAccessToken.TokenString);
+        FacebookConnect.SetDurable(true);
+        FacebookConnect.SetDoNotLinkToCurrentPlayer(true);
+        FacebookConnect.SetSwitchIfPossible(false);
+        FacebookConnect.SetMaxQueueTimeInSeconds(60);
+        FacebookConnect.SetMaxResponseTimeInSeconds(60);
+        FacebookConnect.SetSyncDisplayName(true);
+        FacebookConnect.Send((facebookresponse) =>
         {
             if (facebookresponse.HasErrors)
             {
