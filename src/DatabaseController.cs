@@ -133,11 +133,11 @@ public class DatabaseController : MonoBehaviour {
 	        {
 	            GameSparks.Api.Requests.AnalyticsRequest AnalyticRequest = new GameSparks.Api.Requests.AnalyticsRequest();
 	            AnalyticRequest.SetKey(AnalyticKey);
-	            AnalyticRequest.Send((response1) =>
+	            AnalyticRequest.Send((response) =>
 	            {
-	                if (response1.HasErrors)
+	                if (response.HasErrors)
 	                {
-	                    appendLog("DatbaseController: SendAnalyticEvent: Error " + response1.Errors.JSON.ToString());
+	                    appendLog("DatbaseController: SendAnalyticEvent: Error " + response.Errors.JSON.ToString());
 	                }
 	                else
 	                {
@@ -524,10 +524,10 @@ public class DatabaseController : MonoBehaviour {
         while (FacebookConnection.LoggedIn != true)
         {
 			if(FacebookConnection.Instance.isDownloading){
-				float FloatA = FacebookConnection.Instance.FriendCount;
-				float FloatB = FloatA * 100;
-				float FloatC = FloatB / FacebookConnection.Instance.FriendCountTotal;
-				GetProgress.value = FloatC*.01f;
+				float LoadedFriends = FacebookConnection.Instance.FriendCount;
+				float LoadedTimesHundred = LoadedFriends * 100;
+				float PercentLoaded = LoadedTimesHundred / FacebookConnection.Instance.FriendCountTotal;
+				GetProgress.value = PercentLoaded*.01f;
 				appendLog("Facebook is downloading profile content.."+FacebookConnection.Instance.FriendCount+"/"+FacebookConnection.Instance.FriendCountTotal);
 			}else{
 				TimeOut--;
@@ -646,21 +646,21 @@ public class DatabaseController : MonoBehaviour {
         Bundle.AddBoolean("CheckIfExist", false);
         Bundle.AddString("FID", AccessToken.CurrentAccessToken.UserId);
         LinkRequest.Set_SID(Bundle);
-        LinkRequest.Send((respose) =>
+        LinkRequest.Send((response) =>
         {
-            if (respose.HasErrors)
+            if (response.HasErrors)
             {
                 NGUITools.SetActive(GUILogics.Instance.GUIBlocker, false);
             }
             else
             {
-                string Results = (string)respose.ScriptData.GetString("CleanAccount");
+                string Results = (string)response.ScriptData.GetString("CleanAccount");
                 if (Results == "Success")
                 {
                     EndSessionRequest EndSession = new EndSessionRequest();
-                    EndSession.Send((EndSession) =>
+                    EndSession.Send((endResponse) =>
                     {
-                        if (EndSession.HasErrors)
+                        if (endResponse.HasErrors)
                         {
                             NGUITools.SetActive(GUILogics.Instance.GUIBlocker, false);
                         }
@@ -723,9 +723,9 @@ public class DatabaseController : MonoBehaviour {
         Bundle.AddBoolean("CheckIfExist", true);
         Bundle.AddString("FID", AccessToken.CurrentAccessToken.UserId);
         LinkRequest.Set_SID(Bundle);
-        LinkRequest.Send((respose) =>
+        LinkRequest.Send((response) =>
         {
-            if (respose.HasErrors)
+            if (response.HasErrors)
             {
                 NGUITools.SetActive(GUILogics.Instance.GUIBlocker, false);
                 PoolManager.Pools["ProjectileAudio"].Spawn("UIError", GamePlayLogic.Instance.GameCamera.transform.localPosition, Quaternion.identity).GetComponent<AudioSource>().Play();
@@ -733,14 +733,14 @@ public class DatabaseController : MonoBehaviour {
             }
             else
             {
-                bool AccoutExist = (bool)respose.ScriptData.GetBoolean("AccountExist");
-                if (AccoutExist == true)
+                bool AccountExist = (bool)response.ScriptData.GetBoolean("AccountExist");
+                if (AccountExist == true)
                 {
                     WaveSet.Instance.DisableOnScreenButtons();
                     TweenAlpha.Begin(GUILogics.Instance.GUIBlocker, 0.3f, 0);
 
-                    GuiLabels.Instance.AccountExistLevel.text = respose.ScriptData.GetInt("Level").ToString();
-                    GuiLabels.Instance.AccountExistWave.text = respose.ScriptData.GetInt("CurrentWave").ToString();
+                    GuiLabels.Instance.AccountExistLevel.text = response.ScriptData.GetInt("Level").ToString();
+                    GuiLabels.Instance.AccountExistWave.text = response.ScriptData.GetInt("CurrentWave").ToString();
 					GuiLabels.Instance.AccountTexture.mainTexture = GetSaveSystem.MyProfilePic;
                     GuiLabels.Instance.SocialAccountPopup.transform.localPosition = Vector3.zero;
                     NGUITools.SetActive(GuiLabels.Instance.SocialAccountPopup, true);
@@ -1064,15 +1064,15 @@ public class DatabaseController : MonoBehaviour {
 					PlayerData = response.ScriptData; // Update your ScriptData
 					LogEventRequest_WORLD_DATA WorldDataRequest = new LogEventRequest_WORLD_DATA();
 					WorldDataRequest.Set_PlayerID(FacebookID);
-					WorldDataRequest.Send((response1) =>{
+					WorldDataRequest.Send((worldResponse) =>{
 						bool Success = true;
-						if (response1.HasErrors){
-							Debug.Log("VisitWorld: "+ response1.Errors);
+						if (worldResponse.HasErrors){
+							Debug.Log("VisitWorld: "+ worldResponse.Errors);
 							GUILogics.Instance.LastButton.GetComponent<BoxCollider>().enabled = true;
 		        			GUILogics.Instance.LastButton.GetComponent<UISprite>().color = Color.white;
 							TweenAlpha.Begin(GUILogics.Instance.GUIBlocker, 0.3f, 0);
 						}else{
-							VisitPlayerData				= response1.ScriptData; // Update your ScriptData
+							VisitPlayerData				= worldResponse.ScriptData; // Update your ScriptData
 							if (VisitPlayerData.GetBoolean("HasIsland") == Success){
                                 GetSaveSystem.DyUpdate = false;
                                  GetSaveSystem.HoldTurret.Clear();
@@ -1220,26 +1220,26 @@ public class DatabaseController : MonoBehaviour {
 			{
                 bool PlaySound = false;
 				PlayerMail 								= response.ScriptData;
-				object[]	TempArray				= PlayerMail.GetObjectList("MailList").ToArray();
-                foreach(object Test in TempArray){
-					Dictionary<string, object> Number = (Dictionary<string, object>) Test;
+				object[]	Mails				= PlayerMail.GetObjectList("MailList").ToArray();
+                foreach(object MailObject in Mails){
+					Dictionary<string, object> MailEntry = (Dictionary<string, object>) MailObject;
 
-					int Loop = 0;
-					foreach(object SubStart in Number.Values){
-						Loop ++;
-						if(Loop == 3){
-							Dictionary<string, object> MailList = SubStart as Dictionary<string, object>;
+					int ValueIndex = 0;
+					foreach(object EntryValue in MailEntry.Values){
+						ValueIndex ++;
+						if(ValueIndex == 3){
+							Dictionary<string, object> MailContent = EntryValue as Dictionary<string, object>;
 							#region GetKeyName
-			                bool MailRead                       = System.Convert.ToBoolean(MailList["MailRead"].ToString());
-			                bool MailOpen						= System.Convert.ToBoolean(MailList["MailOpen"].ToString());
-			                string MailID						= MailList["MailID"].ToString();
-                            string FBID                         = MailList["FacebookID"].ToString();
-			                string TID							= MailList["TwitterID"].ToString();
-			                string GID							= MailList["GoogleID"].ToString();
-			                string From							= MailList["From"].ToString();
-			                string Subject						= MailList["Subject"].ToString();
-			                string Body							= MailList["Body"].ToString();
-			                Dictionary<string, object> Reward	= MailList["RewardContent"] as Dictionary<string,object>;
+			                bool MailRead                       = System.Convert.ToBoolean(MailContent["MailRead"].ToString());
+			                bool MailOpen						= System.Convert.ToBoolean(MailContent["MailOpen"].ToString());
+			                string MailID						= MailContent["MailID"].ToString();
+                            string FBID                         = MailContent["FacebookID"].ToString();
+			                string TID							= MailContent["TwitterID"].ToString();
+			                string GID							= MailContent["GoogleID"].ToString();
+			                string From							= MailContent["From"].ToString();
+			                string Subject						= MailContent["Subject"].ToString();
+			                string Body							= MailContent["Body"].ToString();
+			                Dictionary<string, object> Reward	= MailContent["RewardContent"] as Dictionary<string,object>;
 
 							GUILogics.Instance.CreateMailEntry (MailID , FBID, From , Subject , Body, Reward);
                             if (!PlaySound)
