@@ -466,8 +466,7 @@ public class DatabaseController : MonoBehaviour {
 				GetSaveSystem.StartInvokeServerTime();
                 if (DoExtraPerameter == true)
                 {
-                    int PatamAnswer = ParameterNumber;
-                    switch (PatamAnswer)
+                    switch (ParameterNumber)
                     {
                         case 0:
                             AccountDetailsRequest AccountDetails = new AccountDetailsRequest();
@@ -654,7 +653,7 @@ public class DatabaseController : MonoBehaviour {
             }
             else
             {
-                string Results = (string)response.ScriptData.GetString("CleanAccount");
+                string Results = response.ScriptData.GetString("CleanAccount");
                 if (Results == "Success")
                 {
                     EndSessionRequest EndSession = new EndSessionRequest();
@@ -862,8 +861,7 @@ public class DatabaseController : MonoBehaviour {
 			appendLog("Contacting Game Server: Time:[FF0000]"+TimeOut+"[-] sec");
 			yield return new WaitForSeconds(1);
 			if(TimeOut%10 == 0){
-				IGSPlatform GSPlatForm							=	global::GameSparks.Core.GS.GSPlatform;			
-				global::GameSparks.Core.GS.Initialise(GSPlatForm);
+				GS.Initialise(GS.GSPlatform);
 			}
 		}
 		GS.GameSparksAvailable										+= GSStatus;
@@ -953,8 +951,8 @@ public class DatabaseController : MonoBehaviour {
 		if (Application.loadedLevel == 1) {
 			int ChildCount 									= GuiLabels.Instance.TutObjecGroup.childCount;
 			for (int x = 0; x < ChildCount; x++) {
-				((Transform)GuiLabels.Instance.TutObjecGroup.GetChild(x)).GetComponent<BoxCollider> ().enabled 		= false;
-				((Transform)GuiLabels.Instance.TutObjecGroup.GetChild(x)).GetComponent<UISprite> ().color 			= Color.grey;
+				GuiLabels.Instance.TutObjecGroup.GetChild(x).GetComponent<BoxCollider> ().enabled 		= false;
+				GuiLabels.Instance.TutObjecGroup.GetChild(x).GetComponent<UISprite> ().color 			= Color.grey;
 			}
 		}
 		WWW www 											= WWW.LoadFromCacheOrDownload(BundleURL+"AndroidBundle.unity3d" , 1);
@@ -980,8 +978,8 @@ public class DatabaseController : MonoBehaviour {
 			if(Application.loadedLevel == 1){
 				int ChildCount 									= GuiLabels.Instance.TutObjecGroup.childCount;
 				for (int x = 0; x < ChildCount; x++) {
-					((Transform)GuiLabels.Instance.TutObjecGroup.GetChild(x)).GetComponent<BoxCollider> ().enabled 		= true;
-					((Transform)GuiLabels.Instance.TutObjecGroup.GetChild(x)).GetComponent<UISprite> ().color 			= Color.white;
+					GuiLabels.Instance.TutObjecGroup.GetChild(x).GetComponent<BoxCollider> ().enabled 		= true;
+					GuiLabels.Instance.TutObjecGroup.GetChild(x).GetComponent<UISprite> ().color 			= Color.white;
 				}
 			}
 		}
@@ -1144,9 +1142,9 @@ public class DatabaseController : MonoBehaviour {
 				foreach(KeyValuePair<string ,GameObject> Friend in FacebookConnection.Instance.GiftSelectedFriends){
 					Friend.Value.GetComponent<FriendProfile>().GiftButton.GetComponent<BoxCollider>().enabled			= false;
 					Friend.Value.GetComponent<FriendProfile>().GiftButton.GetComponent<UISprite>().color				= Color.grey;
-					if(!(bool)Instance.GetSaveSystem.TodayGift.Contains(((UnityEngine.Object)Friend.Value).name))
+					if(!Instance.GetSaveSystem.TodayGift.Contains(Friend.Value.name))
 	                {
-	                   Instance.GetSaveSystem.TodayGift.Add (((UnityEngine.Object)Friend.Value).name);
+	                   Instance.GetSaveSystem.TodayGift.Add (Friend.Value.name);
 	                }
 				}			
 				GuiLabels.Instance.SendAllGiftButton.GetComponent<BoxCollider>().enabled = false;
