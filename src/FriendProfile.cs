@@ -32,9 +32,9 @@ public class FriendProfile : MonoBehaviour {
 				var dictFriend = (Dictionary<string,object>)obj;
 				string fid = (string)dictFriend["id"];
 				string fName = (string)dictFriend["first_name"];
-				Dictionary<string,object> dataId = (Dictionary<string,object>)dictFriend["picture"];
-				Dictionary<string,object> Dataset = (Dictionary<string,object>)dataId["data"];
-				string fpicTemp = (string)Dataset["url"];
+				Dictionary<string,object> picture = (Dictionary<string,object>)dictFriend["picture"];
+				Dictionary<string,object> pictureData = (Dictionary<string,object>)picture["data"];
+				string fpicUrl = (string)pictureData["url"];
 				
 				if (fid == PlayerID) {
 					fname.text = fName;
@@ -86,7 +86,7 @@ public class FriendProfile : MonoBehaviour {
 				GuiLabels.Instance.SendAllGiftButton.GetComponent<UISprite>().color = Color.white;
 			}
 		} else {
-			((AudioSource)PoolManager.Pools["ProjectileAudio"].Spawn("UIError",GamePlayLogic.Instance.GameCamera.transform.localPosition,Quaternion.identity).GetComponent<AudioSource>()).Play();
+			PoolManager.Pools["ProjectileAudio"].Spawn("UIError",GamePlayLogic.Instance.GameCamera.transform.localPosition,Quaternion.identity).GetComponent<AudioSource>().Play();
 			GUILogics.Instance.DisplayErrorPopText("Gift","[FF0000] 0 Gift");
 		}
 	}
