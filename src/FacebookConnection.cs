@@ -67,7 +67,7 @@ public class FacebookConnection : MonoBehaviour {
 		FriendCountTotal = data.Count;
 		foreach (object obj in data) {
 			string fid = (string)((Dictionary<string,object>)obj)["id"];
-			GameObject row = (GameObject)Instantiate(FriendPrefab);
+			GameObject row = Instantiate(FriendPrefab);
 			row.name = fid;
 			row.transform.parent = FriendGrid;
 			row.transform.localScale = Vector3.one;
