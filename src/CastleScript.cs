@@ -39,11 +39,9 @@ public class CastleScript : MonoBehaviour {
 		}
 	}
 	void ApplyDamage(float Damage) {
-		float InflictDamage = Damage;
-		var tempHealth = DatabaseController.Instance.GetSaveSystem;
 		// FloorToInt drops the fraction, so a hit of 2.7 removes 2 health and a hit below 1
 		// removes none.
-		tempHealth.DyMaxHealth -= Mathf.FloorToInt(InflictDamage);
+		DatabaseController.Instance.GetSaveSystem.DyMaxHealth -= Mathf.FloorToInt(Damage);
 		ReciveDamage();
 	}
 
