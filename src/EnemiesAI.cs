@@ -286,11 +286,9 @@ public class EnemiesAI : MonoBehaviour
         {
             // Flying enemies choose their own target each cycle inside FlyingAI.
             AttackTarget = null;
-            int cycle = 0;
             while (State != _State.Dead)
             {
                 yield return StartCoroutine(FlyingAI());
-                cycle++;
             }
         }     
     }
@@ -814,7 +812,7 @@ public class EnemiesAI : MonoBehaviour
         TotalDamage += TotalDamage * MultiplyBy;
         BaseHP -= TotalDamage;
         // Life bar takes a 0–100 percentage: 150 of 300 HP shows 50.
-        GetLifeBar.SetValueCurrent((int)(((float)BaseHP / (float)FullHealth) * 100));
+        GetLifeBar.SetValueCurrent((int)((BaseHP / FullHealth) * 100));
         ShooterAI.DamageTargetText(DamageText + " "  + TotalDamage, false, 2, thisTran);
 
         if (BaseHP <= 0 && !AlreadyTriggered)
@@ -842,7 +840,7 @@ public class EnemiesAI : MonoBehaviour
     }
     void ApplyFreeze()
     {                
-            AreaEffectMessage AOE = PoolManager.Pools["Particles"].Spawn("FreezeShards", new Vector3(thisTran.position.x, thisTran.position.y + 1, thisTran.position.z), Quaternion.identity).GetComponent<AreaEffectMessage>();
+            PoolManager.Pools["Particles"].Spawn("FreezeShards", new Vector3(thisTran.position.x, thisTran.position.y + 1, thisTran.position.z), Quaternion.identity);
             PoolManager.Pools["ProjectileAudio"].Spawn("IceShard", new Vector3(thisTran.position.x, thisTran.position.y + 1, thisTran.position.z), Quaternion.identity);            
     }
     public void ApplyFreezeSlow()
@@ -949,7 +947,7 @@ public class EnemiesAI : MonoBehaviour
     {
         float FireResult = Damage * FireDefence;
         BaseHP -= FireResult;
-        GetLifeBar.SetValueCurrent((int)(((float)BaseHP / (float)FullHealth) * 100));
+        GetLifeBar.SetValueCurrent((int)((BaseHP / FullHealth) * 100));
         ShooterAI.DamageTargetText(FireResult, false, 2, thisTran);
     }
 	/// <summary>
@@ -971,7 +969,7 @@ public class EnemiesAI : MonoBehaviour
 					break;
                 }
                 BaseHP -= Mathf.FloorToInt(Damage);
-                GetLifeBar.SetValueCurrent((int)(((float)BaseHP / (float)FullHealth) * 100));
+                GetLifeBar.SetValueCurrent((int)((BaseHP / FullHealth) * 100));
 				if (HitFlash != null) StopCoroutine(HitFlash);
                 ShooterAI.DamageTargetText("[ff0000]BURN! " + Damage + "[-]", true, 2, thisTran);
                 if (BaseHP <= 0 && !AlreadyTriggered)
