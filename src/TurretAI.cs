@@ -497,8 +497,8 @@ public class TurretAI : MonoBehaviour
 		}
 		
 		if(DatabaseController.Instance.GetSaveSystem.HoldTurret.Count <= 0){
-			WaveSet.Instance.OnScreenButtons[5].GetComponent<BoxCollider>().enabled = false;
-			WaveSet.Instance.OnScreenButtons[5].GetComponent<UISprite>().color = Color.grey;
+			WaveSet.Instance.OnScreenButtons[(int)WaveSet._WaveSetButtons.PickTurretButton].GetComponent<BoxCollider>().enabled = false;
+			WaveSet.Instance.OnScreenButtons[(int)WaveSet._WaveSetButtons.PickTurretButton].GetComponent<UISprite>().color = Color.grey;
 		}
 	}
 	
