@@ -853,7 +853,7 @@ public class TurretAI : MonoBehaviour
 	
 	public IEnumerator DisableTurret(float Duration){
 		
-		Vector3 temp = GetTracker.area.transform.localScale;
+		Vector3 AreaScale = GetTracker.area.transform.localScale;
 		
 		// Scaling the detection area to zero stops targeting for the given time while keeping its
 		// components enabled; the earlier scale is put back afterwards.
@@ -861,7 +861,7 @@ public class TurretAI : MonoBehaviour
 		
 		yield return new WaitForSeconds(Duration);
 		
-		GetTracker.area.transform.localScale = temp;
+		GetTracker.area.transform.localScale = AreaScale;
 	}
 	
 	public void SetMatColor(Color MatColor , float Speed){
@@ -1020,8 +1020,7 @@ public class TurretAI : MonoBehaviour
 		PathologicalGames.PoolManager.Pools["Particles"].Spawn("TurretHit", thisTransform.position, Quaternion.identity);
 
 		// The damage is floored, so any hit below 1.0 does no damage.
-		int HoldInt = Mathf.FloorToInt(Damage); 
-		Health -= HoldInt;
+		Health -= Mathf.FloorToInt(Damage);
 		if(Health <= 0){
 			
 			gameObject.GetComponent<Targetable>().isTargetable = false;
@@ -1132,9 +1131,9 @@ public class TurretAI : MonoBehaviour
 				// step; the check below clamps it back and stops the repeating heal.
 				Health += 5 + DatabaseController.Instance.GetSaveSystem.LightAttribute;
 				
-				int TempIndex = 5 + DatabaseController.Instance.GetSaveSystem.LightAttribute;
+				int HealAmount = 5 + DatabaseController.Instance.GetSaveSystem.LightAttribute;
 				
-				DamageTargetText("[FFFF00]+" + TempIndex + "[-]" , true, 3f, thisTransform);
+				DamageTargetText("[FFFF00]+" + HealAmount + "[-]" , true, 3f, thisTransform);
 				PathologicalGames.PoolManager.Pools["Particles"].Spawn("Heal", thisTransform.position, Quaternion.identity);
 			}
 			if(Health >= CacheHealth){
@@ -1151,11 +1150,11 @@ public class TurretAI : MonoBehaviour
 			
 			// Every barrel fires a projectile named after the first controller's trigger prefab,
 			// while each projectile keeps its own controller's info list.
-			string AsName = GetFireController[0].eventTriggerPrefab.name;
+			string ProjectileName = GetFireController[0].eventTriggerPrefab.name;
 			
-			Transform temp = 
-					PathologicalGames.PoolManager.Pools["TurretsProjectile"].Spawn(AsName, evFC.spawnEventTriggerAtTransform.position, CameraViewObject.transform.parent.rotation);
-			EventTrigger et = temp.GetComponent<EventTrigger>();
+			Transform Projectile = 
+					PathologicalGames.PoolManager.Pools["TurretsProjectile"].Spawn(ProjectileName, evFC.spawnEventTriggerAtTransform.position, CameraViewObject.transform.parent.rotation);
+			EventTrigger et = Projectile.GetComponent<EventTrigger>();
 			et.eventInfoList = evFC.eventInfoList;
 			et.fireController = evFC;
 			
