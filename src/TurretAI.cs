@@ -834,6 +834,9 @@ public class TurretAI : MonoBehaviour
 		
 		// The tracker range is not reset to CacheRange before this switch, so a height outside the
 		// listed cases keeps whatever range an earlier HeightCheck set.
+		// Each entry is how far the range widens for the turret's floored height; only even
+		// heights 2 to 10 match, so at height 4 a range of (10,10,10) becomes (14,14,14),
+		// while odd heights, zero and anything above 10 leave the range as it already was.
 		switch(Mathf.FloorToInt(transform.position.y)){
 			case 0: break;
 			case 2: GetTracker.range = CacheRange + (Vector3.one * 2); 
@@ -1038,9 +1041,6 @@ public class TurretAI : MonoBehaviour
 			HoldTimer.StartTimer();
 			Vector2 Pos = GamePlayLogic.Instance.GameCamera.WorldToViewportPoint(thisTransform.position); 
 			UIFollowTarget Follow = HoldTimer.GetComponent<UIFollowTarget>();
-			// Each entry is how far the range widens for the turret's floored height; only even
-			// heights 2 to 10 match, so at height 4 a range of (10,10,10) becomes (14,14,14),
-			// while odd heights, zero and anything above 10 leave the range as it already was.
 			Follow.uiCamera = GamePlayLogic.Instance.GuiCamera;
 			Follow.gameCamera = GamePlayLogic.Instance.GameCamera;
 			Follow.target = thisTransform;
