@@ -247,14 +247,14 @@ public class CameraLimits : MonoBehaviour {
 		GetMouseLook.SetLook = false;
 	}
 	
-	private	IEnumerator SmoothTransition(float SomeNumber, float Time){
+	private	IEnumerator SmoothTransition(float Value, float StepTime){
 		for (int i = 0; i < 10; i ++){
-			if(SomeNumber > 0){
-				SomeNumber += 0.1f;
+			if(Value > 0){
+				Value += 0.1f;
 			}else{
-				SomeNumber -= 0.1f;
+				Value -= 0.1f;
 			}
-			yield return new WaitForSeconds(Time);
+			yield return new WaitForSeconds(StepTime);
 		}
 	}
 
