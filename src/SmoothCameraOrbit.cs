@@ -117,8 +117,6 @@ public class SmoothCameraOrbit : MonoBehaviour
 	public void DragOneFinger (Gesture gesture)
 	{
 		Vector2 swipe = gesture.swipeVector;
-		float SwipeX = swipe.x * -1;
-		float SwipeY = swipe.y * -1;
 		// Pans the target along the camera-space swipe direction.
 		target.Translate (GamePlayLogic.Instance.GameCamera.transform.TransformDirection (swipe) * 1.2f * Time.deltaTime);
 	}
