@@ -298,7 +298,6 @@ public class CraftSlot : MonoBehaviour {
 	/// "Block_Orange".
 	/// </summary>
 	IEnumerator Blink(UISprite Button) {
-		UISprite StartSprite = Button.GetComponent<UISprite>();
 
 		for (int i = 0; i < 10; i++) {
 			Button.spriteName = "Block_Blue";
