@@ -190,7 +190,6 @@ public class CommunityConnection : MonoBehaviour
 	/// </summary>
 	private void OnAchievementUpdated (GP_AchievementResult result)
 	{
-		string res = result.Response.ToString();
 		string changedAchievementID = result.achievementId;
 		if (result.IsSucceeded)
 		{
