@@ -1039,7 +1039,6 @@ public class TurretAI : MonoBehaviour
 			DisableTimer HoldTimer = PathologicalGames.PoolManager.Pools["HudText"].Spawn("TurretDisableTimer").GetComponent<DisableTimer>();
 			HoldTimer.GetTurretAI = this;
 			HoldTimer.StartTimer();
-			Vector2 Pos = GamePlayLogic.Instance.GameCamera.WorldToViewportPoint(thisTransform.position); 
 			UIFollowTarget Follow = HoldTimer.GetComponent<UIFollowTarget>();
 			Follow.uiCamera = GamePlayLogic.Instance.GuiCamera;
 			Follow.gameCamera = GamePlayLogic.Instance.GameCamera;
